@@ -1,0 +1,6 @@
+namespace Business
+{
+    public class Biz_缓存
+    {
+    }
+}

@@ -1,0 +1,12 @@
+using PELRILOR.Entity.Query;
+using PELRILOR.FrameWork;
+
+namespace Business
+{
+  /// <summary>
+  /// Assembly voucher logic; no members yet.
+  /// </summary>
+  public  class Biz_库存_组装
+    {
+    }
+}

@@ -1,0 +1,114 @@
+namespace Business
+{
+    #region 公共枚举类
+
+		#region  操作模块 , 清除数据
+	/// <summary>
+	/// Each member takes its integer value from its position, starting at 0. Inserting or
+	/// reordering members changes the values of the later ones.
+	/// </summary>
+	public enum ClearDataTypes { 银行设置, 顾客类型, 积分设置, 经营分类,部门资料,基本资料,供应商,顾客,员工,商品分类,仓库,商品,商品图片 };
+	#endregion
+
+	#region 商品
+	/// <summary>
+	/// Has the same member names and order as Operator_停用, so their values line up by position.
+	/// </summary>
+	public enum Lib_State { 全部, 已停用, 未停用 };
+
+	public enum GoodsState { 全部商品, 特价商品, 非特价商品, 停用商品, 非停用商品 };
+
+	#endregion
+
+	#region 商品,供应商,客户的查询
+	public enum GoodsCustomerSupplierType { 商品,顾客,供应商};
+	#endregion
+
+	#region 生成功能的类型
+	public enum MenuButtonType { 资料,开单,查询,设置,其他};
+    public enum MenuButtonType2{ 采购, 销售, 库存, 财务, 更多, 资料, 其他 };
+	#endregion														
+
+	#region 开单
+
+	#region POS挂单的类型
+	/// <summary>
+	/// Selects how a POS order is held when saved.
+	/// </summary>
+	public enum Enum_SaveType
+    {
+        审核保存,
+        退出保存
+    }
+    #endregion
+
+	#region 入库
+    public enum Enum_PiaoInState { 草稿, 已入库, 全部 };
+
+    public enum Enum_PiaoIn入库方式{ 采购入库, 采购退货, 报损, 报溢, 全部 };
+
+    /// <summary>
+    /// Covers both incoming and outgoing documents, so it lists the sales types as well as the
+    /// purchase and loss/overflow types.
+    /// </summary>
+    public enum BusyStatePiaoType{采购入库,采购退货,销售出库,销售退货,销售订单,报损,报溢};
+    #endregion
+
+    #region 出库单
+    public enum PiaoOut_ZhuangTai { 全部,草稿, 已收款 };
+
+	public enum PiaoOutOrderState { 已审核, 已完成, 草稿,全部};
+
+    /// <summary>
+    /// Here 全部 is first and so has the value 0. In Enum_PiaoInState and PiaoOutOrderState it comes
+    /// last instead.
+    /// </summary>
+    public enum PiaoOut_XiaoShouFangShi { 全部, POS退货, POS销售, 销售出库, 销售退货};
+	#endregion
+
+	#region 选择商品的状态 
+    public enum Choose_GoodsState{ 采购入库, 采购退货, 销售出库, 销售退货, 商品资料, 报损, 报溢 };
+    #endregion
+
+	#region 收付款
+	/// <summary>
+	/// 全部 is the last member here, so it has the highest value and is not 0.
+	/// </summary>
+	public enum ZiChanType{ 现金,固定资产,银行,顾客预收款,供应商预付款,积分折现,全部 };
+
+    public enum BusyStateCustomerSupplierType { 预收, 应收, 预付, 应付 };
+
+    public enum FuKuanType{ 采购入库,供应商资料,供应商应付};
+
+    public enum ShouKuanType{ 顾客默认付款方式,批发销售,顾客应收,顾客预收};
+	#endregion
+
+	#endregion
+
+
+	#region 查询
+	public enum QueryAllType{ 商品, 客户, 供应商, 功能 };
+    #endregion
+
+
+	#region 默认的类型
+	public enum SmallItemsType{ 单位,供应商分类,季节,所属区域,付款方式,开户行,商品品牌};
+
+    public enum EmployeeType { 全部员工, 采购员, 业务员, 库管员 };
+
+    public enum JingYingFenLeiType { 全部, 收入, 支出 };
+
+    public enum Operator_停用 { 全部, 已停用, 未停用 };
+
+    public enum QueryCustomer_默认顾客查询条件 { 全部顾客, 仅默认顾客, 非默认顾客 };
+    #endregion
+
+	#region 菜单或业务
+	/// <summary>
+	/// The last member, 全部, selects both menus and business entries.
+	/// </summary>
+	public enum MenuButton_菜单或业务 { 导航菜单, 模块菜单, 业务, 全部 };
+    #endregion
+    #endregion
+
+}
