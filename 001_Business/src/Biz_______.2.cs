@@ -1,6 +1,3 @@
-using PELRILOR.Entity.Query;
-using PELRILOR.FrameWork;
-
 namespace Business
 {
     /// <summary>

@@ -376,5 +376,9 @@ namespace Business
             }
         }
 
+        // 综合查询的列表行显示：名称 + 说明
+        public string 文本名称_名称 => 名称;
+        public string 备注 => (说明1 + " " + 说明2).Trim();
+
     }
 }

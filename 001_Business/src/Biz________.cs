@@ -1,7 +1,3 @@
-using PELRILOR.Entity;
-using PELRILOR.Entity.Query;
-using PELRILOR.FrameWork;
-using PELRILOR.FrameWork.RelationDB;
 using System;
 using System.Collections.Generic;
 

@@ -1,5 +1,4 @@
 using System;
-using Business.V;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 

@@ -3,8 +3,6 @@ using ZXing;
 using Xamarin.Forms;
 using ZXing.Net.Mobile.Forms;
 using System.Threading.Tasks;
-using Business.V;
-using Business.Public;
 
 namespace Frame
 {

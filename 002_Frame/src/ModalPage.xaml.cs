@@ -128,7 +128,7 @@ namespace Frame
                 }
                 catch (Exception ex)
                 {
-                    Service_对话框.Toast("关闭弹框出错:" + ex.Message, 3000, System.Drawing.Color.Red);
+                    Service_对话框.Toast("关闭弹框出错:" + ex.Message, 3000, Xamarin.Forms.Color.Red);
                     // This delay is not awaited, so it does not pause anything.
                     Task.Delay(3000);
                 }

@@ -1,6 +1,4 @@
 using Business;
-using Rg.Plugins.Popup.Contracts;
-using Rg.Plugins.Popup.Extensions;
 using System;
 using System.Collections.Generic;
 using System.Drawing;

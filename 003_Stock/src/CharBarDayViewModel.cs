@@ -61,13 +61,13 @@ namespace Stock
                     for (int i = 0; i < list_日毛利单.Count; i++)
                     {
                         DaySaleReport Item = list_日毛利单[i];
-                        data_x.Add(Item.销售额.float_from_obj());
-                        data_y.Add(Item.客单.float_from_obj());
-                        data_z.Add(Item.利润.float_from_obj());
+                        data_x.Add(DataTypeParse.float_from_obj(Item.销售额));
+                        data_y.Add(DataTypeParse.float_from_obj(Item.客单));
+                        data_z.Add(DataTypeParse.float_from_obj(Item.利润));
 
-                        float profit = Item.利润.float_from_obj();
-                        float rMoney = Item.销售额.float_from_obj();
-                        float vol = Item.客单.float_from_obj();
+                        float profit = DataTypeParse.float_from_obj(Item.利润);
+                        float rMoney = DataTypeParse.float_from_obj(Item.销售额);
+                        float vol = DataTypeParse.float_from_obj(Item.客单);
 
                         Shap_Column Item_Day_Profit = new Shap_Column()
                         {

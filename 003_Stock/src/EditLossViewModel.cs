@@ -89,7 +89,7 @@ namespace Stock
                         return;
                     }
 
-                    if (!await ShowConfirmAsync("确定审核吗?"))
+                    if (!await ShowConfirmAsync("确定审核吗?", ""))
                     {
                         return;
                     }
@@ -232,7 +232,7 @@ namespace Stock
 
                    LossOverFlowSelectGoodsViewModel.LossOverFlowparameter p = new LossOverFlowSelectGoodsViewModel.LossOverFlowparameter();
                    p.仓库ID = Lib.仓库ID;
-                   p.选择商品类型 = Choose_GoodsState.指定商品;
+                   p.选择商品类型 = Choose_GoodsState.报损商品;
                    await Service_导航.ShowWindows(typeof(LossOverFlowSelectGoodsViewModel), p, false, "选择商品");
                });
             }
@@ -788,7 +788,7 @@ namespace Stock
                            return;
                        }
 
-                       if (!await ShowConfirmAsync("确定审核吗?"))
+                       if (!await ShowConfirmAsync("确定审核吗?", ""))
                        {
                            return;
                        }

@@ -6,10 +6,8 @@ namespace Stock
 {
     public partial class EditOperatorView : ContentView
     {
-        public EditOperatorView()
+        private void Set_资料ItemTemplate()
         {
-            InitializeComponent();
-
             // The template factory runs once per cell, so each row gets its own checkbox and label
             // bound to that row's item.
             ListView_资料.ItemTemplate = new DataTemplate(() =>

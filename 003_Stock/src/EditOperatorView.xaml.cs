@@ -11,6 +11,7 @@ namespace Stock
         public EditOperatorView()
         {
             InitializeComponent();
+            Set_资料ItemTemplate();
             // 设置高度为窗口的高度 
             ThisLayout.HeightRequest = App.ScreenHeight - 60.0;
             //隐藏或显示内容  

@@ -865,7 +865,7 @@ namespace Stock
 
                         // After approval, this device's busy mark on the slip is cleared; a
                         // failure here skips the refresh, unsubscribe and close below.
-                        BizResult<bool> result_busy = Biz_所有业务.sys_忙状态.Clear_票(BusyStatePiaoType.采购退货票, global_Set.Instance.benJiHao, temp.票付款明细[0].票ID);
+                        BizResult<bool> result_busy = Biz_所有业务.sys_忙状态.Clear_票(BusyStatePiaoType.采购退货, global_Set.Instance.benJiHao, temp.票付款明细[0].票ID);
                         if( !string.IsNullOrEmpty(result_busy.ErrorMessage) )
                         {
                             Toast(result_busy.ErrorMessage);

@@ -257,7 +257,7 @@ namespace Stock
                                 Toast("保存草稿票失败");
                                 return;
                             }
-                            if (!await ShowConfirmAsync("确定审核吗?"))
+                            if (!await ShowConfirmAsync("确定审核吗?", ""))
                             {
                                 return;
                             }
@@ -427,7 +427,7 @@ namespace Stock
                         Toast("没有单据反审核权,不能反审核");
                         return;
                     }
-                    if (!await ShowConfirmAsync("确定反审核吗?"))
+                    if (!await ShowConfirmAsync("确定反审核吗?", ""))
                     {
                         return;
                     }

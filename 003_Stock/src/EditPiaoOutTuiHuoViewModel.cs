@@ -59,7 +59,7 @@ namespace Stock
                         using (progress)
                         {
                             //先保存票
-                            BizResult<int> re = Save(Enum_SaveType.审核时保存, Is_新增票);
+                            BizResult<int> re = Save(Enum_SaveType.审核保存, Is_新增票);
                             if (!String.IsNullOrEmpty(re.ErrorMessage))
                             {
                                 Toast(re.ErrorMessage);

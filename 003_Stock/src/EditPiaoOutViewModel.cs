@@ -1,5 +1,3 @@
-using Stock.ViewModels.供应商管理;
-using Stock.收付款;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -12,10 +10,9 @@ using Acr.UserDialogs;
 using Frame;
 using Business;
 using Business.公共;
-using Stock.ViewModels.销售管理;
 using static Business.Biz_所有业务;
-using static Stock.ViewModels.出库管理.EditZhangOutViewModel;
-using static Stock.ViewModels.出库管理.PiaoOutSelectGoodsViewModel;
+using static Stock.EditZhangOutViewModel;
+using static Stock.PiaoOutSelectGoodsViewModel;
 using static Frame.Service_导航;
 using static Frame.ToolHepler;
 
@@ -230,7 +227,7 @@ namespace Stock
             var add = await ShowConfirmAsync("确定反审核吗?", "提示", "确定", "取消");
             if (!add)
                 return;
-            var再添加 = libOut_编辑.FanShenHe_票(this.outpiao.销售票ID);
+            var 再添加 = libOut_编辑.FanShenHe_票(this.outpiao.销售票ID);
             if (!String.IsNullOrEmpty(再添加.ErrorMessage))
             {
                 base.Toast(再添加.ErrorMessage);

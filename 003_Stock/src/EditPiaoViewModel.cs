@@ -759,8 +759,8 @@ namespace Stock
 				inZhangs.Add(zhang);
 			}
 
-			int savePiaoID;
-			BizResult<int> realSaveResult = Biz_所有业务.libIn_编辑.Save_票(inPiao, inZhangs, savetype, is是否新增, global_Set.Instance.benJiHao, out savePiaoID);//返回采购票ID
+			int savePiaoID = 0;
+			BizResult<int> realSaveResult = Biz_所有业务.libIn_编辑.Save_票(inPiao, inZhangs, savetype, is是否新增, global_Set.Instance.benJiHao, ref savePiaoID);//返回采购票ID
 			// A zero ID is checked first, so it reports the generic failure even when the save
 			// also returned an error message.
 			if (savePiaoID == 0)

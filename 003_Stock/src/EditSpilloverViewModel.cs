@@ -199,7 +199,7 @@ namespace Stock
 
                     LossOverFlowSelectGoodsViewModel.LossOverFlowparameter p = new LossOverFlowSelectGoodsViewModel.LossOverFlowparameter();
                     p.仓库ID = Lib.仓库ID;
-                    p.选择商品类型 = Choose_GoodsState.盘点报损报溢;
+                    p.选择商品类型 = Choose_GoodsState.报溢商品;
 
                     await Service_导航.ShowWindows(typeof(LossOverFlowSelectGoodsViewModel), p, false, "选择商品");
                 });

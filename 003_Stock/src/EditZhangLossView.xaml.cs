@@ -1,6 +1,4 @@
 using Frame;
-using Stock.Frame;
-using Stock.Stock.报损;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 

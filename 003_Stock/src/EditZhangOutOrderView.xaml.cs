@@ -1,6 +1,4 @@
 using System;
-using SA.Common.Models;
-using SA.Controls.TextView;
 using Xamarin.Essentials;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;

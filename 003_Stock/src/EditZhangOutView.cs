@@ -2,7 +2,6 @@ using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using Acr.UserDialogs;
 using Frame;
-using ViewModel;
 
 namespace Stock
 {

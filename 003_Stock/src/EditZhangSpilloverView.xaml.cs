@@ -1,4 +1,3 @@
-using Business.Interface;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 

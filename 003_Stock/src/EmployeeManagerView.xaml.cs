@@ -1,5 +1,4 @@
 using Business;
-using Business.成品模块;
 using System;
 using Xamarin.Essentials;
 using Xamarin.Forms;

@@ -1,4 +1,3 @@
-using Frame.Class;
 using System;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;

@@ -1,5 +1,4 @@
 using Frame;
-using Frame.DataModel;
 using System;
 using System.Windows.Input;
 using Xamarin.Forms;

@@ -257,7 +257,7 @@ namespace Stock
               if (!operatorCache.Result_Data.globalSet.is连锁模式)
               {
                 global_Set.Instance.seriviceGlobalSet.is连锁模式 = false;
-                global_Set.Instance.ChainModeLibID = 0L;
+                global_Set.Instance.ChainModeLibID = 0;
                 this.SaveOperatorPass();
                 MainThread.BeginInvokeOnMainThread((Action) (async () => await Service_导航.ShowWindows(typeof (MainViewModel), (object) null, true, "")));
               }

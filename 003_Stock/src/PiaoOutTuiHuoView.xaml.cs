@@ -1,5 +1,6 @@
 using Stock;
 using System;
+using Xamarin.Forms.Xaml;
 
 using Xamarin.Forms;
 using Xamarin.Forms.PlatformConfiguration;

@@ -48,7 +48,7 @@ namespace Stock
             Line_供应商.Color = Color.White;
             功能_Layout.IsVisible = false;
             Line_功能.Color = Color.White;
-            ((QueryAllViewModel)BindingContext).SwitchType_Command.Execute(QueryAllType.顾客);
+            ((QueryAllViewModel)BindingContext).SwitchType_Command.Execute(QueryAllType.客户);
         }
 
         void Btn供应商_Tapped(object sender, EventArgs e)

@@ -4,7 +4,6 @@ using Xamarin.Essentials;
 
 namespace Stock
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class QueryPiaoOutOrderView : ContentView
     {
     	/// <summary>

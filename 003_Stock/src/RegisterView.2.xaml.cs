@@ -12,7 +12,6 @@ using Xamarin.Forms.Xaml;
 namespace Stock
 {
     #region XirtamFieEnd
-    [XamlFilePath("A登录\\RegisterView.xaml")]
     public partial class RegisterView : ContentPage, INavigationModal
     {
         private void __InitComponentRuntime()

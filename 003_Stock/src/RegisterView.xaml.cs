@@ -1,6 +1,5 @@
 using System;
 using System.Threading.Tasks;
-using Business.Models;
 using Xamarin.Forms;
 
 namespace Stock

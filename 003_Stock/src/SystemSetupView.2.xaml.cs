@@ -9,12 +9,10 @@ using Xamarin.Forms.Xaml;
 
 namespace Stock
 {
-	[XamlCompilation(XamlCompilationOptions.Compile)]
 	public partial class SystemSetupView : ContentView
 	{
-		public SystemSetupView ()
+		private void Set_零售绑定()
 		{
-			InitializeComponent ();
              // Both menu buttons show only when the bound is零售 is true; the binding resolves
              // against whatever BindingContext this view is given.
              MenuButton_积分设置.SetBinding(IsVisibleProperty, new Binding("is零售", BindingMode.TwoWay));

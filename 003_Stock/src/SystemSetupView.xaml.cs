@@ -14,6 +14,7 @@ namespace Stock
         public SystemSetupView()
         {
             InitializeComponent();
+            Set_零售绑定();
             // The panel height is the screen height minus 60, leaving that much room for content
             // outside BackLayout.
             BackLayout.HeightRequest = App.ScreenHeight - 60;
