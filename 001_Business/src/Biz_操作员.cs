@@ -165,5 +165,22 @@ namespace Business
         public bool isHaveRight_菜单_收款记录查询() { return isHaveRight(296); }
         public bool isHaveRight_菜单_预警提醒() { return isHaveRight(283); }
         #endregion
+
+        #region 修改密码、财务记录作废权
+        /// <summary>
+        /// 修改操作员密码（原密码、新密码都是MD5）
+        /// </summary>
+        public BizResult<bool> Set_操作员密码(int 操作员ID, string 原密码MD5, string 新密码MD5)
+        {
+            if (操作员ID == 0)
+            {
+                return new BizResult<bool>("操作员ID为空");
+            }
+
+            return myNetwork.request_BizResult<bool>("set_Operator_Pwd", "operatorID,oldPwd,newPwd", 操作员ID, 原密码MD5, 新密码MD5);
+        }
+
+        public bool isHaveRight_业务_财务记录作废权() { return isHaveRight(292); }
+        #endregion
     }
 }

@@ -22,5 +22,32 @@ namespace Business
         {
             return employees == null ? null : employees.FirstOrDefault(e => e.姓名 == 姓名);
         }
+
+        /// <summary>
+        /// 员工ID为0时新增
+        /// </summary>
+        public BizResult<bool> Save_员工(Employee 员工)
+        {
+            if (员工 == null)
+            {
+                return new BizResult<bool>("员工为空");
+            }
+            if (string.IsNullOrEmpty(员工.姓名))
+            {
+                return new BizResult<bool>("姓名为空");
+            }
+
+            return myNetwork.request_BizResult<bool>("save_Employee", "employee", 员工);
+        }
+
+        public BizResult<bool> Delete_员工(int 员工ID)
+        {
+            if (员工ID == 0)
+            {
+                return new BizResult<bool>("员工ID为空");
+            }
+
+            return myNetwork.request_BizResult<bool>("delete_Employee", "employeeID", 员工ID);
+        }
     }
 }

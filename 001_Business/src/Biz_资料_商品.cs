@@ -37,7 +37,7 @@ namespace Business
         }
         #endregion
 
-        #region 本地方法：选中的商品转为一行明细（同名属性拷贝，新的Guid）
+        #region 本地方法：选中的商品转为一行明细（同名属性拷贝，Guid 在明细构造时生成）
 
         /// <summary>
         /// 销售明细，卖价先取零售价
@@ -45,7 +45,6 @@ namespace Business
         public ZhangOutQuery convert(GoodsChoose 商品)
         {
             ZhangOutQuery zhang = JsonUtil.Copy<ZhangOutQuery>(商品);
-            zhang.Guid = System.Guid.NewGuid().ToString();
             zhang.卖价 = 商品.零售价;
             zhang.图片 = 商品.图片;
             return zhang;
@@ -57,13 +56,12 @@ namespace Business
         public QueryZhangOutOrder convertOrder(GoodsChoose 商品)
         {
             QueryZhangOutOrder zhang = JsonUtil.Copy<QueryZhangOutOrder>(商品);
-            zhang.Guid = System.Guid.NewGuid().ToString();
             zhang.售价 = 商品.零售价;
             return zhang;
         }
 
         /// <summary>
-        /// 入库明细（Guid 在构造时生成），进价取默认进价
+        /// 入库明细，进价取默认进价
         /// </summary>
         public Query_ZhangIn convertZhangIn(GoodsChoose 商品)
         {
@@ -71,6 +69,71 @@ namespace Business
             zhang.进价 = 商品.默认进价;
             zhang.图片 = 商品.图片;
             return zhang;
+        }
+        #endregion
+
+        #region 商品资料、商品分类的维护
+
+        /// <summary>
+        /// 商品资料列表：下架状态（未下架、已下架）、品牌为空时不过滤
+        /// </summary>
+        public BizResult<IList<GoodsQuery>> Query_商品管理(string 搜索关键字, string 下架状态, string 品牌, int 页号, int 页长)
+        {
+            return myNetwork.request_BizResult<IList<GoodsQuery>>("query_Goods_GuanLi", "searchKeywords,xiaJiaZhuangTai,pinPai,pn,ps", 搜索关键字, 下架状态, 品牌, 页号, 页长);
+        }
+
+        /// <summary>
+        /// 商品ID为0时新增
+        /// </summary>
+        public BizResult<bool> Save_商品(GoodsEdit 商品)
+        {
+            if (商品 == null)
+            {
+                return new BizResult<bool>("商品为空");
+            }
+            if (string.IsNullOrEmpty(商品.品名))
+            {
+                return new BizResult<bool>("品名为空");
+            }
+
+            return myNetwork.request_BizResult<bool>("save_Goods", "goods", 商品);
+        }
+
+        public BizResult<bool> Delete_商品(int 商品ID)
+        {
+            if (商品ID == 0)
+            {
+                return new BizResult<bool>("商品ID为空");
+            }
+
+            return myNetwork.request_BizResult<bool>("delete_Goods", "goodsID", 商品ID);
+        }
+
+        /// <summary>
+        /// 分类ID为0时新增：上级分类ID为0时是一级分类（3位编号），否则是它的二级分类（6位编号）
+        /// </summary>
+        public BizResult<bool> Save_商品分类(GoodsTypeQuery 分类, int 上级分类ID)
+        {
+            if (分类 == null)
+            {
+                return new BizResult<bool>("商品分类为空");
+            }
+            if (string.IsNullOrEmpty(分类.名称))
+            {
+                return new BizResult<bool>("分类名称为空");
+            }
+
+            return myNetwork.request_BizResult<bool>("save_GoodsType", "goodsType,parentID", 分类, 上级分类ID);
+        }
+
+        public BizResult<bool> Delete_商品分类(int 分类ID)
+        {
+            if (分类ID == 0)
+            {
+                return new BizResult<bool>("商品分类ID为空");
+            }
+
+            return myNetwork.request_BizResult<bool>("delete_GoodsType", "goodsTypeID", 分类ID);
         }
         #endregion
     }

@@ -49,5 +49,69 @@ namespace Business
         {
             return myNetwork.request_BizResult<CustomerQuery>("query_Customer_MoRen", "");
         }
+
+        /// <summary>
+        /// 顾客ID为0时新增
+        /// </summary>
+        public BizResult<bool> Save_顾客(Customer_Save 顾客)
+        {
+            if (顾客 == null)
+            {
+                return new BizResult<bool>("顾客为空");
+            }
+            if (string.IsNullOrEmpty(顾客.顾客名称))
+            {
+                return new BizResult<bool>("顾客名称为空");
+            }
+
+            return myNetwork.request_BizResult<bool>("save_Customer", "customer", 顾客);
+        }
+
+        public BizResult<bool> Delete_顾客(int 顾客ID)
+        {
+            if (顾客ID == 0)
+            {
+                return new BizResult<bool>("顾客ID为空");
+            }
+
+            return myNetwork.request_BizResult<bool>("delete_Customer", "customerID", 顾客ID);
+        }
+
+        public Customer_Save ConvertToCustomerSave(Customer 顾客)
+        {
+            return 顾客 == null ? null : JsonUtil.Copy<Customer_Save>(顾客);
+        }
+
+        public BizResult<bool> Save_CustomerType(CustomerType 顾客类型)
+        {
+            if (顾客类型 == null)
+            {
+                return new BizResult<bool>("顾客类型为空");
+            }
+            if (string.IsNullOrEmpty(顾客类型.类型名称))
+            {
+                return new BizResult<bool>("类型名称为空");
+            }
+
+            return myNetwork.request_BizResult<bool>("save_CustomerType", "customerType", 顾客类型);
+        }
+
+        public BizResult<bool> Delete_CustomerType(int 顾客类型ID)
+        {
+            if (顾客类型ID == 0)
+            {
+                return new BizResult<bool>("顾客类型ID为空");
+            }
+
+            return myNetwork.request_BizResult<bool>("delete_CustomerType", "customerTypeID", 顾客类型ID);
+        }
+
+        /// <summary>
+        /// 顾客资料列表：顾客类型、所属区域为空时不过滤
+        /// </summary>
+        public BizResult<IList<CustomerQuery>> Query_顾客管理(string 搜索关键字, string 顾客类型, string 所属区域, int 页号, int 页长)
+        {
+            return myNetwork.request_BizResult<IList<CustomerQuery>>("query_Customer_GuanLi", "searchKeywords,customerType,area,pn,ps", 搜索关键字, 顾客类型, 所属区域, 页号, 页长);
+        }
     }
 }

@@ -209,5 +209,35 @@ namespace Business
             return (from o in list select o.金额).Sum();
         }
         #endregion
+
+        /// <summary>
+        /// 查询采购明细汇总_明细：一个商品在各张采购票里的帐
+        /// </summary>
+        public BizResult<IList<Query_ZhangIn_HuiZong_MingXi>> Query_采购明细_汇总_明细(DateTime 开始日期, DateTime 结束日期, int 商品ID, int 仓库ID, int 页号, int 页长, Enum_PiaoInState 票状态, Enum_PiaoIn入库方式 入库方式)
+        {
+            if (开始日期 == DateTime.MinValue)
+            {
+                return new BizResult<IList<Query_ZhangIn_HuiZong_MingXi>>("开始日期为空");
+            }
+
+            if (结束日期 == DateTime.MinValue)
+            {
+                return new BizResult<IList<Query_ZhangIn_HuiZong_MingXi>>("结束日期为空");
+            }
+
+            return myNetwork.request_BizResult<IList<Query_ZhangIn_HuiZong_MingXi>>(
+                "query_ZhangIn_HuiZong_MingXi",
+                "startTime,endTime,goodsID,libID,pn,ps,type,ruKuFangShi",
+                new object[] {
+                                 开始日期,
+                                 结束日期,
+                                 商品ID,
+                                 仓库ID,
+                                 页号,
+                                 页长,
+                                 票状态 == Enum_PiaoInState.全部 ? "" : 票状态.ToString(),
+                                 入库方式 == Enum_PiaoIn入库方式.全部 ? "" : 入库方式.ToString()
+                             });
+        }
     }
 }

@@ -94,5 +94,36 @@ namespace Business
 
             return myNetwork.request_BizResult<bool>("shenHe_JiFenTiaoZheng", "customerID,jiFen,beiZhu,operator", new object[] { 顾客ID, 积分, 备注, 操作员 });
         }
+
+        /// <summary>
+        /// 积分兑现设置：积分兑现ID为0时新增
+        /// </summary>
+        public BizResult<bool> Save_积分兑现设置(JiFenDuiXian_Query 设置)
+        {
+            if (设置 == null) { return new BizResult<bool>("积分兑现设置为空"); }
+            if (string.IsNullOrEmpty(设置.兑现商品)) { return new BizResult<bool>("兑现商品为空"); }
+            if (设置.兑现积分 <= 0) { return new BizResult<bool>("兑现积分应大于零"); }
+
+            return myNetwork.request_BizResult<bool>("save_SetJiFen", "setJiFen", new object[] { 设置 });
+        }
+
+        public BizResult<bool> Delete_积分兑现设置(int 积分兑现ID)
+        {
+            if (积分兑现ID == 0) { return new BizResult<bool>("积分兑现ID错误"); }
+
+            return myNetwork.request_BizResult<bool>("delete_SetJiFen", "setJiFenID", new object[] { 积分兑现ID });
+        }
+
+        /// <summary>
+        /// Takes 使用积分 off the customer's points for 兑现数量 units of one redemption setting.
+        /// </summary>
+        public BizResult<bool> ShenHe_积分兑现(int 顾客ID, int 积分兑现ID, decimal 兑现数量, decimal 使用积分, string 备注, string 操作员)
+        {
+            if (顾客ID == 0) { return new BizResult<bool>("顾客ID错误"); }
+            if (积分兑现ID == 0) { return new BizResult<bool>("积分兑现ID错误"); }
+            if (兑现数量 <= 0) { return new BizResult<bool>("兑现数量应大于零"); }
+
+            return myNetwork.request_BizResult<bool>("shenHe_JiFenDuiXian", "customerID,setJiFenID,count,jiFen,beiZhu,operator", new object[] { 顾客ID, 积分兑现ID, 兑现数量, 使用积分, 备注, 操作员 });
+        }
     }
 }

@@ -195,5 +195,61 @@ namespace Business
             return (from o in list select o.订单金额).Sum();
         }
         #endregion
+
+        /// <summary>
+        /// 查询销售订单：草稿单不限日期(开始、结束日期传最小值)
+        /// </summary>
+        public BizResult<IList<PiaoOutOrder>> Query_销售订单(DateTime 开始日期, DateTime 结束日期, int 仓库ID, int 页号, int 页长, PiaoOutOrderState 票状态)
+        {
+            return myNetwork.request_BizResult<IList<PiaoOutOrder>>(
+                "query_PiaoOutOrder",
+                "startTime,endTime,libID,pn,ps,type",
+                开始日期,
+                结束日期,
+                仓库ID,
+                页号,
+                页长,
+                票状态 == PiaoOutOrderState.全部 ? "" : 票状态.ToString());
+        }
+
+        /// <summary>
+        /// 查询一张销售订单
+        /// </summary>
+        public BizResult<Query_PiaoOutOrder_ByID> Query_一张销售订单(int 票ID)
+        {
+            if (票ID == 0)
+            {
+                return new BizResult<Query_PiaoOutOrder_ByID>("票ID为空");
+            }
+
+            return myNetwork.request_BizResult<Query_PiaoOutOrder_ByID>("query_PiaoOutOrder_ByID", "orderID", 票ID);
+        }
+
+        /// <summary>
+        /// 查询销售订单汇总：按商品汇总订单帐
+        /// </summary>
+        public BizResult<IList<Query_ZhangOutOrder_HuiZong>> Query_销售订单汇总(DateTime 开始日期, DateTime 结束日期, string 搜索关键字, int 仓库ID, int 页号, int 页长, PiaoOutOrderState 票状态)
+        {
+            if (开始日期 == DateTime.MinValue)
+            {
+                return new BizResult<IList<Query_ZhangOutOrder_HuiZong>>("开始日期为空");
+            }
+
+            if (结束日期 == DateTime.MinValue)
+            {
+                return new BizResult<IList<Query_ZhangOutOrder_HuiZong>>("结束日期为空");
+            }
+
+            return myNetwork.request_BizResult<IList<Query_ZhangOutOrder_HuiZong>>(
+                "query_ZhangOutOrder_HuiZong",
+                "startTime,endTime,searchKeywords,libID,pn,ps,type",
+                开始日期,
+                结束日期,
+                搜索关键字,
+                仓库ID,
+                页号,
+                页长,
+                票状态 == PiaoOutOrderState.全部 ? "" : 票状态.ToString());
+        }
     }
 }

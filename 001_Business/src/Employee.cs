@@ -91,5 +91,12 @@ namespace Business
             get { return _库存管理权; }
             set { _库存管理权 = value; OnPropertyChanged("库存管理权"); }
         }
+
+        private int _员工ID;
+        public int 员工ID
+        {
+            get { return _员工ID; }
+            set { _员工ID = value; OnPropertyChanged("员工ID"); }
+        }
     }
 }

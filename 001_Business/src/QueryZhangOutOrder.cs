@@ -100,6 +100,27 @@ namespace Business
             set { _帐备注 = value; OnPropertyChanged("帐备注"); }
         }
 
+        private string _条码;
+        public string 条码
+        {
+            get { return _条码; }
+            set { _条码 = value; OnPropertyChanged("条码"); }
+        }
+
+        private string _商品备注;
+        public string 商品备注
+        {
+            get { return _商品备注; }
+            set { _商品备注 = value; OnPropertyChanged("商品备注"); }
+        }
+
+        private string _状态;
+        public string 状态
+        {
+            get { return _状态; }
+            set { _状态 = value; OnPropertyChanged("状态"); }
+        }
+
         public object Clone()
         {
             return base.MemberwiseClone();

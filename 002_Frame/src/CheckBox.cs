@@ -19,17 +19,19 @@ namespace Frame
 
         public event EventHandler<bool> CheckedChanged;
 
-        readonly Xamarin.Forms.CheckBox box = new Xamarin.Forms.CheckBox();
+        readonly Label box = new Label { Text = "☐", FontSize = 22, TextColor = Color.FromHex("#407AFF"), HorizontalTextAlignment = TextAlignment.Center, VerticalTextAlignment = TextAlignment.Center };
 
         public CheckBox()
         {
-            box.CheckedChanged += (sender, e) => Checked = e.Value;
+            var tap = new TapGestureRecognizer();
+            tap.Tapped += (sender, e) => Checked = !Checked;
+            GestureRecognizers.Add(tap);
             Content = box;
         }
 
         void OnCheckedChanged(bool value)
         {
-            box.IsChecked = value;
+            box.Text = value ? "☑" : "☐";
             CheckedChanged?.Invoke(this, value);
         }
     }

@@ -10,7 +10,7 @@ namespace Frame
         public DiaLogEntry(string messageKey, string value)
         {
             HeightRequest = 150;
-            var entry = new Entry { Text = value, FontSize = 15, Margin = new Thickness(20, 20, 20, 0) };
+            var entry = new Entry { Text = value, Placeholder = "请输入", FontSize = 15, Margin = new Thickness(20, 20, 20, 0) };
             var btn_确定 = new Button { Text = "确定", HorizontalOptions = LayoutOptions.FillAndExpand };
             var btn_取消 = new Button { Text = "取消", HorizontalOptions = LayoutOptions.FillAndExpand };
             btn_确定.Clicked += async (sender, e) =>

@@ -8,7 +8,7 @@ namespace Frame
     public class TitleEntry : ContentView
     {
         public static readonly BindableProperty TitleProperty = BindableProperty.Create("Title", typeof(string), typeof(TitleEntry), null,
-            propertyChanged: (bindable, oldValue, newValue) => ((TitleEntry)bindable).label.Text = (string)newValue);
+            propertyChanged: (bindable, oldValue, newValue) => ((TitleEntry)bindable).label.Text = ((TitleEntry)bindable).entry.Placeholder = (string)newValue);
         public static readonly BindableProperty ValueProperty = BindableProperty.Create("Value", typeof(string), typeof(TitleEntry), null, BindingMode.TwoWay,
             propertyChanged: (bindable, oldValue, newValue) => ((TitleEntry)bindable).entry.Text = (string)newValue);
         public static readonly BindableProperty TextSizeProperty = BindableProperty.Create("TextSize", typeof(double), typeof(TitleEntry), 14.0,

@@ -44,7 +44,8 @@ namespace Stock
             set { _显示文字 = value; OnPropertyChanged("显示文字"); }
         }
 
-        private DateTime _日期;
+        // Starts at today so binding the date picker raises no DateSelected reload.
+        private DateTime _日期 = DateTime.Now.Date;
         public DateTime 日期
         {
             get { return _日期; }
@@ -198,7 +199,6 @@ namespace Stock
 
         public override void InitializeAsync(object navigationData)
         {
-            日期 = DateTime.Now.Date;
             IsShowMore = false;
             显示文字 = "显示更多信息";
             do_注册消息();

@@ -26,13 +26,6 @@ namespace Acr.UserDialogs
         public string ItemIcon { get; set; }
     }
 
-    public class ActionSheetConfig
-    {
-        public string Title { get; set; }
-        public IList<ActionSheetOption> Options { get; set; } = new List<ActionSheetOption>();
-        public ActionSheetOption Cancel { get; set; }
-    }
-
     public interface IUserDialogs
     {
         IProgressDialog Loading(string title = null, Action onCancel = null, string cancelText = null, bool show = true, MaskType? maskType = null);
@@ -40,7 +33,6 @@ namespace Acr.UserDialogs
         Task AlertAsync(string message, string title = null, string okText = null);
         Task<bool> ConfirmAsync(string message, string title = null, string okText = null, string cancelText = null);
         Task<string> ActionSheetAsync(string title, string cancel, string destructive, CancellationToken? cancelToken = null, params string[] buttons);
-        void ActionSheet(ActionSheetConfig config);
     }
 
     public static class UserDialogs
@@ -95,13 +87,6 @@ namespace Acr.UserDialogs
 
             public Task<string> ActionSheetAsync(string title, string cancel, string destructive, CancellationToken? cancelToken = null, params string[] buttons)
                 => Device.InvokeOnMainThreadAsync(() => TopPage().DisplayActionSheet(title, cancel, destructive, buttons));
-
-            public async void ActionSheet(ActionSheetConfig config)
-            {
-                var chosen = await ActionSheetAsync(config.Title, config.Cancel?.Text, null, null, config.Options.Select(o => o.Text).ToArray());
-                var option = config.Options.FirstOrDefault(o => o.Text == chosen) ?? (config.Cancel?.Text == chosen ? config.Cancel : null);
-                option?.Action?.Invoke();
-            }
         }
     }
 }

@@ -50,7 +50,7 @@ namespace PhoneHost
         public Phone(Func<Application> createApp)
         {
             this.createApp = createApp;
-            Loop = new MainLoop(e => Emit("crash " + e.GetType().Name + ": " + e.Message));
+            Loop = new MainLoop(Crash);
         }
 
         partial void StartServices();
@@ -111,7 +111,7 @@ namespace PhoneHost
                 {
                     if (!Loop.Invoke(() => error = Run(verb, arg), MaxWait)) error = "the main thread does not answer";
                 }
-                catch (Exception e) { Emit("crash " + e.GetType().Name + ": " + e.Message); }
+                catch (Exception e) { Crash(e); }
             return Finish(error);
         }
 
@@ -124,6 +124,13 @@ namespace PhoneHost
         }
 
         public void Emit(string line) { lock (events) events.Add(line); }
+
+        /// <summary>An exception nothing caught: on the phone the app would stop; here it is shown and the app goes on.</summary>
+        void Crash(Exception e)
+        {
+            Console.Error.WriteLine(e);
+            Emit("crash " + e.GetType().Name + ": " + e.Message);
+        }
 
         string Drain()
         {
@@ -205,7 +212,7 @@ namespace PhoneHost
             {
                 foreach (var ve in Descendants(root).OfType<VisualElement>())
                     if (!ve.IsPlatformEnabled) { ve.IsPlatformEnabled = true; changed = true; }
-                if (root.Width <= 0) { root.Layout(new Rectangle(0, 0, 360, 640)); changed = true; }
+                if (root.Width <= 0) { root.Layout(new Rectangle(Point.Zero, Device.Info.ScaledScreenSize)); changed = true; }
             }
             var chain = Chain();
             if (!chain.SequenceEqual(shown))

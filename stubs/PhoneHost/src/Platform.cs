@@ -41,7 +41,8 @@ namespace PhoneHost
         public override SynchronizationContext CreateCopy() => this;
         public override void Post(SendOrPostCallback d, object state)
         {
-            if (!queue.IsAddingCompleted) queue.Add((d, state));
+            try { queue.Add((d, state)); }
+            catch (InvalidOperationException) { }
         }
         public void Post(Action action) => Post(_ => action(), null);
 

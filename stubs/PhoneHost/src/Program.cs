@@ -10,8 +10,13 @@ namespace PhoneHost
     {
         StockServerHost server;
 
-        /// <summary>A phone running the project's App.</summary>
-        public Phone() : this(() => new Stock.App()) { }
+        /// <summary>A phone running the project's App; the screen size is set first, as the platform does.</summary>
+        public Phone() : this(() =>
+        {
+            Stock.App.ScreenWidth = Device.Info.ScaledScreenSize.Width;
+            Stock.App.ScreenHeight = Device.Info.ScaledScreenSize.Height;
+            return new Stock.App();
+        }) { }
 
         partial void StartServices()
         {

@@ -1,0 +1,276 @@
+using System;
+using System.Collections.Generic;
+using Business;
+using Frame;
+using System.Collections.ObjectModel;
+using System.Windows.Input;
+using Xamarin.Forms;
+using System.Threading;
+using System.Threading.Tasks;
+
+namespace Stock
+{
+    /// <summary>
+    /// 销售出库列表：草稿单与某一天的审核单，编辑页保存后按消息刷新
+    /// </summary>
+    class PiaoOutViewModel : ViewModelBase
+    {
+        private ObservableCollection<PiaoOutQuery> _piaoinfo_News;
+        private ObservableCollection<PiaoOutQuery> _piaoinfo_Olds;
+        private int _pageNumber_News;
+        private int _pageNumber_Olds;
+        private DateTime _queryDateTime_old;
+
+        public ICommand AddPiao_Command
+        {
+            get
+            {
+                return new Command<string>(async (string msg) =>
+                {
+                    await Service_导航.ShowWindows(typeof(EditPiaoOutViewModel), null, false, "销售出库");
+                });
+            }
+        }
+
+        public ICommand EditPiao_Command
+        {
+            get
+            {
+                return new Command<object>(async (object obj) =>
+                {
+                    if (obj == null || obj.GetType() != typeof(PiaoOutQuery))
+                    {
+                        return;
+                    }
+                    PiaoOutQuery piao = (PiaoOutQuery)obj;
+
+                    // A draft is claimed for this device before it opens; an approved ticket is
+                    // only checked for being open elsewhere.
+                    BizResult<bool> b;
+                    if (piao.票状态 == PiaoOut_ZhuangTai.草稿.ToString())
+                    {
+                        b = Biz_所有业务.sys_忙状态.Set_票(BusyStatePiaoType.票帐业务, global_Set.Instance.benJiHao, piao.销售票ID);
+                        if (!string.IsNullOrEmpty(b.ErrorMessage))
+                        {
+                            base.Toast(b.ErrorMessage);
+                            return;
+                        }
+                        if (!b.Result_Data)
+                        {
+                            base.Toast("设置忙状态失败");
+                            return;
+                        }
+                    }
+                    else
+                    {
+                        b = Biz_所有业务.sys_忙状态.Set_票是否被打开(BusyStatePiaoType.票帐业务, global_Set.Instance.benJiHao, piao.销售票ID);
+                        if (!string.IsNullOrEmpty(b.ErrorMessage))
+                        {
+                            base.Toast(b.ErrorMessage);
+                            return;
+                        }
+                        if (!b.Result_Data)
+                        {
+                            base.Toast("这张票已经被别人打开");
+                            return;
+                        }
+                    }
+
+                    BizResult<PiaoOutZhangOutCustomerQuery> r = Biz_所有业务.libOut_查询.Query_一张销售单(piao.销售票ID);
+                    if (!string.IsNullOrEmpty(r.ErrorMessage))
+                    {
+                        base.Toast(r.ErrorMessage);
+                        return;
+                    }
+                    await Service_导航.ShowWindows(typeof(EditPiaoOutViewModel), r.Result_Data, false, "销售出库");
+                });
+            }
+        }
+
+        public ICommand RefreshPiaoOld_Command
+        {
+            get
+            {
+                return new Command<bool>(async (bool is_读取下一个分页的数据) =>
+                {
+                    if (!is_读取下一个分页的数据)
+                    {
+                        PageNumber_Olds = 1;
+                        Piaoinfo_Olds = null;
+                    }
+
+                    BizResult<IList<PiaoOutQuery>> result = Biz_所有业务.libOut_查询.Query_审核单(QueryDateTime_old, global_Set.Instance.ChainModeLibID, PiaoOut_XiaoShouFangShi.销售出库, PageNumber_Olds, global_Set.Instance.页长);
+                    if (!string.IsNullOrEmpty(result.ErrorMessage))
+                    {
+                        base.Toast(result.ErrorMessage);
+                        return;
+                    }
+
+                    IList<PiaoOutQuery> list = result.Result_Data;
+                    if (list != null && list.Count > 0)
+                    {
+                        if (Piaoinfo_Olds == null)
+                        {
+                            Piaoinfo_Olds = new ObservableCollection<PiaoOutQuery>();
+                        }
+                        ToolHepler.AddRange(Piaoinfo_Olds, list);
+                        ++PageNumber_Olds;
+                    }
+                    await Task.FromResult(true);
+                });
+            }
+        }
+
+        public ICommand RefreshPiaoNew_Command
+        {
+            get
+            {
+                return new Command<bool>(async (bool is_读取下一个分页的数据) =>
+                {
+                    if (!is_读取下一个分页的数据)
+                    {
+                        PageNumber_News = 1;
+                        Piaoinfo_News = null;
+                    }
+
+                    BizResult<IList<PiaoOutQuery>> r = Biz_所有业务.libOut_查询.Query_草稿单(global_Set.Instance.ChainModeLibID, PiaoOut_XiaoShouFangShi.销售出库, PageNumber_News, global_Set.Instance.页长);
+                    if (!string.IsNullOrEmpty(r.ErrorMessage))
+                    {
+                        base.Toast(r.ErrorMessage);
+                        return;
+                    }
+
+                    IList<PiaoOutQuery> list = r.Result_Data;
+                    if (list != null && list.Count > 0)
+                    {
+                        if (Piaoinfo_News == null)
+                        {
+                            Piaoinfo_News = new ObservableCollection<PiaoOutQuery>();
+                        }
+                        ToolHepler.AddRange(Piaoinfo_News, list);
+                        ++PageNumber_News;
+                    }
+                    await Task.FromResult(true);
+                });
+            }
+        }
+
+        public ICommand SetOldQueryDateTimeNext_Command
+        {
+            get
+            {
+                return new Command<object>(async (object obj) =>
+                {
+                    // The view's DateSelected handler reloads the approved list for the new day.
+                    QueryDateTime_old = QueryDateTime_old.AddDays(1);
+                    await Task.FromResult(true);
+                });
+            }
+        }
+
+        public ICommand SetOldQueryDateTimePrevious_Command
+        {
+            get
+            {
+                return new Command<object>(async (object obj) =>
+                {
+                    QueryDateTime_old = QueryDateTime_old.AddDays(-1);
+                    await Task.FromResult(true);
+                });
+            }
+        }
+
+        public ObservableCollection<PiaoOutQuery> Piaoinfo_News
+        {
+            get { return _piaoinfo_News; }
+            set
+            {
+                _piaoinfo_News = value;
+                OnPropertyChanged("Piaoinfo_News");
+            }
+        }
+
+        public ObservableCollection<PiaoOutQuery> Piaoinfo_Olds
+        {
+            get { return _piaoinfo_Olds; }
+            set
+            {
+                _piaoinfo_Olds = value;
+                OnPropertyChanged("Piaoinfo_Olds");
+            }
+        }
+
+        public int PageNumber_News
+        {
+            get { return _pageNumber_News; }
+            set
+            {
+                _pageNumber_News = value;
+                OnPropertyChanged("PageNumber_News");
+            }
+        }
+
+        public int PageNumber_Olds
+        {
+            get { return _pageNumber_Olds; }
+            set
+            {
+                _pageNumber_Olds = value;
+                OnPropertyChanged("PageNumber_Olds");
+            }
+        }
+
+        public DateTime QueryDateTime_old
+        {
+            get { return _queryDateTime_old; }
+            set
+            {
+                _queryDateTime_old = value;
+                OnPropertyChanged("QueryDateTime_old");
+            }
+        }
+
+        public override bool OnEvent_关闭页()
+        {
+            do_注销消息订阅();
+            return base.OnEvent_关闭页();
+        }
+
+        public override void InitializeAsync(object navigationData)
+        {
+            QueryDateTime_old = DateTime.Now.Date;
+            PageNumber_News = 1;
+            PageNumber_Olds = 1;
+            RefreshPiaoNew_Command.Execute(false);
+            do_注册消息订阅();
+
+            // The view attaches its paging and date handlers when InitEvent arrives.
+            Task task = new Task(() =>
+            {
+                Thread.Sleep(2000);
+                MessagingCenter.Send<PiaoOutViewModel>(this, "InitEvent");
+            });
+            task.Start();
+        }
+
+        private void do_注销消息订阅()
+        {
+            MessagingCenter.Unsubscribe<EditPiaoOutViewModel>(this, "RefreshPiaoOutOld");
+            MessagingCenter.Unsubscribe<EditPiaoOutViewModel>(this, "RefreshPiaoOutNew");
+        }
+
+        private void do_注册消息订阅()
+        {
+            MessagingCenter.Subscribe<EditPiaoOutViewModel>(this, "RefreshPiaoOutNew", (EditPiaoOutViewModel sender) =>
+            {
+                MessagingCenter.Send<PiaoOutViewModel>(this, "NewScrollTop");
+                RefreshPiaoNew_Command.Execute(false);
+            });
+            MessagingCenter.Subscribe<EditPiaoOutViewModel>(this, "RefreshPiaoOutOld", (EditPiaoOutViewModel sender) =>
+            {
+                MessagingCenter.Send<PiaoOutViewModel>(this, "OldScrollTop");
+                RefreshPiaoOld_Command.Execute(false);
+            });
+        }
+    }
+}
