@@ -22,13 +22,17 @@ namespace Frame
             {
                 var check = new CheckBox { Checked = selected.Contains(name), WidthRequest = 30, HeightRequest = 30, VerticalOptions = LayoutOptions.Center };
                 checks.Add(new KeyValuePair<string, CheckBox>(name, check));
-                list.Children.Add(new StackLayout
+                var row = new StackLayout
                 {
                     Orientation = StackOrientation.Horizontal,
                     HeightRequest = 40,
                     Padding = new Thickness(20, 0),
                     Children = { check, new Label { Text = name, FontSize = 14, VerticalOptions = LayoutOptions.Center } }
-                });
+                };
+                var tap = new TapGestureRecognizer();
+                tap.Tapped += (sender, e) => check.Checked = !check.Checked;
+                row.GestureRecognizers.Add(tap);
+                list.Children.Add(row);
             }
             var btn_确定 = new Button { Text = "确定", Margin = new Thickness(20, 5) };
             btn_确定.Clicked += async (sender, e) =>

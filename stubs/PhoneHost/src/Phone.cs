@@ -25,9 +25,9 @@ namespace PhoneHost
         public TimeSpan Quiet { get; set; } = TimeSpan.FromMilliseconds(100);
         /// <summary>The longest wait for the app to settle after a command.</summary>
         public TimeSpan MaxWait { get; set; } = TimeSpan.FromSeconds(30);
-        /// <summary>How long new timers (Task.Delay in the app) hold the screen back after the last activity.</summary>
-        public TimeSpan TimerWait { get; set; } = TimeSpan.FromSeconds(3.5);
-        /// <summary>A finger's pace: a command acts no sooner than this after the one before it began
+        /// <summary>How long after a command busy worker threads and new timers can hold the screen back.</summary>
+        public TimeSpan SoftWait { get; set; } = TimeSpan.FromSeconds(4);
+        /// <summary>A finger's pace: a command acts no sooner than this after the screen before it was shown
         /// (a person reads the screen first, and the app drops a second window opened within a second).</summary>
         public TimeSpan Pace { get; set; } = TimeSpan.FromSeconds(1.1);
         public MainLoop Loop { get; }
@@ -42,6 +42,7 @@ namespace PhoneHost
         TextWriter consoleOut;
         List<Page> shown = new List<Page>();
         VisualElement focused;
+        Cell held;
         int baseline;
         long timerBaseline;
         string startToast;
@@ -60,7 +61,6 @@ namespace PhoneHost
         public string Start()
         {
             Current = this;
-            lastAct = DateTime.UtcNow;
             Directory.CreateDirectory(DataDir);
             consoleOut = Console.Out;
             Console.SetOut(new LineWriter(this));
@@ -72,6 +72,7 @@ namespace PhoneHost
             {
                 Device.PlatformServices = services;
                 Device.Info = new PhoneDeviceInfo();
+                Ticker.SetDefault(services.CreateTicker());
                 DependencyService.Register<ISystemResourcesProvider, SystemResources>();
                 DependencyService.Register<IDeserializer, PropertiesStore>();
                 MessagingCenter.Subscribe<Page, AlertArguments>(this, Page.AlertSignalName, (p, a) => Hold(a));
@@ -96,7 +97,6 @@ namespace PhoneHost
             {
                 var wait = lastAct + Pace - DateTime.UtcNow;
                 if (wait > TimeSpan.Zero) Thread.Sleep(wait);
-                lastAct = DateTime.UtcNow;
             }
             baseline = BusyWorkers();
             timerBaseline = Timer.ActiveCount;
@@ -120,6 +120,7 @@ namespace PhoneHost
             WaitIdle();
             string screen = "error: the main thread does not answer\n";
             Loop.Invoke(() => screen = Render(), MaxWait);
+            lastAct = DateTime.UtcNow;
             return Drain() + (error == null ? "" : "error: " + error + "\n") + screen;
         }
 
@@ -170,24 +171,21 @@ namespace PhoneHost
             lock (toasts) if (t != null && (toasts.Count == 0 || toasts[toasts.Count - 1] != t)) toasts.Add(t);
         }
 
-        /// <summary>Waits until the main loop, timers, animations and worker threads have been still for Quiet.</summary>
+        /// <summary>Waits until the main loop, timers, animations and loading dialogs have been still for Quiet;
+        /// worker threads and new timers (Thread.Sleep, Task.Delay in the app) hold it back only for SoftWait.</summary>
         void WaitIdle()
         {
             var start = DateTime.UtcNow;
-            var active = start;
             DateTime? quietSince = null;
             long seen = -1;
             bool settled = false;
-            while (DateTime.UtcNow - start < MaxWait && !HasQuit)
+            for (; DateTime.UtcNow - start < MaxWait && !HasQuit; Thread.Sleep(10))
             {
                 PollToast();
-                bool busy = Loop.Busy || services.Ticker?.Running == true || services.TimerDueWithin(Quiet + Quiet)
-                    || ThreadPool.PendingWorkItemCount > 0 || BusyWorkers() > baseline;
-                if (Loop.Executed != seen) { seen = Loop.Executed; busy = true; settled = false; }
-                if (busy) active = DateTime.UtcNow;
-                else busy = Timer.ActiveCount > timerBaseline && DateTime.UtcNow - active < TimerWait;
-                if (busy) quietSince = null;
-                else if (!settled)
+                bool busy = Loop.Busy || Loop.Executed != seen || services.Ticker?.Running == true || services.TimerDueWithin(Quiet + Quiet)
+                    || ThreadPool.PendingWorkItemCount > 0 || UserDialogs.OpenLoadings.Count > 0;
+                if (Loop.Executed != seen) { seen = Loop.Executed; settled = false; }
+                if (!busy && !settled)
                 {
                     long before = Loop.Executed;
                     bool changed = true;
@@ -196,9 +194,10 @@ namespace PhoneHost
                     seen = changed ? -1 : before + 1;
                     continue;
                 }
+                busy = busy || DateTime.UtcNow - start < SoftWait && (BusyWorkers() > baseline || Timer.ActiveCount > timerBaseline);
+                if (busy) quietSince = null;
                 else if (quietSince == null) quietSince = DateTime.UtcNow;
                 else if (DateTime.UtcNow - quietSince >= Quiet) return;
-                Thread.Sleep(10);
             }
         }
 
@@ -268,7 +267,7 @@ namespace PhoneHost
 
         void Walk(Element e, List<Item> items, List<Item> dialog, ListView list, int row)
         {
-            if (e is VisualElement ve && !ve.IsVisible) return;
+            if (e is VisualElement ve && (!ve.IsVisible || OffScreen(ve))) return;
             if (dialog != null && NameOf(e) == "grid_Dialog") { Walk(e, dialog, null, list, row); return; }
             items.Add(new Item { E = e, Line = row < 0 ? LineOf(e) : null, List = list, Row = row });
             if (e is ListView lv)
@@ -337,6 +336,7 @@ namespace PhoneHost
                     foreach (var item in dialog.Where(i => i.Line != null)) sb.AppendLine("  " + item.Line);
                 }
             }
+            if (held != null) sb.AppendLine("menu [" + string.Join("|", held.ContextActions.Select(m => m.Text)) + "]");
             foreach (var l in UserDialogs.OpenLoadings) sb.AppendLine("loading " + Q(l));
             PollToast();
             lock (toasts)
@@ -378,10 +378,17 @@ namespace PhoneHost
             if (leaf == null) return "no page";
             var (page, dialog) = Visible(leaf);
             var all = dialog.Concat(page).ToList();
+            var menu = held;
+            held = null;
             switch (verb)
             {
                 case "tap":
                     {
+                        if (menu?.ContextActions.FirstOrDefault(m => m.Text == arg) is MenuItem item)
+                        {
+                            ((IMenuItemController)item).Activate();
+                            return null;
+                        }
                         var found = Find(all, arg, e => true, e => TapText(e) == arg);
                         return found == null ? "nothing is " + Q(arg) : Tap(found);
                     }
@@ -428,6 +435,7 @@ namespace PhoneHost
                         return null;
                     }
                 case "row":
+                case "hold":
                     {
                         var (target, which) = Split(arg);
                         var lists = page.Concat(dialog).Select(i => i.E).OfType<ListView>().ToList();
@@ -437,7 +445,10 @@ namespace PhoneHost
                         var rows = all.Where(i => i.List == list && i.E is Cell).ToList();
                         var row = int.TryParse(which, out int r) ? rows.FirstOrDefault(i => i.Row == r - 1) : rows.FirstOrDefault(i => i.Line.Contains(which));
                         if (row == null) return "no row " + Q(which);
-                        list.NotifyRowTapped(row.Row, (Cell)row.E);
+                        var cell = (Cell)row.E;
+                        if (verb == "row") list.NotifyRowTapped(row.Row, cell);
+                        else if (cell.ContextActions.Count > 0) held = cell;
+                        else return "no menu on that row";
                         return null;
                     }
                 case "answer":
@@ -530,14 +541,60 @@ namespace PhoneHost
             return false;
         }
 
+        /// <summary>Where an element sits on the page (null when not laid out, as inside list rows).</summary>
+        static Rectangle? Bounds(VisualElement v)
+        {
+            if (v.Width <= 0 || v.Height <= 0) return null;
+            double x = 0, y = 0;
+            for (Element e = v; e != null && !(e is Page); e = e.Parent)
+            {
+                if (e is Cell) return null;
+                if (e is VisualElement ve) { x += ve.X + ve.TranslationX; y += ve.Y + ve.TranslationY; }
+                if (e.Parent is ScrollView sv) { x -= sv.ScrollX; y -= sv.ScrollY; }
+            }
+            return new Rectangle(x, y, v.Width, v.Height);
+        }
+
+        /// <summary>Wholly left or right of the screen (a slid-away side menu); below it is only scrolled away.</summary>
+        static bool OffScreen(VisualElement v)
+            => !(v is Page) && Bounds(v) is Rectangle r && (r.Right <= 0 || r.Left >= Device.Info.ScaledScreenSize.Width);
+
+        static bool TakesTaps(Element e)
+            => e is Button || e is ImageButton || e is InputView || e is Switch || e is CheckBox || e is Picker || e is DatePicker
+               || e is View v && v.GestureRecognizers.OfType<TapGestureRecognizer>().Any();
+
+        /// <summary>The topmost element taking a touch at the point: later children lie over earlier ones and their parent.</summary>
+        static Element HitTest(Element e, Point p)
+        {
+            if (e is VisualElement ve)
+            {
+                if (!ve.IsVisible || ve.InputTransparent) return null;
+                if (!(e is Page) && !(Bounds(ve) is Rectangle r && r.Contains(p))) return null;
+            }
+            if (e is ListView) return null;
+            foreach (var c in ((IElementController)e).LogicalChildren.Reverse())
+                if (HitTest(c, p) is Element hit) return hit;
+            return TakesTaps(e) ? e : null;
+        }
+
+        /// <summary>A finger on the middle of the element: what lies on top there takes it.</summary>
         string Tap(Element e)
         {
+            if (!TakesTaps(e) && e is VisualElement ve && Bounds(ve) is Rectangle r)
+            {
+                Element page = e;
+                while (page != null && !(page is Page)) page = page.Parent;
+                if (page != null && HitTest(page, r.Center) is Element hit) e = hit;
+            }
             switch (e)
             {
                 case Button b: if (!b.IsEnabled) return "disabled"; ((IButtonController)b).SendClicked(); return null;
                 case ImageButton ib: if (!ib.IsEnabled) return "disabled"; ((IButtonController)ib).SendClicked(); return null;
                 case ToolbarItem t: ((IMenuItemController)t).Activate(); return null;
                 case InputView iv: Focus(iv); return null;
+                case Switch s: s.IsToggled = !s.IsToggled; return null;
+                case CheckBox c: c.IsChecked = !c.IsChecked; return null;
+                case Picker _: case DatePicker _: return "a chooser: use pick or date";
             }
             for (Element p = e; p != null && !(p is Page); p = p.Parent)
             {
@@ -582,20 +639,18 @@ namespace PhoneHost
         }
         #endregion
 
-        /// <summary>Console output of the app and the server, line by line, into what the phone prints.</summary>
+        /// <summary>Console output of the app and the server, line by line (a line per thread), into what the phone prints.</summary>
         sealed class LineWriter : TextWriter
         {
             readonly Phone phone;
-            readonly StringBuilder line = new StringBuilder();
+            readonly ThreadLocal<StringBuilder> line = new ThreadLocal<StringBuilder>(() => new StringBuilder());
             public LineWriter(Phone phone) { this.phone = phone; }
             public override Encoding Encoding => Encoding.UTF8;
             public override void Write(char value)
             {
-                lock (line)
-                {
-                    if (value == '\n') { phone.Emit(line.ToString().TrimEnd('\r')); line.Clear(); }
-                    else line.Append(value);
-                }
+                if (value != '\n') { line.Value.Append(value); return; }
+                phone.Emit(line.Value.ToString().TrimEnd('\r'));
+                line.Value.Clear();
             }
         }
     }
