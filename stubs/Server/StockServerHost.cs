@@ -2,6 +2,7 @@
 // fresh from seed.json on each start.
 using System;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
@@ -45,6 +46,9 @@ namespace StockServer
         }
 
         public void Dispose() => listener.Close();
+
+        /// <summary>A 帐套's stored tables, for tests that set what the app itself never saves (e.g. Global_Set.is连锁模式).</summary>
+        public JObject 帐套数据(string 卡号, string 帐套) => store.Cards[卡号].Books.First(b => b.Name == 帐套).Data;
 
         async Task Loop()
         {

@@ -61,6 +61,7 @@ namespace PhoneHost
         public string Start()
         {
             Current = this;
+            UserDialogs.Instance.Toast(null, TimeSpan.Zero); // a new phone shows no toast of an app run before it
             Directory.CreateDirectory(DataDir);
             consoleOut = Console.Out;
             Console.SetOut(new LineWriter(this));
@@ -78,7 +79,14 @@ namespace PhoneHost
                 MessagingCenter.Subscribe<Page, AlertArguments>(this, Page.AlertSignalName, (p, a) => Hold(a));
                 MessagingCenter.Subscribe<Page, ActionSheetArguments>(this, Page.ActionSheetSignalName, (p, a) => Hold(a));
                 MessagingCenter.Subscribe<Page, PromptArguments>(this, Page.PromptSignalName, (p, a) => Hold(a));
-                createApp().SendStart();
+                var app = createApp();
+                // As on Android, a new main page starts a new navigation: modal pages over the old one go with it.
+                app.PropertyChanged += (s, e) =>
+                {
+                    if (e.PropertyName != nameof(Application.MainPage)) return;
+                    for (int n = app.MainPage?.Navigation.ModalStack.Count ?? 0; n > 0; n--) app.MainPage.Navigation.PopModalAsync(false);
+                };
+                app.SendStart();
             }, MaxWait);
             return Finish(null);
         }
