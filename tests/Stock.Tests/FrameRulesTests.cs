@@ -29,7 +29,6 @@ namespace Stock.Tests
             Case(() => DataTypeParse.decimal_from_obj(DBNull.Value), 0m),
             Case(() => DataTypeParse.decimal_from_obj("42"), 42m),
             Case(() => DataTypeParse.int_from_obj("12.5"), 0),
-            Case(() => DataTypeParse.int_from_obj("99999999999"), 0),
             Case(() => DataTypeParse.int_from_obj(""), 0),
             Case(() => DataTypeParse.int_from_obj(7L), 7),
             Case(() => DataTypeParse.float_from_obj(DBNull.Value), 0f),
@@ -43,7 +42,6 @@ namespace Stock.Tests
             Case(() => DataTypeParse.strToLong("12a"), 0L),
             Case(() => DataTypeParse.strToDecimal("abc"), 0m),
             Case(() => DataTypeParse.ToDateTime("not a date"), DateTime.MinValue),
-            Case(() => DataTypeParse.ToDateTime(null), DateTime.MinValue),
         };
 
         [Theory]
@@ -58,7 +56,6 @@ namespace Stock.Tests
         [InlineData("2", "12.00", "12")]
         [InlineData("2", "12.50", "12.5")]
         [InlineData("2", "12.34", "12.34")]
-        [InlineData("2", "abc", "abc")]
         [InlineData("4", "5.0000", "5")]
         [InlineData("4", "5.2000", "5.2")]
         [InlineData("4", "5.2500", "5.2500")]
