@@ -27,7 +27,7 @@ namespace Stock
             {
                 return new Command<string>(async (string msg) =>
                 {
-                    await Service_导航.ShowWindows(typeof(EditLossViewModel), null, false, "报损单");
+                    await Service_导航.ShowWindows(编辑页, null, false, 单据名称);
                 });
             }
         }
@@ -49,7 +49,7 @@ namespace Stock
                     BizResult<bool> b;
                     if (piao.票状态 == Enum_PiaoInState.草稿.ToString())
                     {
-                        b = Biz_所有业务.sys_忙状态.Set_票(BusyStatePiaoType.报损报溢, global_Set.Instance.benJiHao, piao.入库票ID);
+                        b = Biz_所有业务.sys_忙状态.Set_票(忙状态类型, global_Set.Instance.benJiHao, piao.入库票ID);
                         if (!string.IsNullOrEmpty(b.ErrorMessage))
                         {
                             base.Toast(b.ErrorMessage);
@@ -63,7 +63,7 @@ namespace Stock
                     }
                     else
                     {
-                        b = Biz_所有业务.sys_忙状态.Set_票是否被打开(BusyStatePiaoType.报损报溢, global_Set.Instance.benJiHao, piao.入库票ID);
+                        b = Biz_所有业务.sys_忙状态.Set_票是否被打开(忙状态类型, global_Set.Instance.benJiHao, piao.入库票ID);
                         if (!string.IsNullOrEmpty(b.ErrorMessage))
                         {
                             base.Toast(b.ErrorMessage);
@@ -82,7 +82,7 @@ namespace Stock
                         base.Toast(r.ErrorMessage);
                         return;
                     }
-                    await Service_导航.ShowWindows(typeof(EditLossViewModel), r.Result_Data, false, "报损单");
+                    await Service_导航.ShowWindows(编辑页, r.Result_Data, false, 单据名称);
                 });
             }
         }
@@ -99,7 +99,7 @@ namespace Stock
                         Piaoinfo_Olds = null;
                     }
 
-                    BizResult<IList<Query_LossOverflow_Piao>> result = Biz_所有业务.nowLib_报损报溢.Query_报损报溢单(QueryDateTime_old, QueryDateTime_old, Enum_PiaoInState.已入库, Enum_PiaoIn入库方式.报损, global_Set.Instance.ChainModeLibID, PageNumber_Olds, global_Set.Instance.页长);
+                    BizResult<IList<Query_LossOverflow_Piao>> result = Biz_所有业务.nowLib_报损报溢.Query_报损报溢单(QueryDateTime_old, QueryDateTime_old, Enum_PiaoInState.已入库, 入库方式, global_Set.Instance.ChainModeLibID, PageNumber_Olds, global_Set.Instance.页长);
                     if (!string.IsNullOrEmpty(result.ErrorMessage))
                     {
                         base.Toast(result.ErrorMessage);
@@ -134,7 +134,7 @@ namespace Stock
                     }
 
                     // Drafts are listed whatever their date.
-                    BizResult<IList<Query_LossOverflow_Piao>> r = Biz_所有业务.nowLib_报损报溢.Query_报损报溢单(DateTime.MinValue, DateTime.MinValue, Enum_PiaoInState.草稿, Enum_PiaoIn入库方式.报损, global_Set.Instance.ChainModeLibID, PageNumber_News, global_Set.Instance.页长);
+                    BizResult<IList<Query_LossOverflow_Piao>> r = Biz_所有业务.nowLib_报损报溢.Query_报损报溢单(DateTime.MinValue, DateTime.MinValue, Enum_PiaoInState.草稿, 入库方式, global_Set.Instance.ChainModeLibID, PageNumber_News, global_Set.Instance.页长);
                     if (!string.IsNullOrEmpty(r.ErrorMessage))
                     {
                         base.Toast(r.ErrorMessage);
@@ -249,23 +249,39 @@ namespace Stock
             Task task = new Task(() =>
             {
                 Thread.Sleep(2000);
-                MessagingCenter.Send<ReportLossViewModel>(this, "InitEvent");
+                Send("InitEvent");
             });
             task.Start();
         }
 
-        private void do_注销消息订阅()
+        /// <summary>
+        /// 报溢单列表只换下面这些：编辑页、单据名称、忙状态类型、入库方式和消息
+        /// </summary>
+        protected virtual Type 编辑页 => typeof(EditLossViewModel);
+        protected virtual string 单据名称 => "报损单";
+        protected virtual BusyStatePiaoType 忙状态类型 => BusyStatePiaoType.报损报溢;
+        protected virtual Enum_PiaoIn入库方式 入库方式 => Enum_PiaoIn入库方式.报损;
+
+        /// <summary>
+        /// 以本类的类型发出消息，页面按自己的视图模型类型订阅
+        /// </summary>
+        protected virtual void Send(string message)
+        {
+            MessagingCenter.Send(this, message);
+        }
+
+        protected virtual void do_注销消息订阅()
         {
             MessagingCenter.Unsubscribe<EditLossViewModel>(this, "RefreshLossNew");
         }
 
-        private void do_注册消息订阅()
+        protected virtual void do_注册消息订阅()
         {
             // The edit page sends only this message, after a save, a delete or an audit; the
             // approved list reloads when its tab is shown.
             MessagingCenter.Subscribe<EditLossViewModel>(this, "RefreshLossNew", (EditLossViewModel sender) =>
             {
-                MessagingCenter.Send<ReportLossViewModel>(this, "NewScrollTop");
+                Send("NewScrollTop");
                 RefreshPiaoNew_Command.Execute(false);
             });
         }
