@@ -29,11 +29,17 @@ namespace StockServer
             ["query_Lib"] = 查询仓库,
         };
 
+        /// <summary>Every table of methods of this class: this one and those of the other files, one per domain.</summary>
+        static Dictionary<string, Func<Call, object>>[] tables;
+
         static readonly HashSet<string> Open = new HashSet<string> { "get_identifying_code", "user_registration", "get_init_cache_by_cardName" };
 
         public static object Run(Call c)
         {
-            if (!Methods.TryGetValue(c.Method, out var handler))
+            tables ??= typeof(Api).GetFields(System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static)
+                .Where(f => f.FieldType == typeof(Dictionary<string, Func<Call, object>>)).Select(f => (Dictionary<string, Func<Call, object>>)f.GetValue(null)).ToArray();
+            var handler = tables.Select(t => t.GetValueOrDefault(c.Method)).FirstOrDefault(h => h != null);
+            if (handler == null)
                 throw new Refuse("服务端没有这个方法：" + c.Method);
             if (!Open.Contains(c.Method))
                 c.S.Check(c);
@@ -43,6 +49,28 @@ namespace StockServer
         /// <summary>Keyword match over the code/name columns a row has (empty keyword: every row).</summary>
         static bool Match(JToken row, string keyword, params string[] columns) =>
             keyword == "" || columns.Any(n => ((string)row[n] ?? "").Contains(keyword, StringComparison.OrdinalIgnoreCase));
+
+        /// <summary>Page pn (from 1) of ps rows.</summary>
+        static JArray 分页(IEnumerable<JToken> rows, Call c) => new JArray(rows.Skip(Math.Max(c.Int("pn") - 1, 0) * c.Int("ps")).Take(c.Int("ps")));
+
+        /// <summary>The next free ID of a table's ID column.</summary>
+        static int 新ID(JArray table, string idColumn) => table.Select(r => (int?)r[idColumn] ?? 0).DefaultIfEmpty(0).Max() + 1;
+
+        /// <summary>Stores a row: ID 0 adds it under a new ID, else it replaces the row with that ID. Returns the ID.</summary>
+        static int 保存行(Call c, string table, string idColumn, JObject row)
+        {
+            var t = c.T(table);
+            int id = (int?)row[idColumn] ?? 0;
+            var old = t.FirstOrDefault(r => (int)r[idColumn] == id);
+            if (id == 0 || old == null)
+            {
+                row[idColumn] = id = id == 0 ? 新ID(t, idColumn) : id;
+                t.Add(row);
+            }
+            else
+                old.Replace(row);
+            return id;
+        }
 
         // ---- sign-in / registration
         static object 获取验证码(Call c)

@@ -27,7 +27,8 @@ namespace StockServer
         public Dictionary<string, int> 本机号 = new Dictionary<string, int>();
         public Dictionary<(string Kind, int Id), int> Locks = new Dictionary<(string, int), int>();
 
-        public JArray T(string table) => (JArray)Data[table];
+        /// <summary>A table of this 帐套 (an empty one when it has none yet).</summary>
+        public JArray T(string table) => (JArray)(Data[table] ??= new JArray());
 
         public int Get本机号(string hardware)
         {

@@ -27,8 +27,8 @@ namespace PhoneHost
         public TimeSpan MaxWait { get; set; } = TimeSpan.FromSeconds(30);
         /// <summary>How long after a command busy worker threads and new timers can hold the screen back.</summary>
         public TimeSpan SoftWait { get; set; } = TimeSpan.FromSeconds(4);
-        /// <summary>A finger's pace: a command acts no sooner than this after the screen before it was shown
-        /// (a person reads the screen first, and the app drops a second window opened within a second).</summary>
+        /// <summary>A finger's pace: a command acts no sooner than this after the last new page was shown
+        /// (a person reads a new page first, and the app drops a second window opened within a second).</summary>
         public TimeSpan Pace { get; set; } = TimeSpan.FromSeconds(1.1);
         public MainLoop Loop { get; }
         public bool HasQuit { get; private set; }
@@ -46,7 +46,7 @@ namespace PhoneHost
         int baseline;
         long timerBaseline;
         string startToast;
-        DateTime lastAct;
+        DateTime lastPage;
 
         public Phone(Func<Application> createApp)
         {
@@ -103,7 +103,7 @@ namespace PhoneHost
             if (verb == "quit") { Quit(); return Drain(); }
             if (verb != "show")
             {
-                var wait = lastAct + Pace - DateTime.UtcNow;
+                var wait = lastPage + Pace - DateTime.UtcNow;
                 if (wait > TimeSpan.Zero) Thread.Sleep(wait);
             }
             baseline = BusyWorkers();
@@ -128,7 +128,6 @@ namespace PhoneHost
             WaitIdle();
             string screen = "error: the main thread does not answer\n";
             Loop.Invoke(() => screen = Render(), MaxWait);
-            lastAct = DateTime.UtcNow;
             return Drain() + (error == null ? "" : "error: " + error + "\n") + screen;
         }
 
@@ -225,7 +224,7 @@ namespace PhoneHost
             if (!chain.SequenceEqual(shown))
             {
                 foreach (var p in shown.Except(chain).Reverse()) p.SendDisappearing();
-                foreach (var p in chain.Except(shown)) p.SendAppearing();
+                foreach (var p in chain.Except(shown)) { p.SendAppearing(); lastPage = DateTime.UtcNow; }
                 shown = chain;
                 changed = true;
             }
