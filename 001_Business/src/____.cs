@@ -26,7 +26,7 @@ namespace Business
 
 	#region 生成功能的类型
 	public enum MenuButtonType { 资料,开单,查询,设置,其他, StockPage = 资料, DanJuPage = 开单, 按钮 = 开单, ReportPage = 查询, OtherPage = 设置, CustomerMoreFunctionPage = 其他 };
-    public enum MenuButtonType2{ 采购, 销售, 库存, 财务, 更多, 资料, 其他, 采购订单_采购退货单, 销售订单_销售退货商品记录单, 财务单据, 库存单据, 基础资料 = 资料, 库存管理 = 库存, 顾客及财务 = 财务, 系统设置 = 更多 };
+    public enum MenuButtonType2{ 采购, 销售, 库存, 财务, 更多, 资料, 其他 = 更多, 采购订单_采购退货单 = 采购, 销售订单_销售退货商品记录单 = 销售, 财务单据 = 财务, 库存单据 = 库存, 基础资料 = 资料, 库存管理 = 库存, 顾客及财务 = 财务, 系统设置 = 更多 };
 	#endregion														
 
 	#region 开单
@@ -119,7 +119,7 @@ namespace Business
 	/// <summary>
 	/// The last member, 全部, selects both menus and business entries.
 	/// </summary>
-	public enum MenuButton_菜单或业务 { 导航菜单, 模块菜单, 业务, 全部, 菜单, 业务单据, 菜单或右边的说明文字, 主页右边的说明文字, 开单 = 菜单或右边的说明文字 };
+	public enum MenuButton_菜单或业务 { 导航菜单, 模块菜单, 业务, 全部, 菜单, 业务单据 = 业务, 菜单或右边的说明文字 = 菜单, 主页右边的说明文字 = 业务, 开单 = 菜单或右边的说明文字 };
     #endregion
     #endregion
 

@@ -264,6 +264,7 @@ namespace Stock
         {
             Genders = new ObservableCollection<string>() { "男", "女" };
             Genders_Now = Genders[0];
+            IsHaveOperatorRight = Biz_所有业务.sys_操作员.isHaveRight_菜单_操作员权限管理();
             if (navigationData != null)
             {
                 ObservableCollection<Operator> list = new ObservableCollection<Operator>();
@@ -283,7 +284,6 @@ namespace Stock
                 Genders_Now = OperatorData.性别;
                 List初始数据 = new ObservableCollection<MenuButtonRight>();
                 IsCreateNew = false;
-                IsHaveOperatorRight = Biz_所有业务.sys_操作员.isHaveRight_菜单_操作员权限管理();
                 // Building the rights lists and querying the operator's current rights run on a
                 // background task, so this method returns before the lists are filled. Saving
                 // before it finishes compares against whatever the lists hold at that moment.

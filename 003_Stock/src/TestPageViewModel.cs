@@ -2,6 +2,7 @@ using Business;
 using Frame;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
+using System.Linq;
 using System.Windows.Input;
 using Xamarin.Essentials;
 using Xamarin.Forms;
@@ -17,10 +18,13 @@ namespace Stock
         {
             get
             {
-                // Each read builds a fresh Command; its body is empty, so tapping save currently
-                // does nothing.
+                // Each read builds a fresh Command. The ticked buttons are saved in list order as
+                // the home page's buttons.
                 return new Command<string>(async msg =>
                 {
+                    global_Set.Instance.Set_ShouYe_MenubuttonRight(MenuButtonList.Where(m => m.IsShowMain).ToList());
+                    Toast("保存成功");
+                    await Service_导航.CloseWindows();
                 });
             }
         }

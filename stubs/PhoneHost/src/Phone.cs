@@ -584,10 +584,23 @@ namespace PhoneHost
             return TakesTaps(e) ? e : null;
         }
 
+        /// <summary>Where the element sits once its scroll view has brought it into sight, as a finger scrolls before it taps.</summary>
+        static Rectangle? ScrolledIntoView(VisualElement v)
+        {
+            Element e = v.Parent;
+            while (e != null && !(e is ScrollView)) e = e.Parent;
+            if (e is ScrollView sv && Bounds(v) is Rectangle r && Bounds(sv) is Rectangle view)
+            {
+                double by = r.Bottom > view.Bottom ? r.Bottom - view.Bottom : r.Top < view.Top ? r.Top - view.Top : 0;
+                if (by != 0) ((IScrollViewController)sv).SetScrolledPosition(sv.ScrollX, sv.ScrollY + by);
+            }
+            return Bounds(v);
+        }
+
         /// <summary>A finger on the middle of the element: what lies on top there takes it.</summary>
         string Tap(Element e)
         {
-            if (!TakesTaps(e) && e is VisualElement ve && Bounds(ve) is Rectangle r)
+            if (!TakesTaps(e) && e is VisualElement ve && ScrolledIntoView(ve) is Rectangle r)
             {
                 Element page = e;
                 while (page != null && !(page is Page)) page = page.Parent;
