@@ -69,6 +69,45 @@ namespace Stock
             get { return Customer != null && Customer.已停用 == 1; }
             set { Customer.已停用 = value ? 1 : 0; OnPropertyChanged("is已停用"); }
         }
+
+        public bool is正式会员
+        {
+            get { return Customer != null && Customer.是否正式会员 == 1; }
+            set { Customer.是否正式会员 = value ? 1 : 0; OnPropertyChanged("is正式会员"); }
+        }
+
+        /// <summary>
+        /// The price fields a customer's 选定价格 may name, as the login cached them.
+        /// </summary>
+        public IList<string> 选定价格s => global_Set.Instance.shouJiaXuanXiang;
+
+        private ObservableCollection<FinanceZiChan> _付款方式s;
+        public ObservableCollection<FinanceZiChan> 付款方式s
+        {
+            get { return _付款方式s; }
+            set { _付款方式s = value; OnPropertyChanged("付款方式s"); }
+        }
+
+        private FinanceZiChan _付款方式_Now;
+        public FinanceZiChan 付款方式_Now
+        {
+            get { return _付款方式_Now; }
+            set { _付款方式_Now = value; OnPropertyChanged("付款方式_Now"); }
+        }
+
+        private ObservableCollection<Employee> _业务员s;
+        public ObservableCollection<Employee> 业务员s
+        {
+            get { return _业务员s; }
+            set { _业务员s = value; OnPropertyChanged("业务员s"); }
+        }
+
+        private Employee _业务员_Now;
+        public Employee 业务员_Now
+        {
+            get { return _业务员_Now; }
+            set { _业务员_Now = value; OnPropertyChanged("业务员_Now"); }
+        }
         #endregion
 
         #region 命令
@@ -86,6 +125,14 @@ namespace Stock
             if (所属区域_Now != null)
             {
                 Customer.所属区域 = 所属区域_Now.名称;
+            }
+            if (付款方式_Now != null)
+            {
+                Customer.默认资产分类ID = 付款方式_Now.资产分类ID;
+            }
+            if (业务员_Now != null)
+            {
+                Customer.默认业务员ID = 业务员_Now.员工ID;
             }
             if (string.IsNullOrEmpty(Customer.拼音码))
             {
@@ -162,6 +209,10 @@ namespace Stock
                 Customer = new Customer_Save();
                 Customer.开户日期 = DateTime.Now.Date;
                 Customer.生日 = DateTime.Now.Date;
+                if (选定价格s != null && 选定价格s.Count > 0)
+                {
+                    Customer.选定价格 = 选定价格s[0];
+                }
                 if (顾客类型s.Count > 0)
                 {
                     顾客类型_Now = 顾客类型s[0];
@@ -189,7 +240,39 @@ namespace Stock
             }
             OnPropertyChanged("is允许欠款");
             OnPropertyChanged("is已停用");
+            OnPropertyChanged("is正式会员");
             Refresh所属区域_Command.Execute(null);
+            Load默认付款方式与业务员();
+        }
+
+        /// <summary>
+        /// The default payment method and salesman pickers, with the customer's own chosen.
+        /// </summary>
+        private void Load默认付款方式与业务员()
+        {
+            BizResult<IList<FinanceZiChan>> 付款方式 = Biz_所有业务.finance_资金管理.Query_收款方式(ShouKuanType.顾客默认付款方式, Customer.顾客ID);
+            if (!string.IsNullOrEmpty(付款方式.ErrorMessage))
+            {
+                Toast(付款方式.ErrorMessage);
+                return;
+            }
+            付款方式s = new ObservableCollection<FinanceZiChan>(付款方式.Result_Data ?? new List<FinanceZiChan>());
+            付款方式_Now = Biz_所有业务.finance_资金管理.get_资产分类_By_资产分类ID(付款方式s, Customer.默认资产分类ID);
+
+            BizResult<IList<Employee>> 业务员 = Biz_所有业务.doc_员工.Query_员工(EmployeeType.业务员);
+            if (!string.IsNullOrEmpty(业务员.ErrorMessage))
+            {
+                Toast(业务员.ErrorMessage);
+                return;
+            }
+            业务员s = new ObservableCollection<Employee>(业务员.Result_Data ?? new List<Employee>());
+            foreach (Employee item in 业务员s)
+            {
+                if (Customer.默认业务员ID != 0 && item.员工ID == Customer.默认业务员ID)
+                {
+                    业务员_Now = item;
+                }
+            }
         }
 
         public override void OnEvent_请求弹出菜单列表()
