@@ -13,13 +13,7 @@ namespace StockServer
         {
             ["query_CustomerType"] = c => new JArray(c.T("CustomerType").Where(t => Match(t, c.Str("name"), "类型名称"))),
             ["query_CustomerType_ByID"] = c => 按ID(c, "CustomerType", "顾客类型ID", c.Int("customerTypeID"), "顾客类型不存在"),
-            ["save_CustomerType"] = c =>
-            {
-                var t = (JObject)c.A["customerType"];
-                重名(c, "CustomerType", "顾客类型ID", "类型名称", t, "类型名称已存在");
-                保存行(c, "CustomerType", "顾客类型ID", t);
-                return true;
-            },
+            ["save_CustomerType"] = c => 保存名称唯一(c, "customerType", "CustomerType", "顾客类型ID", "类型名称", "类型名称已存在"),
             ["delete_CustomerType"] = c =>
             {
                 int id = c.Int("customerTypeID");
@@ -90,6 +84,15 @@ namespace StockServer
         static bool 删除行(Call c, string table, string idColumn, int id)
         {
             按ID(c, table, idColumn, id, "要删除的资料不存在").Remove();
+            return true;
+        }
+
+        /// <summary>Stores the row sent under arg as it is, unless another row of the table has its name.</summary>
+        static bool 保存名称唯一(Call c, string arg, string table, string idColumn, string nameColumn, string message)
+        {
+            var row = (JObject)c.A[arg];
+            重名(c, table, idColumn, nameColumn, row, message);
+            保存行(c, table, idColumn, row);
             return true;
         }
 

@@ -11,13 +11,7 @@ namespace StockServer
         static readonly Dictionary<string, Func<Call, object>> 员工方法 = new Dictionary<string, Func<Call, object>>
         {
             ["query_Employee"] = 查询员工,
-            ["save_Employee"] = c =>
-            {
-                var e = (JObject)c.A["employee"];
-                重名(c, "Employee", "员工ID", "姓名", e, "员工姓名已存在");
-                保存行(c, "Employee", "员工ID", e);
-                return true;
-            },
+            ["save_Employee"] = c => 保存名称唯一(c, "employee", "Employee", "员工ID", "姓名", "员工姓名已存在"),
             ["delete_Employee"] = c => 删除行(c, "Employee", "员工ID", c.Int("employeeID")),
         };
 

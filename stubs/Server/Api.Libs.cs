@@ -2,7 +2,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Newtonsoft.Json.Linq;
 
 namespace StockServer
 {
@@ -10,13 +9,7 @@ namespace StockServer
     {
         static readonly Dictionary<string, Func<Call, object>> 仓库方法 = new Dictionary<string, Func<Call, object>>
         {
-            ["save_Lib"] = c =>
-            {
-                var lib = (JObject)c.A["lib"];
-                重名(c, "Lib", "仓库ID", "仓库名称", lib, "仓库名称已存在");
-                保存行(c, "Lib", "仓库ID", lib);
-                return true;
-            },
+            ["save_Lib"] = c => 保存名称唯一(c, "lib", "Lib", "仓库ID", "仓库名称", "仓库名称已存在"),
             // A warehouse that holds stock or appears on a slip stays.
             ["delete_Lib"] = c =>
             {
