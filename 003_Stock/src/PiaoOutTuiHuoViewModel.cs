@@ -49,7 +49,7 @@ namespace Stock
                         BizResult<PiaoOutZhangOutCustomerQuery> r = null;
                         // An approved return is loaded first and only then marked busy for this
                         // device, so a failed load leaves no busy mark behind.
-                        if (piao.票状态.Equals(PiaoOut_ZhuangTai.已入库.ToString()))
+                        if (piao.票状态.Equals(PiaoOut_ZhuangTai.已收款.ToString()))
                         {
                             r = Biz_所有业务.libOut_查询.Query_一张销售单(piao.销售票ID);
                             if (!string.IsNullOrEmpty(r.ErrorMessage))
@@ -73,7 +73,7 @@ namespace Stock
 
                         // A draft is claimed before it is loaded; if the claim reports false the
                         // return is open elsewhere and is not shown.
-                        if (piao.票状态.Equals(PiaoOut_ZhuangTai.未入库.ToString()))
+                        if (piao.票状态.Equals(PiaoOut_ZhuangTai.草稿.ToString()))
                         {
 
                             BizResult<bool> b = Biz_所有业务.sys_忙状态.Set_票是否被打开(BusyStatePiaoType.销售单, global_Set.Instance.benJiHao, piao.销售票ID);
