@@ -69,8 +69,7 @@ namespace StockServer
                     ["成本总金额"] = rows.Sum(r => (decimal)r["成本金额"]), ["总利润"] = rows.Sum(r => (decimal)r["利润"]),
                 };
             },
-            ["query_Zhang_HuiZong_MingXi"] = c => 分页(已选销售帐(c).Where(x => (int)x.z["商品ID"] == c.Int("goodsID")
-                && (c.Int("libID") == 0 || (int)x.z["仓库ID"] == c.Int("libID"))).Select(x =>
+            ["query_Zhang_HuiZong_MingXi"] = c => 分页(已选销售帐(c).Where(x => (int)x.z["商品ID"] == c.Int("goodsID")).Select(x =>
             {
                 var r = 加商品(c, x.z);
                 r["票号"] = x.p["票号"];
@@ -82,8 +81,8 @@ namespace StockServer
             ["HistoryPrice_Query"] = c => 历史价(c, c.Int("goodsID"), c.Int("customerID")),
         };
 
-        // The query page's states: 已审核/已入库 mean approved (已收款), 未入库 a draft; "" every state.
-        static string 销售票状态(string type) => type switch { "已审核" or "已入库" => "已收款", "未入库" => "草稿", _ => type };
+        // The query pages' states: 已审核/已入库/销售单 mean approved (已收款), 未入库 a draft; "" every state.
+        static string 销售票状态(string type) => type switch { "已审核" or "已入库" or "销售单" => "已收款", "未入库" => "草稿", _ => type };
 
         static bool 日期内(Call c, DateTime d)
         {
@@ -91,13 +90,14 @@ namespace StockServer
             return (start == DateTime.MinValue || d.Date >= start.Date) && (end == DateTime.MinValue || d.Date <= end.Date);
         }
 
-        /// <summary>The slips the call's filters select, newest first.</summary>
+        /// <summary>The slips the call's filters select, newest first. A slip of "(全部仓库)" (仓库ID 0) is in the warehouses of its lines.</summary>
         static IEnumerable<JToken> 销售票(Call c)
         {
             string state = 销售票状态(c.Str("type")), 方式 = c.Str("xiaoShouFangShi"), name = c.Str("guKeMingCheng");
             int lib = c.Int("libID"), id = c.Int("piaoOutID"), customer = c.Int("customerID");
             return c.T("PiaoOut").Where(p => (state == "" || (string)p["票状态"] == state) && (方式 == "" || (string)p["销售方式"] == 方式)
-                    && 日期内(c, (DateTime)p["日期"]) && (lib == 0 || (int)p["仓库ID"] == lib) && (id == 0 || (int)p["销售票ID"] == id)
+                    && 日期内(c, (DateTime)p["日期"]) && (lib == 0 || (int)p["仓库ID"] == lib || 销售帐(c, p).Any(z => (int)z["仓库ID"] == lib))
+                    && (id == 0 || (int)p["销售票ID"] == id)
                     && (customer == 0 || (int)p["顾客ID"] == customer) && ((bool?)c.A["isQianKuanPiao"] != true || (decimal)p["欠款额"] > 0)
                     && (name == "" || 顾客名(c, p).Contains(name)))
                 .OrderByDescending(p => (int)p["销售票ID"]);
@@ -338,7 +338,8 @@ namespace StockServer
         static IEnumerable<(JToken p, JToken z)> 已选销售帐(Call c)
         {
             var slips = 销售票(c).ToDictionary(p => (int)p["销售票ID"]);
-            return c.T("ZhangOut").Where(z => slips.ContainsKey((int)z["销售票ID"])).Select(z => (slips[(int)z["销售票ID"]], z));
+            int lib = c.Int("libID");
+            return c.T("ZhangOut").Where(z => slips.ContainsKey((int)z["销售票ID"]) && (lib == 0 || (int)z["仓库ID"] == lib)).Select(z => (slips[(int)z["销售票ID"]], z));
         }
 
         static IEnumerable<JObject> 销售汇总行(Call c) => 已选销售帐(c)
@@ -349,6 +350,7 @@ namespace StockServer
             {
                 var r = 加商品(c, new JObject { ["商品ID"] = g.Key.Item1, ["仓库ID"] = g.Key.Item2 });
                 r["仓库名称"] = 仓库名(c, g.Key.Item2);
+                r["日期"] = g.Max(x => (DateTime)x.p["日期"]);
                 foreach (var f in new[] { "数量", "销售金额", "成本金额", "利润" })
                     r[f] = g.Sum(x => (decimal)x.z[f]);
                 return r;
