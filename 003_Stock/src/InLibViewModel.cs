@@ -23,7 +23,7 @@ namespace Stock
                 return new Command<string>(async (msg) =>
                 {
                     // A new receipt opens the edit page with no navigation data.
-                    await Frame.Service_导航.ShowWindows(typeof(EditPiaoViewModel), null, false, "采购入库");
+                    await Frame.Service_导航.ShowWindows(编辑页, null, false, 新票标题);
                 });
             }
         }
@@ -40,7 +40,7 @@ namespace Stock
                     // elsewhere. Any other state goes straight to loading.
                     if (item.票状态 == "草稿")
                     {
-                        BizResult<bool> rt0myc = Business.Biz_所有业务.sys_忙状态.Set_票(BusyStatePiaoType.采购入库, global_Set.Instance.benJiHao, item.入库票ID);
+                        BizResult<bool> rt0myc = Business.Biz_所有业务.sys_忙状态.Set_票(忙状态类型, global_Set.Instance.benJiHao, item.入库票ID);
                         if (!string.IsNullOrEmpty(rt0myc.ErrorMessage))
                         {
                             Toast(rt0myc.ErrorMessage);
@@ -57,7 +57,7 @@ namespace Stock
                     }
                     else if (item.票状态 == "已入库")
                     {
-                        BizResult<bool> rt1 = Business.Biz_所有业务.sys_忙状态.Set_票是否被打开(BusyStatePiaoType.采购入库, global_Set.Instance.benJiHao, item.入库票ID);
+                        BizResult<bool> rt1 = Business.Biz_所有业务.sys_忙状态.Set_票是否被打开(忙状态类型, global_Set.Instance.benJiHao, item.入库票ID);
                         if (!string.IsNullOrEmpty(rt1.ErrorMessage))
                         {
                             Toast(rt1.ErrorMessage);
@@ -81,7 +81,7 @@ namespace Stock
                         return;
                     }
 
-                    await Frame.Service_导航.ShowWindows(typeof(EditPiaoViewModel), rt2.Result_Data, false, "采购单");
+                    await Frame.Service_导航.ShowWindows(编辑页, rt2.Result_Data, false, 单据名称);
                 });
             }
         }
@@ -117,7 +117,7 @@ namespace Stock
 
                     // PageNumber_old is advanced only after a non-empty page is added, so an empty
                     // or failed page is requested again on the next append.
-                    BizResult<IList<Query_PiaoIn>> rt = Business.Biz_所有业务.libIn_查询.Query_审核单(this.libID, PageNumber_old, global_Set.Instance.页长, Enum_PiaoIn入库方式.采购入库, QueryDateTime_old);
+                    BizResult<IList<Query_PiaoIn>> rt = Business.Biz_所有业务.libIn_查询.Query_审核单(this.libID, PageNumber_old, global_Set.Instance.页长, 入库方式, QueryDateTime_old);
 
                     if (!string.IsNullOrEmpty(rt.ErrorMessage))
                     {
@@ -173,7 +173,7 @@ namespace Stock
 
                     // _pageNumber_new is the backing field of PageNumber_new, so this is the same
                     // page number that was just checked.
-                    BizResult<IList<Query_PiaoIn>> rt = Business.Biz_所有业务.libIn_查询.Query_草稿单(this.libID, Enum_PiaoIn入库方式.采购入库, _pageNumber_new, global_Set.Instance.页长);
+                    BizResult<IList<Query_PiaoIn>> rt = Business.Biz_所有业务.libIn_查询.Query_草稿单(this.libID, 入库方式, _pageNumber_new, global_Set.Instance.页长);
 
                     if (!string.IsNullOrEmpty(rt.ErrorMessage))
                     {
@@ -325,19 +325,7 @@ namespace Stock
             this.libID = global_Set.Instance.ChainModeLibID;
             RefreshPiaoNew_Command.Execute(false);
 
-            // The edit page sends these messages after a save, so the matching list scrolls to the
-            // top and reloads from page 1.
-            MessagingCenter.Subscribe<EditPiaoViewModel>(this, "RefreshPiaoInNew", (sender) =>
-            {
-                MessagingCenter.Send<InLibViewModel>(this, "NewScrollTop");
-                this.RefreshPiaoNew_Command.Execute(false);
-            });
-
-            MessagingCenter.Subscribe<EditPiaoViewModel>(this, "RefreshPiaoInOld", (sender) =>
-            {
-                MessagingCenter.Send<InLibViewModel>(this, "OldScrollTop");
-                this.RefreshPiaoOld_Command.Execute(false);
-            });
+            do_注册消息订阅();
 
             // InitEvent is sent from a background task after a 2-second pause, not on the UI
             // thread.
@@ -354,10 +342,44 @@ namespace Stock
         /// </summary>
         public override bool OnEvent_关闭页()
         {
-            MessagingCenter.Unsubscribe<EditPiaoViewModel>(this, "RefreshPiaoInNew");
-            MessagingCenter.Unsubscribe<EditPiaoViewModel>(this, "RefreshPiaoInOld");
+            do_注销消息订阅();
 
             return base.OnEvent_关闭页();
+        }
+
+        /// <summary>
+        /// 采购退货单列表只换下面这些：编辑页、标题、忙状态类型、入库方式和编辑页的消息
+        /// </summary>
+        protected virtual Type 编辑页 => typeof(EditPiaoViewModel);
+        protected virtual string 新票标题 => "采购入库";
+        protected virtual string 单据名称 => "采购单";
+        protected virtual BusyStatePiaoType 忙状态类型 => BusyStatePiaoType.采购入库;
+        protected virtual Enum_PiaoIn入库方式 入库方式 => Enum_PiaoIn入库方式.采购入库;
+
+        protected virtual void do_注册消息订阅()
+        {
+            // The edit page sends these messages after a save, so the matching list scrolls to the
+            // top and reloads from page 1.
+            MessagingCenter.Subscribe<EditPiaoViewModel>(this, "RefreshPiaoInNew", (sender) => 刷新草稿单());
+            MessagingCenter.Subscribe<EditPiaoViewModel>(this, "RefreshPiaoInOld", (sender) => 刷新审核单());
+        }
+
+        protected virtual void do_注销消息订阅()
+        {
+            MessagingCenter.Unsubscribe<EditPiaoViewModel>(this, "RefreshPiaoInNew");
+            MessagingCenter.Unsubscribe<EditPiaoViewModel>(this, "RefreshPiaoInOld");
+        }
+
+        protected void 刷新草稿单()
+        {
+            MessagingCenter.Send<InLibViewModel>(this, "NewScrollTop");
+            this.RefreshPiaoNew_Command.Execute(false);
+        }
+
+        protected void 刷新审核单()
+        {
+            MessagingCenter.Send<InLibViewModel>(this, "OldScrollTop");
+            this.RefreshPiaoOld_Command.Execute(false);
         }
 
 
