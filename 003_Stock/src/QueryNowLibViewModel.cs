@@ -294,7 +294,7 @@ namespace Stock
             // keep whatever the user saved.
             if (global_Set.Instance.NoFirstOpenQueryNowLib == false)
             {
-                Base_GlobalSet._instant.AddOrUpdateValue(this.GetType().ToString(), "单位,数量,零售金额");
+                Base_GlobalSet._instant.AddOrUpdateValue(this.GetType().ToString(), "单位,数量,零售额");
             }
 
           

@@ -68,5 +68,73 @@ namespace Stock.Tests
             Assert.Equal(5m, 库存数量(1));
             Assert.Equal(4m, 库存数量(2));
         }
+
+        [Fact]
+        public void 库存查询_PerGoodsWithComparisonTotalsAndRows()
+        {
+            商品(1, "可乐", "690001", 3m);
+            商品(2, "雪碧", "690002", 4m);
+            商品(3, "芬达", "690003", 5m);
+            库存(1, 1, 2m, 10m, "A");
+            库存(1, 1, 2.5m, 2m, "B");
+            库存(2, 1, 3m, 1m);
+
+            Do("tap 免费试用", "tab 查询", "tap 库存查询");
+            Assert.Contains("row 1: 可乐 单位:个 数量:12 零售额:36\nrow 2: 雪碧 单位:个 数量:1 零售额:4\n", Screen);
+            Assert.DoesNotContain("芬达", Screen);
+
+            Do("tap liebiao.png", "tap 查询库存", "pick #picker_运算符 >", "type #entry_库存数量 1", "tap 查询");
+            Assert.DoesNotContain("雪碧", Screen);
+            Do("tap liebiao.png", "tap 合计信息");
+            Assert.Contains("button \"零售总金额:36\"\n  button \"进价总金额:25\"\n  button \"总数量:12\"", Screen);
+
+            Do("back", "row 1 可乐");
+            Assert.Contains("row 1: 可乐 仓库:总仓库 数量:10 批号:A 供应商: 进价:2 金额:20\nrow 2: 可乐 仓库:总仓库 数量:2 批号:B 供应商: 进价:2.5 金额:5", Screen);
+        }
+
+        [Fact]
+        public void 库存预警_GoodsUnderTheirLimit()
+        {
+            商品(1, "可乐", "690001", 3m, 预警下限: 5m);
+            商品(2, "雪碧", "690002", 4m, 预警下限: 1m);
+            库存(1, 1, 2m, 3m);
+            库存(2, 1, 3m, 6m);
+
+            Do("tap 免费试用");
+            Assert.Contains("label \"1种商品低于预警库存\"", Screen);
+            Do("tap 库存预警");
+            Assert.Contains("row 1: 可乐 规格: 单位:个 品牌: 库存数量:3 预警下限:5", Screen);
+            Assert.DoesNotContain("雪碧", Screen);
+            Do("tap liebiao.png", "tap 合计信息");
+            Assert.Contains("button \"总条数:1\"\n  button \"库存数量:3\"", Screen);
+
+            Do("back", "tap liebiao.png", "tap 自定义列", "tap 规格", "tap 单位", "tap 确定");
+            Assert.Contains("row 1: 可乐 品牌: 库存数量:3 预警下限:5", Screen);
+        }
+
+        [Fact]
+        public void 进销存统计_FromApprovedSlips()
+        {
+            DateTime today = DateTime.Today;
+            T("PiaoIn").Add(new JObject { ["入库票ID"] = 1, ["仓库ID"] = 1, ["入库方式"] = "采购", ["日期"] = today, ["票状态"] = "已入库", ["入库金额"] = 100m });
+            T("PiaoIn").Add(new JObject { ["入库票ID"] = 2, ["仓库ID"] = 1, ["入库方式"] = "不需要审核入库", ["日期"] = today, ["票状态"] = "已入库", ["入库金额"] = -20m });
+            T("PiaoIn").Add(new JObject { ["入库票ID"] = 3, ["仓库ID"] = 1, ["入库方式"] = "采购", ["日期"] = today, ["票状态"] = "草稿", ["入库金额"] = 500m });
+            T("LossOverflow_Piao").Add(new JObject { ["入库票ID"] = 4, ["仓库ID"] = 1, ["入库方式"] = "报损", ["日期"] = today, ["票状态"] = "已入库", ["入库金额"] = 6m });
+            T("PiaoOut").Add(new JObject { ["销售票ID"] = 1, ["仓库ID"] = 1, ["销售方式"] = "销售出库", ["日期"] = today, ["票状态"] = "已收款", ["销售金额"] = 90m });
+            T("PiaoOut").Add(new JObject { ["销售票ID"] = 2, ["仓库ID"] = 1, ["销售方式"] = "销售退货", ["日期"] = today, ["票状态"] = "已收款", ["销售金额"] = -10m });
+            T("PiaoOut").Add(new JObject { ["销售票ID"] = 3, ["仓库ID"] = 1, ["销售方式"] = "销售出库", ["日期"] = today.AddMonths(-2), ["票状态"] = "已收款", ["销售金额"] = 70m });
+            T("ZhangOut").Add(new JObject { ["销售票ID"] = 1, ["成本金额"] = 60m, ["利润"] = 30m });
+            T("ZhangOut").Add(new JObject { ["销售票ID"] = 2, ["成本金额"] = -5m, ["利润"] = -5m });
+
+            Do("tap 免费试用", "tab 查询", "tap 进销存统计");
+            Assert.Contains("label \"采购金额:100\"\nlabel \"采购退货:20\"\nlabel \"报损报溢:-6\"\nlabel \"调库金额:0\"\n"
+                + "label \"销售金额:90\"\nlabel \"销售退货:10\"\nlabel \"成本金额:55\"\nlabel \"利润:25\"\n", Screen);
+
+            ((JArray)data["OperatorRight"]["1"]).Where(r => (int)r == 304).ToList().ForEach(r => r.Remove());
+            Do("back", "tab 首页", "tap liebiao.png", "tap 退出登录", "tap 免费试用", "tab 查询", "tap 进销存统计");
+            Assert.Contains("label \"销售退货:10\"", Screen);
+            Assert.DoesNotContain("成本金额", Screen);
+            Assert.DoesNotContain("利润", Screen);
+        }
     }
 }
