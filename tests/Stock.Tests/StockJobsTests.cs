@@ -54,11 +54,15 @@ namespace Stock.Tests
             Do("tap 确定", "row #ListView_Libs 总仓库");
             Assert.Contains("label \"总仓库\"", Screen);
 
-            Do("type 品名/拼音码/条码 可乐", "tap 搜索商品", "type #entry_盘点数量 3", "tap 确定");
-            Do("tap scanblue.png", "scan 690001");
+            Assert.Contains("toast \"没有盘过点商品，不用查看\"", Do("tap 盘点详情"));
+
+            // Closing the editor saves the count; counts saved later add to it.
+            Do("type 品名/拼音码/条码 可乐", "tap 搜索商品", "type #entry_盘点数量 3", "tap 确定", "back");
+            Assert.Contains("toast \"正在保存盘点信息...\"", Screen);
+            Do("row 1 1", "row #ListView_Libs 总仓库", "tap scanblue.png", "scan 690001");
             Assert.Contains("label \"可乐\"", Screen);
             Do("type #entry_盘点数量 2", "tap 确定", "tap 盘点详情");
-            Assert.Contains("row 1: 品名:可乐 条码:690001 规格: 品牌: 盘点数量:5", Screen);
+            Assert.Contains("row 1: 品名:可乐 条码:690001 规格: 品牌: 盘点数量:2", Screen);
 
             Do("back", "tap 修正库存");
             Assert.Contains("row 1: 可乐 库存数量:10 盘点数量:5 差异数量:5", Screen);
