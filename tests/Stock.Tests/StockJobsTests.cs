@@ -3,7 +3,6 @@ using System.Linq;
 using Newtonsoft.Json.Linq;
 using StockServer;
 using Xunit;
-using Xunit.Abstractions;
 
 namespace Stock.Tests
 {
@@ -12,9 +11,8 @@ namespace Stock.Tests
     {
         readonly StockServerHost server;
         readonly JObject data;
-        readonly ITestOutputHelper o;
 
-        public StockJobsTests(ITestOutputHelper o) : this(StockServerHost.Start()) { this.o = o; }
+        public StockJobsTests() : this(StockServerHost.Start()) { }
         StockJobsTests(StockServerHost server) : base(server.BaseUrl)
         {
             this.server = server;
@@ -38,8 +36,6 @@ namespace Stock.Tests
                 ["进价"] = 进价, ["数量"] = 数量, ["入库日期"] = DateTime.Now, ["有效期"] = DateTime.MinValue });
 
         decimal 库存数量(int 商品ID) => T("NowLib").Where(s => (int)s["商品ID"] == 商品ID).Sum(s => (decimal)s["数量"]);
-
-        string D(params string[] commands) { foreach (var c in commands) { Do(c); o.WriteLine("> " + c); o.WriteLine(Screen); } return Screen; }
 
         [Fact]
         public void 库存盘点_CountedStockBecomesCountedQuantity()
@@ -139,6 +135,55 @@ namespace Stock.Tests
             Assert.Contains("label \"销售退货:10\"", Screen);
             Assert.DoesNotContain("成本金额", Screen);
             Assert.DoesNotContain("利润", Screen);
+        }
+
+        [Fact]
+        public void 报损单_ApprovedSlipTakesStockOut_DraftDeleted()
+        {
+            商品(1, "可乐", "690001", 3m);
+            库存(1, 1, 2m, 10m);
+
+            T("LossOverflow_Piao").Add(new JObject { ["入库票ID"] = 50, ["仓库ID"] = 1, ["入库方式"] = "报损", ["日期"] = DateTime.Today, ["票号"] = "旧草稿",
+                ["操作员"] = "管理员", ["品种数"] = 1, ["入库金额"] = 2m, ["票状态"] = "草稿" });
+            T("LossOverflow_Zhang").Add(new JObject { ["入库帐ID"] = 1, ["入库票ID"] = 50, ["商品ID"] = 1, ["数量"] = 1m, ["进价"] = 2m, ["金额"] = 2m, ["批号"] = "" });
+
+            // A new slip is saved as a draft on leaving its page.
+            Do("tap 免费试用", "tab 开单", "tap 报损单", "tap 新增", "tap 添加商品", "type 名称/拼音码/条码 可乐", "tap 搜索", "row #lv_Goods 可乐");
+            Assert.Contains("entry #Entry_Money \"2.0\"", Screen);
+            Do("type #Entry_Number 3", "tap 保存", "tap 选好了");
+            Assert.Contains("row 1: 可乐 数量:3 进价:2 金额:6", Screen);
+            Do("back");
+            Assert.Contains("row 1: 仓库名称:总仓库 票号:202", Screen);
+            Assert.Contains("row 2: 仓库名称:总仓库 票号:旧草稿", Screen);
+
+            Do("row 1 1", "tap 审核");
+            Assert.Contains("confirm \"\" \"确定审核吗?\"", Screen);
+            Do("answer 确定");
+            Assert.Equal(7m, 库存数量(1));
+            Assert.Contains("row 1: 仓库名称:总仓库 票号:旧草稿", Screen);
+            Assert.DoesNotContain("row 2", Screen);
+            Assert.Contains("入库金额:6", Do("tap 审核单"));
+
+            Do("tap 草稿单", "row 1 1", "tap liebiao.png", "tap 删除草稿票", "answer 确定");
+            Assert.DoesNotContain("row 1", Screen);
+            Assert.Equal(7m, 库存数量(1));
+        }
+
+        [Fact]
+        public void 报溢单_ApprovedSlipPutsStockIn()
+        {
+            商品(2, "雪碧", "690002", 4m);
+
+            // Goods with no stock row get a blank one.
+            Do("tap 免费试用", "tab 开单", "tap 报溢单", "tap 新增", "tap 添加商品", "type 名称/拼音码/条码 雪碧", "tap 搜索", "row #lv_Goods 雪碧");
+            Assert.Contains("entry #Entry_Money \"0\"", Screen);
+            Assert.Contains("toast \"数量应大于零\"", Do("type #Entry_Number -1", "tap 保存"));
+            Do("type #Entry_Number 4", "tap 保存", "tap 选好了");
+            Assert.Contains("row 1: 雪碧 数量:4 进价:0 金额:0", Screen);
+            Do("tap 审核", "answer 确定", "tap 审核单");
+            Assert.Contains("page ModalPage/ReportSpilloverView", Screen);
+            Assert.Contains("品种数:1", Screen);
+            Assert.Equal(4m, 库存数量(2));
         }
     }
 }
