@@ -158,6 +158,9 @@ namespace StockServer
             DateTime day = (DateTime)piao["日期"];
             string prefix = (way == "采购退货" ? "CT" : "CG") + day.ToString("yyyyMMdd");
             int n = c.T("PiaoIn").Select(p => (string)p["票号"]).Where(s => s?.StartsWith(prefix) == true).Select(s => int.Parse(s[prefix.Length..])).DefaultIfEmpty(0).Max() + 1;
+            // A new slip takes an ID no loss/overflow slip has either: the busy locks know both by the same kind.
+            if (old == null)
+                id = Math.Max(新ID(c.T("PiaoIn"), "入库票ID"), 新ID(c.T("LossOverflow_Piao"), "入库票ID"));
             var row = new JObject
             {
                 ["入库票ID"] = id, ["供应商ID"] = piao["供应商ID"], ["仓库ID"] = piao["仓库ID"], ["入库方式"] = way, ["日期"] = day,

@@ -94,20 +94,24 @@ namespace Stock.Tests
         }
 
         [Fact]
-        public void PurchaseReturn_FromTheStockRow_NegativeQuantity_OwedLessToSupplier_StockFalls()
+        public void PurchaseReturn_FromTheChosenStockRow_NegativeQuantity_OwedLessToSupplier_StockFalls()
         {
             ((JArray)data["NowLib"]).Add(new JObject { ["库存ID"] = 1, ["商品ID"] = 1, ["仓库ID"] = 1, ["供应商ID"] = 0, ["批号"] = "B1", ["进价"] = 2m, ["数量"] = 10m });
+            ((JArray)data["NowLib"]).Add(new JObject { ["库存ID"] = 2, ["商品ID"] = 1, ["仓库ID"] = 1, ["供应商ID"] = 0, ["批号"] = "B2", ["进价"] = 3m, ["数量"] = 5m });
             Do("tap 免费试用", "tab 开单", "tap 采购退货");
             Assert.Contains("page ModalPage/InLibTuiHuoView", Screen);
 
             Do("tap 新增", "tap 添加商品", "tap 搜索", "tap 可乐");
+            Assert.Contains("row 2: 总仓库 批号:B2 数量:5 进价:3", Screen);
+            Do("row #lv_库存 B1");
             Assert.Contains("entry #Entry_批号 \"B1\"", Screen);
             Do("type #Entry_数量 3", "tap 保存", "tap 选好了");
             Assert.Contains("row 1: 可乐 -3 × 2 = -6", Screen);
 
             Do("tap 审核收款", "pick #Picker_付款方式 (全额欠款)", "tap 审核", "answer 确认");
             Assert.Contains("toast \"审核采购票成功\"", Screen);
-            Assert.Equal(7m, 库存(1));
+            Assert.Equal(7m, (decimal)data["NowLib"][0]["数量"]);
+            Assert.Equal(5m, (decimal)data["NowLib"][1]["数量"]);
             Assert.Equal(-6m, (decimal)供应商["应付额"]);
             Assert.Equal("采购退货", (string)data["PiaoIn"][0]["入库方式"]);
 
