@@ -52,7 +52,7 @@ namespace StockServer
                 var rows = 采购汇总(c).ToList();
                 return new JObject { ["总数量"] = rows.Sum(r => (decimal)r["数量"]), ["总金额"] = rows.Sum(r => (decimal)r["金额"]) };
             },
-            ["query_ZhangIn_HuiZong_MingXi"] = c => new JArray(分页(采购票查询(c, false).SelectMany(p => 采购帐(c, (int)p["入库票ID"])
+            ["query_ZhangIn_HuiZong_MingXi"] = c => new JArray(分页(采购票查询(c).SelectMany(p => 采购帐(c, (int)p["入库票ID"])
                 .Where(z => (int)z["商品ID"] == c.Int("goodsID")).Select(z => 合并(帐详情(c, z, p), 票详情(c, p)))), c)),
             // The purchase price the settings' rule gives: 手工输入 none, 最新进价 the last approved purchase's, else the goods' 默认进价.
             ["query_JinJia"] = c =>
@@ -83,7 +83,7 @@ namespace StockServer
 
         /// <summary>Slips by date range (none for a MinValue date), state (未审核 drafts, 已审核/审核 approved), 入库方式,
         /// warehouse (libID 0: all) and supplier name; with isQianKuanPiao true only those still owed on.</summary>
-        static IEnumerable<JToken> 采购票查询(Call c, bool 按供应商 = true)
+        static IEnumerable<JToken> 采购票查询(Call c)
         {
             DateTime from = (DateTime?)c.A["startTime"] ?? DateTime.MinValue, to = (DateTime?)c.A["endTime"] ?? DateTime.MinValue;
             string state = c.Str("type") switch { "未审核" => "草稿", "已审核" or "审核" => "已入库", var s => s }, way = 入库方式(c.Str("ruKuFangShi"));
@@ -91,7 +91,7 @@ namespace StockServer
                     && (to == DateTime.MinValue || ((DateTime)p["日期"]).Date <= to.Date)
                     && (state == "" || (string)p["票状态"] == state) && (way == "" || (string)p["入库方式"] == way)
                     && (c.Int("libID") == 0 || (int)p["仓库ID"] == c.Int("libID"))
-                    && (!按供应商 || c.Str("gongYingShang") == "" || ((string)c.T("Supplier").FirstOrDefault(s => (int)s["供应商ID"] == (int)p["供应商ID"])?["名称"] ?? "").Contains(c.Str("gongYingShang")))
+                    && (c.Str("gongYingShang") == "" || ((string)c.T("Supplier").FirstOrDefault(s => (int)s["供应商ID"] == (int)p["供应商ID"])?["名称"] ?? "").Contains(c.Str("gongYingShang")))
                     && ((bool?)c.A["isQianKuanPiao"] != true || (decimal)p["欠款额"] > 0))
                 .OrderByDescending(p => (DateTime)p["日期"]).ThenByDescending(p => (int)p["入库票ID"]);
         }
@@ -122,7 +122,7 @@ namespace StockServer
 
         /// <summary>The lines of the slips found, summed per goods and warehouse, for the goods the keyword finds.</summary>
         static IEnumerable<JObject> 采购汇总(Call c) =>
-            采购票查询(c, false).SelectMany(p => 采购帐(c, (int)p["入库票ID"]).Select(z => 合并(帐详情(c, z, p), new JObject { ["仓库ID"] = p["仓库ID"] })))
+            采购票查询(c).SelectMany(p => 采购帐(c, (int)p["入库票ID"]).Select(z => 合并(帐详情(c, z, p), new JObject { ["仓库ID"] = p["仓库ID"] })))
                 .Where(z => Match(z, c.Str("searchKeywords"), "品名", "拼音码", "条码", "商家编码"))
                 .GroupBy(z => ((int)z["商品ID"], (int)z["仓库ID"])).OrderBy(g => g.Key)
                 .Select(g =>
