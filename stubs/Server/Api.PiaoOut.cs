@@ -162,7 +162,7 @@ namespace StockServer
             清收款(row);
             row["品种数"] = zhangs.Count;
             id = 保存行(c, "PiaoOut", "销售票ID", row);
-            row["票号"] ??= ((string)row["销售方式"] == "销售退货" ? "XT" : "XS") + DateTime.Now.ToString("yyyyMMdd") + id.ToString("D4");
+            row["票号"] ??= 新票号(c.T("PiaoOut"), ((string)row["销售方式"] == "销售退货" ? "XT" : "XS") + ((DateTime)row["日期"]).ToString("yyyyMMdd"));
             var t = c.T("ZhangOut");
             foreach (JObject z in zhangs)
             {
@@ -175,6 +175,10 @@ namespace StockServer
             算票(c, row);
             return id;
         }
+
+        /// <summary>The prefix (kind and day) and the next number of that day's slips.</summary>
+        static string 新票号(JArray t, string prefix) => prefix + (t.Select(p => (string)p["票号"]).Where(n => n?.StartsWith(prefix) == true)
+            .Select(n => int.Parse(n[prefix.Length..])).DefaultIfEmpty(0).Max() + 1).ToString("D3");
 
         static void 算帐(JToken z)
         {

@@ -121,7 +121,7 @@ namespace StockServer
             var zhangs = ((JArray)c.A["zhangs"]).ToList();
             row["品种数"] = zhangs.Count;
             id = 保存行(c, "PiaoOutOrder", "订单票ID", row);
-            row["票号"] ??= "DD" + DateTime.Now.ToString("yyyyMMdd") + id.ToString("D4");
+            row["票号"] ??= 新票号(c.T("PiaoOutOrder"), "DD" + ((DateTime)row["录入日期"]).ToString("yyyyMMdd"));
             var t = c.T("ZhangOutOrder");
             foreach (JObject z in zhangs)
             {

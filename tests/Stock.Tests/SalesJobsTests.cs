@@ -62,12 +62,18 @@ namespace Stock.Tests
         string 加商品(string 品名) => Do("tap 添加商品", "type 名称/拼音码/条码 " + 品名, "tap 搜索", "row 1 " + 品名, "tap 保存", "tap 选好了");
 
         [Fact]
-        public void SalesOut_PartlyOnCredit_StockDebtPointsMove_PrintCopyReverseDelete()
+        public void SalesOut_FromChosenBatch_PartlyOnCredit_StockDebtPointsHomeFigures_PrintCopyReverseDelete()
         {
+            var batch = (JObject)data["NowLib"][0].DeepClone();
+            batch["库存ID"] = 9;
+            batch["批号"] = "B2";
+            ((JArray)data["NowLib"]).Add(batch);
             Do("tap 免费试用", "tab 设置", "tap 打印设置", "tap 保存");
             Do("tab 开单", "tap 销售出库", "tap 新增");
             选张三();
-            加商品("可乐");
+            Do("tap 添加商品", "type 名称/拼音码/条码 可", "tap 搜索", "row 1 可乐");
+            Assert.Contains("row 2: 总仓库 批号:B2 数量:10 进价:2", Screen);
+            Do("row #lv_库存 B2", "tap 保存", "tap 选好了");
             Assert.Contains("row 1: 可乐 数量:1 售价:3 金额:3", Screen);
             Do("tap 审核收款");
             Assert.Contains("picker #Picker_收款方式 \"现金\" [现金|(顾客预收款)|(欠款)]", Screen);
@@ -75,17 +81,18 @@ namespace Stock.Tests
             Assert.Contains("label \"欠款：\"\nlabel \"2\"", Screen);
             Do("tap 确认收款", "answer 确认");
             Assert.Contains("toast \"审核销售票成功\"", Screen);
-            Assert.Equal((9m, 2m, 3m, 1m), (库存, (decimal)张三["应收额"], (decimal)张三["积分"], 现金));
+            Assert.Equal((10m, 9m, 2m, 3m, 1m), (库存, (decimal)batch["数量"], (decimal)张三["应收额"], (decimal)张三["积分"], 现金));
             Assert.Equal(3m, (decimal)data["JiFenBianHua"].Single()["积分"]);
+            Assert.Contains("label \"今日销售额\"\nimage zhengyan.png\nlabel \"3.0元\"\nlabel \"今日利润\"\nlabel \"1.0元\"", Do("back", "tab 首页"));
 
-            Do("tap 审核单", "row #listViewOld 1", "tap liebiao.png", "tap 打印");
+            Do("tab 开单", "tap 销售出库", "tap 审核单", "row #listViewOld 1", "tap liebiao.png", "tap 打印");
             Assert.Contains("打印 蓝牙打印机", Screen);
             Assert.Contains("3元*1瓶=3元", Screen);
             Do("tap liebiao.png", "tap 复制票", "answer 确定", "tap 草稿单");
             Assert.Contains("row 1: 张三 票号:XS", Screen);
 
             Do("tap 审核单", "row #listViewOld 1", "tap liebiao.png", "tap 反审核", "answer 确定");
-            Assert.Equal((10m, 0m, 0m, 0m), (库存, (decimal)张三["应收额"], (decimal)张三["积分"], 现金));
+            Assert.Equal((10m, 0m, 0m, 0m), ((decimal)batch["数量"], (decimal)张三["应收额"], (decimal)张三["积分"], 现金));
             Do("tap 草稿单");
             Assert.Contains("row 2: 张三", Screen);
             Do("row #listViewNew 2", "tap liebiao.png", "tap 删除草稿", "answer 确认");
