@@ -107,7 +107,7 @@ namespace StockServer
 
         static IEnumerable<JToken> 销售帐(Call c, JToken p) => c.T("ZhangOut").Where(z => (int)z["销售票ID"] == (int)p["销售票ID"]);
 
-        static string 顾客名(Call c, JToken p) => (string)c.T("Customer").FirstOrDefault(r => (int)r["顾客ID"] == (int)p["顾客ID"])?["顾客名称"] ?? "";
+        static string 顾客名(Call c, JToken p) => (string)c.T("Customer").FirstOrDefault(r => (int)r["顾客ID"] == ((int?)p["顾客ID"] ?? 0))?["顾客名称"] ?? "";
 
         static string 仓库名(Call c, int id) => (string)c.T("Lib").FirstOrDefault(l => (int)l["仓库ID"] == id)?["仓库名称"] ?? "";
 
@@ -118,13 +118,13 @@ namespace StockServer
         {
             var r = (JObject)p.DeepClone();
             r.Remove("收款明细");
-            var customer = c.T("Customer").FirstOrDefault(x => (int)x["顾客ID"] == (int)p["顾客ID"]);
+            var customer = c.T("Customer").FirstOrDefault(x => (int)x["顾客ID"] == ((int?)p["顾客ID"] ?? 0));
             r["顾客名称"] = customer?["顾客名称"] ?? "";
             r["顾客地址"] = customer?["顾客地址"] ?? "";
             r["顾客分类"] = c.T("CustomerType").FirstOrDefault(t => (int)t["顾客类型ID"] == ((int?)customer?["顾客类型ID"] ?? 0))?["类型名称"] ?? "";
-            r["仓库"] = 仓库名(c, (int)p["仓库ID"]);
+            r["仓库"] = 仓库名(c, (int?)p["仓库ID"] ?? 0);
             r["销售额"] = p["销售金额"];
-            r["优惠后利润"] = (decimal)p["利润"] - (decimal)p["优惠额"];
+            r["优惠后利润"] = ((decimal?)p["利润"] ?? 0) - ((decimal?)p["优惠额"] ?? 0);
             return r;
         }
 

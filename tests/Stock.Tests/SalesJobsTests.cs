@@ -107,7 +107,7 @@ namespace Stock.Tests
             ((JArray)data["OperatorRight"]["1"]).First(r => (int)r == 261).Remove();
             ((JArray)data["Finance_ZiChan"]).Add(new JObject { ["资产分类ID"] = 2, ["资产类别"] = "银行", ["名称"] = "银行卡", ["金额"] = 0m, ["图片编号"] = "", ["备注"] = "", ["停用"] = 0 });
 
-            新单("销售出库");
+            Do("tap 免费试用", "tab 开单", "tap kaidanjiahao.png");
             加商品("雪碧");
             Do("tap 审核收款");
             Assert.Contains("toast \"没有低于进价销售权,雪碧的进价低于售价,不允许审核收款!\"", Screen);
