@@ -108,7 +108,7 @@ namespace Business
 
     public enum EmployeeType { 全部员工, 采购员, 业务员, 库管员, 销售员, 所有操作员 };
 
-    public enum JingYingFenLeiType { 全部, 收入, 支出, 所有经营, 现金流入, 现金流出 };
+    public enum JingYingFenLeiType { 全部, 收入, 支出, 所有经营, 现金流入 = 收入, 现金流出 = 支出 };
 
     public enum Operator_停用 { 全部, 已停用, 未停用, 是, 否 };
 

@@ -13,7 +13,7 @@ namespace StockServer
         {
             var account = c.T("Finance_ZiChan").FirstOrDefault(a => (int)a["资产分类ID"] == 资产分类ID) ?? throw new Refuse("资产分类不存在");
             account["金额"] = (decimal)account["金额"] + 金额;
-            var category = c.T("Finance_JingYing").FirstOrDefault(j => (string)j["名称"] == 经营分类);
+            var category = c.T("JingYingFenLei").FirstOrDefault(j => (string)j["名称"] == 经营分类);
             var t = c.T("ZiJinLiuShui");
             var row = new JObject
             {

@@ -1,0 +1,166 @@
+using System;
+using System.Linq;
+using Newtonsoft.Json.Linq;
+using StockServer;
+using Xunit;
+
+namespace Stock.Tests
+{
+    /// <summary>Funds, income and expense, transfers, receivables, payables, prepayments and points, each from its 开单 tile.</summary>
+    public class FinanceJobsTests : PhoneJob, IDisposable
+    {
+        readonly StockServerHost server;
+        readonly JObject data;
+
+        public FinanceJobsTests() : this(StockServerHost.Start()) { }
+        FinanceJobsTests(StockServerHost server) : base(server.BaseUrl)
+        {
+            this.server = server;
+            data = server.帐套数据("888888", "试用帐套");
+            T("Finance_ZiChan").Add(new JObject { ["资产分类ID"] = 2, ["资产类别"] = "银行", ["名称"] = "工商银行", ["金额"] = 50m, ["图片编号"] = "", ["备注"] = "", ["停用"] = 0 });
+            T("JingYingFenLei").Add(new JObject { ["经营分类ID"] = 1, ["收入或支出"] = "收入", ["名称"] = "房租收入", ["系统字段"] = "否", ["是否统计为费用"] = "否" });
+            T("JingYingFenLei").Add(new JObject { ["经营分类ID"] = 2, ["收入或支出"] = "支出", ["名称"] = "水电费", ["系统字段"] = "否", ["是否统计为费用"] = "是" });
+        }
+
+        void IDisposable.Dispose()
+        {
+            Dispose();
+            server.Dispose();
+        }
+
+        JArray T(string table) => (JArray)(data[table] ??= new JArray());
+        JToken Row(string table, string id, int value) => T(table).First(r => (int)r[id] == value);
+        decimal 余额(int account) => (decimal)Row("Finance_ZiChan", "资产分类ID", account)["金额"];
+
+        void Open(string tile) => Do("tap 免费试用", "tab 开单", "tap " + tile);
+
+        [Fact]
+        public void Funds_BalancesMore_LedgerDetail_VoidReversesBalance()
+        {
+            Row("Finance_ZiChan", "资产分类ID", 1)["金额"] = 100m;
+            Row("Customer", "顾客ID", 1)["应收额"] = 30m;
+            T("ZiJinLiuShui").Add(new JObject
+            {
+                ["费用记录ID"] = 1, ["经营分类ID"] = 1, ["经营分类"] = "房租收入", ["资产分类ID"] = 1, ["资产分类"] = "现金", ["日期"] = DateTime.Now,
+                ["金额"] = 20m, ["余额"] = 100m, ["收入或支出"] = "收入", ["经办人"] = "张三", ["自动记录"] = 0, ["是否自动记录"] = "否",
+                ["操作员"] = "管理员", ["备注"] = "", ["已作废"] = "否", ["是否统计为费用"] = "否",
+            });
+
+            Open("资金管理");
+            Assert.Contains("label \"现金\"\nlabel \"100\"\nlabel \"银行\"\nlabel \"50\"\n", Screen);
+            Do("tap 显示更多信息");
+            Assert.Contains("label \"总应收款\"\nlabel \"30\"\n", Screen);
+            Assert.Contains("label \"总资产\"\nlabel \"180\"\n", Screen);
+
+            Do("tap 流水");
+            Assert.Contains("row 1: 房租收入 金额:20 资产分类:现金 收入或支出:收入", Screen);
+            Do("row 1 1");
+            Assert.Contains("label \"经办人：张三\"", Screen);
+            Do("tap 关闭", "hold 1 1", "tap 作废", "answer 确定");
+            Assert.DoesNotContain("row 1", Screen);
+            Assert.Equal(80m, 余额(1));
+            Do("tap ☐");
+            Assert.Contains("row 1: 房租收入", Screen);
+        }
+
+        [Fact]
+        public void IncomeAndExpense_SavedToAccount_ExpenseSignForced()
+        {
+            Open("记收入");
+            Do("row 1 房租收入");
+            Assert.Contains("entry \"房租收入\" ()\n  label \"收入\"", Screen);
+            Do("pick #namepicker 工商银行", "type #Entry_金额 -120", "tap 确定");
+            Assert.Contains("toast \"保存成功！\"", Screen);
+            Assert.Equal(170m, 余额(2));
+
+            Do("tap 记支出", "row 1 水电费", "tap 确定");
+            Assert.Contains("toast \"收入金额必须小于0\"", Screen);
+            Do("type #Entry_金额 30", "tap 确定");
+            Assert.Contains("toast \"保存成功！\"", Screen);
+            Assert.Equal(-30m, 余额(1));
+            var ledger = T("ZiJinLiuShui").Select(r => (string)r["经营分类"] + (decimal)r["金额"] + (string)r["资产分类"]);
+            Assert.Equal(new[] { "房租收入120工商银行", "水电费-30现金" }, ledger);
+        }
+
+        [Fact]
+        public void Transfer_SameAccountRefused_MovesBetweenAccounts()
+        {
+            Open("资金管理");
+            Do("tap 记流转", "type #Entry_金额 20", "tap 保存");
+            Assert.Contains("toast \"不能够从现金到现金\"", Screen);
+            Do("pick #Pikcer_从 工商银行", "tap 保存");
+            Assert.Contains("toast \"保存成功！\"", Screen);
+            Assert.Equal(30m, 余额(2));
+            Assert.Equal(20m, 余额(1));
+            Assert.Contains("label \"现金\"\nlabel \"20\"\nlabel \"银行\"\nlabel \"30\"\n", Screen);
+        }
+
+        JToken 张三()
+        {
+            var k = (JObject)Row("Customer", "顾客ID", 1).DeepClone();
+            k["顾客ID"] = 2;
+            k["顾客名称"] = "张三";
+            k["是否默认顾客"] = 0;
+            T("Customer").Add(k);
+            return k;
+        }
+
+        [Fact]
+        public void Prepayment_ReceivedIntoAccount_CustomerPrepaymentRises()
+        {
+            张三();
+            Open("预收管理");
+            Assert.Contains("toast \"没有更多数据\"", Screen);
+            Do("pick #Picker_条件 显示所有的顾客", "row 1 张三");
+            Assert.Contains("picker #Picker_收款方式 \"现金\" [现金|工商银行]", Screen);
+            Do("pick #Picker_收款方式 工商银行", "type #Entry_收款金额 100", "type 收款人 李四", "tap 收款", "answer 确定");
+            Assert.Contains("row 2: 张三 预收款：100", Screen);
+            Assert.Equal(100m, (decimal)Row("Customer", "顾客ID", 2)["预收款"]);
+            Assert.Equal(150m, 余额(2));
+            Assert.Equal(("预收款", "李四", 100m), ((string)T("Customer_YingShou_Query")[0]["来源"], (string)T("Customer_YingShou_Query")[0]["收款人"], (decimal)T("Customer_YingShou_Query")[0]["金额"]));
+        }
+
+        [Fact]
+        public void SupplierPrepaymentPages_PayFromAccount_SupplierPrepaymentRises()
+        {
+            Do("tap 免费试用");
+            Phone.Loop.Post(() => Frame.Service_导航.ShowWindows(typeof(YuFu_SupplierManagerViewModel), null, false, "预付管理"));
+            Do("show", "row 1 默认供应商", "type #Entry_收款金额 40", "tap 收款", "answer 确定");
+            Assert.Contains("row 1: 默认供应商 应付额：0 预付款：40", Screen);
+            Assert.Equal((40m, -40m), ((decimal)Row("Supplier", "供应商ID", 1)["预付款"], 余额(1)));
+            Assert.Equal(0m, (decimal)Row("Customer", "顾客ID", 1)["预收款"]);
+        }
+
+        [Fact]
+        public void RedemptionSettings_AddAndEdit()
+        {
+            Open("积分兑换设置");
+            Do("tap 新增", "type 兑现商品 毛巾", "type 兑现积分 30", "tap 保存");
+            Assert.Contains("row 1: 毛巾 兑现积分：30", Screen);
+            Do("row 1 毛巾", "type 兑现积分 40", "type 备注 夏季", "tap 保存");
+            Assert.Contains("row 1: 毛巾 兑现积分：40 夏季", Screen);
+            Assert.Equal(40m, (decimal)Row("JiFenDuiXian", "积分兑现ID", 1)["兑现积分"]);
+        }
+
+        [Fact]
+        public void Points_CustomerRequired_AdjustAndRedeem()
+        {
+            张三()["积分"] = 100m;
+            T("JiFenDuiXian").Add(new JObject { ["积分兑现ID"] = 1, ["兑现商品"] = "毛巾", ["兑现积分"] = 30m, ["备注"] = "" });
+            Open("积分兑换管理");
+            Do("tap 积分兑现");
+            Assert.Contains("toast \"请选择顾客!\"", Screen);
+
+            Do("tap 选择顾客", "tap 搜索", "row 2 张三");
+            Assert.Contains("label \"积分：100\"", Screen);
+            Do("tap 积分调整", "type 新积分 120", "type 备注 奖励", "tap 确定");
+            Assert.Contains("label \"积分：120\"", Screen);
+            Assert.Contains("row 1: " + DateTime.Today.ToString("yyyy-MM-dd") + " +20 积分调整 奖励", Screen);
+
+            Do("tap 积分兑现", "pick #Picker_SelectGoods 毛巾", "type #entry_兑现数量 2", "tap 确认");
+            Assert.Contains("label \"积分：60\"", Screen);
+            Assert.Contains("-60 积分兑现 毛巾×2", Screen);
+            Assert.Equal(60m, (decimal)Row("Customer", "顾客ID", 2)["积分"]);
+        }
+    }
+}
