@@ -21,7 +21,12 @@ namespace StockServer
                     throw new Refuse("该类型下还有顾客，不能删除");
                 return 删除行(c, "CustomerType", "顾客类型ID", id);
             },
-            ["query_Customer"] = c => 分页(顾客行(c, true).Where(r => c.Str("tiaoJian") != "显示有预收额" || (decimal)r["预收款"] > 0), c),
+            ["query_Customer"] = c => 分页(顾客行(c, true).Where(r => c.Str("tiaoJian") switch
+            {
+                "显示有预收额" => (decimal)r["预收款"] > 0,
+                "显示有应收额" => (decimal)r["应收额"] != 0,
+                _ => true,
+            }), c),
             ["query_Customer_GuanLi"] = c => 分页(顾客行(c, true).Where(r =>
                 (c.Str("customerType") == "" || (string)r["顾客类型"] == c.Str("customerType")) && (c.Str("area") == "" || (string)r["所属区域"] == c.Str("area"))), c),
             ["query_Customer_Choose"] = c => new JArray(顾客行(c, false, c.Str("pinYiMa")).Where(r => (int)r["已停用"] == 0)),
