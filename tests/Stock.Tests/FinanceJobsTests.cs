@@ -162,5 +162,32 @@ namespace Stock.Tests
             Assert.Contains("-60 积分兑现 毛巾×2", Screen);
             Assert.Equal(60m, (decimal)Row("Customer", "顾客ID", 2)["积分"]);
         }
+
+        [Fact]
+        public void Payables_PaySlips_SupplierDebtFalls_VoidPutsItBack()
+        {
+            Row("Finance_ZiChan", "资产分类ID", 1)["金额"] = 500m;
+            Row("Supplier", "供应商ID", 1)["应付额"] = 300m;
+            foreach (var (id, 金额) in new[] { (1, 200m), (2, 100m) })
+                T("PiaoIn").Add(new JObject
+                {
+                    ["入库票ID"] = id, ["供应商ID"] = 1, ["仓库ID"] = 1, ["入库方式"] = "采购入库", ["日期"] = DateTime.Today, ["票号"] = "CG00" + id,
+                    ["时间"] = DateTime.Now, ["品种数"] = 1, ["入库金额"] = 金额, ["付款方式"] = "(全额欠款)", ["付款额"] = 0m, ["欠款额"] = 金额, ["优惠额"] = 0m, ["票状态"] = "已入库",
+                });
+            Open("应付管理");
+            Assert.Contains("row 1: 默认供应商 应付额：300", Screen);
+            Do("row 1 默认供应商", "row 1 CG001", "tap 付款", "type 优惠额 10", "tap 付款");
+            Assert.Contains("toast \"总付款金额+总优惠金额 不能大于总应付金额\"", Screen);
+            Do("type 付款额 190", "tap 付款", "answer 确认");
+            Assert.Contains("row 1: 默认供应商 应付额：100", Screen);
+            var slip = Row("PiaoIn", "入库票ID", 1);
+            Assert.Equal((190m, 10m, 0m, 310m), ((decimal)slip["付款额"], (decimal)slip["优惠额"], (decimal)slip["欠款额"], 余额(1)));
+
+            Do("row 1 默认供应商", "tap 付款纪录");
+            Assert.Contains("金额：190 优惠：10", Screen);
+            Do("hold 1 1", "tap 作废", "answer 确定");
+            Assert.Contains("作废：是", Screen);
+            Assert.Equal((200m, 300m, 500m), ((decimal)slip["欠款额"], (decimal)Row("Supplier", "供应商ID", 1)["应付额"], 余额(1)));
+        }
     }
 }
