@@ -41,7 +41,8 @@ namespace StockServer
         static void 积分变化(Call c, JToken customer, decimal 变化, string 备注)
         {
             customer["积分"] = (decimal)customer["积分"] + 变化;
-            c.T("JiFenBianHua").Add(new JObject { ["顾客ID"] = customer["顾客ID"], ["日期"] = DateTime.Now, ["积分"] = 变化, ["备注"] = 备注.Trim(), ["操作员"] = c.Str("operator") });
+            var t = c.T("JiFenBianHua");
+            t.Add(new JObject { ["积分变化ID"] = 新ID(t, "积分变化ID"), ["顾客ID"] = customer["顾客ID"], ["日期"] = DateTime.Now, ["积分"] = 变化, ["备注"] = 备注.Trim(), ["操作员"] = c.Str("operator") });
         }
     }
 }
