@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using System.Reflection;
 using Newtonsoft.Json.Linq;
 using StockServer;
 using Xunit;
@@ -14,7 +13,7 @@ namespace Stock.Tests
         readonly StockServerHost server;
         readonly JObject data;
 
-        public SalesJobsTests() : this(清订阅(StockServerHost.Start())) { }
+        public SalesJobsTests() : this(StockServerHost.Start()) { }
         SalesJobsTests(StockServerHost server) : base(server.BaseUrl)
         {
             this.server = server;
@@ -31,15 +30,6 @@ namespace Stock.Tests
         {
             Dispose();
             server.Dispose();
-            清订阅(server);
-        }
-
-        /// <summary>MessagingCenter is one for the whole process, and view models of an earlier run stay subscribed to it (a
-        /// goods picker closed by 选好了 never unsubscribes): they must not take this run's messages, nor this run's the next one's.</summary>
-        static StockServerHost 清订阅(StockServerHost server)
-        {
-            typeof(Xamarin.Forms.MessagingCenter).GetMethod("ClearSubscribers", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, null);
-            return server;
         }
 
         /// <summary>Goods sold at 3, with 10 in stock in the warehouse at the given cost.</summary>
@@ -150,11 +140,7 @@ namespace Stock.Tests
             选张三();
             加商品("可乐");
             Assert.Contains("label \"订单金额:3\"", Screen);
-            // The approval waits for its confirmation behind a loading dialog, which would hold the screen for the whole wait.
-            Phone.MaxWait = TimeSpan.FromSeconds(5);
-            Do("tap 审核");
-            Phone.MaxWait = TimeSpan.FromSeconds(30);
-            Do("answer 确定", "tap 审核单");
+            Do("tap 审核", "answer 确定", "tap 审核单");
             Assert.Contains("row 1: 张三 票号:DD", Screen);
             var line = data["ZhangOutOrder"].Single();
             Assert.Equal(("已审核", 0m, 1m), ((string)data["PiaoOutOrder"][0]["状态"], (decimal)line["已销售"], (decimal)line["未出库"]));

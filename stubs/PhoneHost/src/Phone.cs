@@ -76,6 +76,8 @@ namespace PhoneHost
                 Ticker.SetDefault(services.CreateTicker());
                 DependencyService.Register<ISystemResourcesProvider, SystemResources>();
                 DependencyService.Register<IDeserializer, PropertiesStore>();
+                // A new app process: no page of an app run before it still listens to its messages.
+                typeof(MessagingCenter).GetMethod("ClearSubscribers", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, null);
                 MessagingCenter.Subscribe<Page, AlertArguments>(this, Page.AlertSignalName, (p, a) => Hold(a));
                 MessagingCenter.Subscribe<Page, ActionSheetArguments>(this, Page.ActionSheetSignalName, (p, a) => Hold(a));
                 MessagingCenter.Subscribe<Page, PromptArguments>(this, Page.PromptSignalName, (p, a) => Hold(a));
@@ -153,6 +155,9 @@ namespace PhoneHost
 
         void Hold(object dialog) { lock (dialogs) dialogs.Add(dialog); }
 
+        /// <summary>An alert, confirm, prompt or sheet waits for the user: a loading shown under it holds nothing back.</summary>
+        bool AwaitsAnswer() { lock (dialogs) return dialogs.Count > 0; }
+
         public void Dispose()
         {
             MessagingCenter.Unsubscribe<Page, AlertArguments>(this, Page.AlertSignalName);
@@ -190,7 +195,7 @@ namespace PhoneHost
             {
                 PollToast();
                 bool busy = Loop.Busy || Loop.Executed != seen || services.Ticker?.Running == true || services.TimerDueWithin(Quiet + Quiet)
-                    || ThreadPool.PendingWorkItemCount > 0 || UserDialogs.OpenLoadings.Count > 0;
+                    || ThreadPool.PendingWorkItemCount > 0 || UserDialogs.OpenLoadings.Count > 0 && !AwaitsAnswer();
                 if (Loop.Executed != seen) { seen = Loop.Executed; settled = false; }
                 if (!busy && !settled)
                 {
