@@ -32,9 +32,9 @@ namespace Stock
                 Toast("总收款金额+总优惠金额 不能大于总应收金额");
                 return;
             }
-            // When paying from the customer's prepaid balance, the collected amount, excluding the
+            // When paying from the customer's prepayment (预收款), the collected amount, excluding the
             // discount, must be covered by that balance.
-            if (Biz_所有业务.finance_资金管理.is顾客预收款(付款方式_Now) && initParameter.customer.储值金额 < 收款金额)
+            if (Biz_所有业务.finance_资金管理.is顾客预收款(付款方式_Now) && initParameter.customer.预收款 < 收款金额)
             {
                 Toast("顾客预收款金额不足");
                 return;

@@ -164,6 +164,34 @@ namespace Stock.Tests
         }
 
         [Fact]
+        public void Receivables_CollectSlips_CustomerDebtFalls_Records()
+        {
+            var 顾客 = 张三();
+            (顾客["应收额"], 顾客["预收款"]) = (300m, 100m);
+            foreach (var (id, 金额) in new[] { (1, 200m), (2, 100m) })
+                T("PiaoOut").Add(new JObject
+                {
+                    ["销售票ID"] = id, ["票号"] = "XS00" + id, ["日期"] = DateTime.Today, ["时间"] = DateTime.Now, ["顾客ID"] = 2, ["仓库ID"] = 1,
+                    ["销售方式"] = "销售出库", ["票状态"] = "已收款", ["品种数"] = 1, ["销售金额"] = 金额, ["成本"] = 0m, ["利润"] = 金额,
+                    ["收款额"] = 0m, ["收银"] = 0m, ["优惠额"] = 0m, ["欠款额"] = 金额, ["审核欠款额"] = 金额, ["付款方式"] = "(欠款)",
+                    ["收款员"] = "管理员", ["操作员"] = "管理员", ["本次积分"] = 0m,
+                });
+            Open("应收管理");
+            Assert.Contains("row 1: 张三 应收额：300", Screen);
+            Do("row 1 张三", "row 1 XS001", "tap 收款", "type 优惠额 10", "tap 收款");
+            Assert.Contains("toast \"总收款金额+总优惠金额 不能大于总应收金额\"", Screen);
+            Do("type 收款额 190", "type 收款人 李四", "tap 收款", "answer 确认");
+            Assert.Contains("row 1: 张三 应收额：100", Screen);
+            var slip = Row("PiaoOut", "销售票ID", 1);
+            Assert.Equal((190m, 10m, 0m, 190m), ((decimal)slip["收款额"], (decimal)slip["优惠额"], (decimal)slip["欠款额"], 余额(1)));
+
+            Do("row 1 张三", "tap 收款纪录");
+            Assert.Contains("应收款 金额：190 优惠：10 现金 XS001 收款人：李四", Screen);
+            Do("back", "row 1 XS002", "tap 收款", "pick #Picker_付款方式 (顾客预收款)", "tap 收款", "answer 确认");
+            Assert.Equal((0m, 0m, 0m, 190m), ((decimal)顾客["应收额"], (decimal)顾客["预收款"], (decimal)Row("PiaoOut", "销售票ID", 2)["欠款额"], 余额(1)));
+        }
+
+        [Fact]
         public void Payables_PaySlips_SupplierDebtFalls_VoidPutsItBack()
         {
             Row("Finance_ZiChan", "资产分类ID", 1)["金额"] = 500m;
