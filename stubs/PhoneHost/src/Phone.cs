@@ -408,7 +408,7 @@ namespace PhoneHost
                     {
                         int space = arg.IndexOf(' ');
                         string target = space < 0 ? arg : arg.Substring(0, space), text = space < 0 ? "" : arg.Substring(space + 1);
-                        if (!(Find(all, target, e => e is InputView || e is SearchBar, e => (e as Entry)?.Placeholder == target || (e as Editor)?.Placeholder == target || (e as SearchBar)?.Placeholder == target) is VisualElement input))
+                        if (!((Find(all, target, e => e is InputView || e is SearchBar, e => (e as Entry)?.Placeholder == target || (e as Editor)?.Placeholder == target || (e as SearchBar)?.Placeholder == target) ?? EntryAfter(all, target)) is VisualElement input))
                             return "no entry " + Q(target);
                         if (!input.IsEnabled || (input as InputView)?.IsReadOnly == true) return "the entry does not take text";
                         Focus(input);
@@ -524,6 +524,13 @@ namespace PhoneHost
             }
             var matches = items.Select(i => i.E).Where(e => fits(e) && byText(e)).ToList();
             return matches.FirstOrDefault(Tappable) ?? matches.FirstOrDefault();
+        }
+
+        /// <summary>The first entry after the label that captions it (the label's text, less a trailing colon).</summary>
+        static Element EntryAfter(List<Item> items, string caption)
+        {
+            int i = items.FindIndex(x => x.E is Label l && TextOf(l)?.TrimEnd(':', '：') == caption);
+            return i < 0 ? null : items.Skip(i + 1).Select(x => x.E).FirstOrDefault(e => e is InputView || e is SearchBar);
         }
 
         static bool IsInside(Element e, Element outer)
