@@ -102,10 +102,7 @@ namespace StockServer
                     ["piao"] = piao,
                     ["zhang"] = new JArray(报损报溢明细(c, c.Int("piaoInID")).Select(z =>
                     {
-                        var r = (JObject)z.DeepClone();
-                        var goods = c.T("Goods").FirstOrDefault(g => (int)g["商品ID"] == (int)z["商品ID"]) ?? new JObject();
-                        foreach (var f in new[] { "品名", "规格", "单位", "拼音码", "条码", "品牌", "商家编码", "商品备注" })
-                            r[f] = goods[f];
+                        var r = 加商品(c, z);
                         r["仓库名称"] = piao["仓库名称"];
                         return r;
                     })),
@@ -124,7 +121,7 @@ namespace StockServer
         static JObject 带仓库名(Call c, JToken piao)
         {
             var r = (JObject)piao.DeepClone();
-            r["仓库名称"] = c.T("Lib").FirstOrDefault(l => (int)l["仓库ID"] == (int)piao["仓库ID"])?["仓库名称"] ?? "";
+            r["仓库名称"] = 仓库名(c, (int)piao["仓库ID"]);
             return r;
         }
     }

@@ -103,7 +103,7 @@ namespace StockServer
             var s = c.T("Supplier").FirstOrDefault(x => (int)x["供应商ID"] == (int)p["供应商ID"]);
             r["名称"] = r["供应商"] = s?["名称"] ?? "";
             r["地址"] = s?["地址"] ?? "";
-            r["仓库名称"] = c.T("Lib").FirstOrDefault(l => (int)l["仓库ID"] == (int)p["仓库ID"])?["仓库名称"] ?? "";
+            r["仓库名称"] = 仓库名(c, (int)p["仓库ID"]);
             return r;
         }
 
@@ -112,11 +112,10 @@ namespace StockServer
         /// <summary>A line with its goods' fields and its slip's warehouse name.</summary>
         static JObject 帐详情(Call c, JToken z, JToken piao)
         {
-            var r = (JObject)z.DeepClone();
-            var goods = c.T("Goods").FirstOrDefault(g => (int)g["商品ID"] == (int)z["商品ID"]);
+            var r = 加商品(c, z);
             foreach (string f in 商品字段)
-                r[f] = goods?[f] ?? "";
-            r["仓库名称"] = c.T("Lib").FirstOrDefault(l => (int)l["仓库ID"] == (int)piao["仓库ID"])?["仓库名称"] ?? "";
+                r[f] ??= "";
+            r["仓库名称"] = 仓库名(c, (int)piao["仓库ID"]);
             return r;
         }
 

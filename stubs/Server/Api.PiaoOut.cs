@@ -109,10 +109,6 @@ namespace StockServer
 
         static string 顾客名(Call c, JToken p) => (string)c.T("Customer").FirstOrDefault(r => (int)r["顾客ID"] == ((int?)p["顾客ID"] ?? 0))?["顾客名称"] ?? "";
 
-        static string 仓库名(Call c, int id) => (string)c.T("Lib").FirstOrDefault(l => (int)l["仓库ID"] == id)?["仓库名称"] ?? "";
-
-        static JToken 商品(Call c, int id) => c.T("Goods").FirstOrDefault(g => (int)g["商品ID"] == id);
-
         /// <summary>A slip as the lists show it (PiaoOutQuery): with its customer's, warehouse's and profit columns.</summary>
         static JObject 销售票行(Call c, JToken p)
         {
@@ -125,15 +121,6 @@ namespace StockServer
             r["仓库"] = 仓库名(c, (int?)p["仓库ID"] ?? 0);
             r["销售额"] = p["销售金额"];
             r["优惠后利润"] = ((decimal?)p["利润"] ?? 0) - ((decimal?)p["优惠额"] ?? 0);
-            return r;
-        }
-
-        /// <summary>A line with its goods' columns (the goods' own fields never replace the line's).</summary>
-        static JObject 加商品(Call c, JToken z)
-        {
-            var r = (JObject)z.DeepClone();
-            foreach (var f in ((JObject)商品(c, (int)z["商品ID"]))?.Properties() ?? Enumerable.Empty<JProperty>())
-                r[f.Name] ??= f.Value;
             return r;
         }
 

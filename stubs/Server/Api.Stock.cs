@@ -41,8 +41,7 @@ namespace StockServer
             decimal old = (decimal)row["数量"], now = old + 数量;
             if (now < 0 && now < old && !((bool?)c.B.Data["Global_Set"]["is允许销售产生负库存"] ?? false))
             {
-                string name = (string)c.T("Goods").FirstOrDefault(g => (int)g["商品ID"] == 商品ID)?["品名"];
-                throw new Refuse($"{name}库存不足");
+                throw new Refuse($"{商品(c, 商品ID)?["品名"]}库存不足");
             }
             if (数量 > 0 && old >= 0 && now > 0)
                 row["进价"] = Math.Round((old * (decimal)row["进价"] + 数量 * 进价) / now, 4);
@@ -57,11 +56,8 @@ namespace StockServer
         /// <summary>A stock row with its goods' fields, its warehouse's and supplier's names and its values.</summary>
         static JObject 库存详情(Call c, JToken s)
         {
-            var r = (JObject)s.DeepClone();
-            var goods = c.T("Goods").FirstOrDefault(g => (int)g["商品ID"] == (int)s["商品ID"]);
-            foreach (var p in ((JObject)goods)?.Properties() ?? Enumerable.Empty<JProperty>())
-                r[p.Name] ??= p.Value;
-            r["仓库名称"] = c.T("Lib").FirstOrDefault(l => (int)l["仓库ID"] == (int)s["仓库ID"])?["仓库名称"];
+            var r = 加商品(c, s);
+            r["仓库名称"] = 仓库名(c, (int)s["仓库ID"]);
             r["供应商名称"] = c.T("Supplier").FirstOrDefault(l => (int)l["供应商ID"] == (int)s["供应商ID"])?["名称"] ?? "";
             r["金额"] = (decimal)s["进价"] * (decimal)s["数量"];
             r["零售金额"] = ((decimal?)r["零售价"] ?? 0) * (decimal)s["数量"];

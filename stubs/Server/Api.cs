@@ -72,6 +72,19 @@ namespace StockServer
             return id;
         }
 
+        static JToken 商品(Call c, int id) => c.T("Goods").FirstOrDefault(g => (int)g["商品ID"] == id);
+
+        static string 仓库名(Call c, int id) => (string)c.T("Lib").FirstOrDefault(l => (int)l["仓库ID"] == id)?["仓库名称"] ?? "";
+
+        /// <summary>A row with its goods' columns (the goods' own fields never replace the row's).</summary>
+        static JObject 加商品(Call c, JToken z)
+        {
+            var r = (JObject)z.DeepClone();
+            foreach (var f in ((JObject)商品(c, (int)z["商品ID"]))?.Properties() ?? Enumerable.Empty<JProperty>())
+                r[f.Name] ??= f.Value;
+            return r;
+        }
+
         // ---- sign-in / registration
         static object 获取验证码(Call c)
         {
