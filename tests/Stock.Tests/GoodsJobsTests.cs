@@ -41,6 +41,8 @@ namespace Stock.Tests
             Assert.Contains("page ModalPage/GoodsManagerView", Screen);
             Assert.Contains("row 20: 饼干20 品牌：康师傅", Screen);
             Assert.DoesNotContain("row 21:", Screen);
+            商品(21, "饼干21", 品牌: "康师傅");
+            Assert.Contains("row 21: 饼干21", Do("scroll #Goods_listView"));
 
             Do("tap jiahao.png", "tap 保存");
             Assert.Contains("toast \"品名为空\"", Screen);

@@ -448,12 +448,20 @@ namespace PhoneHost
                     }
                 case "row":
                 case "hold":
+                case "scroll":
                     {
                         var (target, which) = Split(arg);
                         var lists = page.Concat(dialog).Select(i => i.E).OfType<ListView>().ToList();
                         var list = target.StartsWith("#") ? Find(all, target, e => e is ListView, e => false) as ListView
                             : int.TryParse(target, out int n) && n >= 1 && n <= lists.Count ? lists[n - 1] : null;
                         if (list == null) return "no list " + Q(target);
+                        if (verb == "scroll")
+                        {
+                            // A swipe to the list's end: its last row comes into sight.
+                            if (list.TemplatedItems.Count == 0) return "the list is empty";
+                            list.SendCellAppearing(list.TemplatedItems[list.TemplatedItems.Count - 1]);
+                            return null;
+                        }
                         var rows = all.Where(i => i.List == list && i.E is Cell).ToList();
                         var row = int.TryParse(which, out int r) ? rows.FirstOrDefault(i => i.Row == r - 1) : rows.FirstOrDefault(i => i.Line.Contains(which));
                         if (row == null) return "no row " + Q(which);
