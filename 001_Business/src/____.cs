@@ -12,7 +12,7 @@ namespace Business
 
 	#region 商品
 	/// <summary>
-	/// Has the same member names and order as Operator_停用, so their values line up by position.
+	/// Its first three members have the same names and order as Operator_停用, so their values line up by position.
 	/// </summary>
 	public enum Lib_State { 全部, 已停用, 未停用, 仓库中, 出店中, 报废, 所有, 正常 };
 
@@ -67,7 +67,7 @@ namespace Business
     #endregion
 
     #region 出库单
-    public enum PiaoOut_ZhuangTai { 全部,草稿, 已收款, 已审核, 已入库, 未入库, 销售单 };
+    public enum PiaoOut_ZhuangTai { 全部,草稿, 已收款, 已审核, 销售单 };
 
 	public enum PiaoOutOrderState { 已审核, 已完成, 草稿,全部};
 

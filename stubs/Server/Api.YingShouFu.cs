@@ -16,14 +16,7 @@ namespace StockServer
             ["supplier_YingFu_Shenhe"] = c => 收付款(c, false, c.A["fuKuanCanShu"], "应付款", 0),
             // The opening debt (期初欠款额) is paid off like a slip.
             ["supplier_QiChu_Shenhe"] = c => 收付款(c, false, c.A["fuKuanCanShu"], "期初应付", c.Int("supplierID")),
-            // The supplier-prepayment page sends here too, with a supplier's ID: it holds that supplier busy (set_Supplier)
-            // while it pays, and the customer page holds the customer.
-            ["customer_YuShou_ShenHe"] = c =>
-            {
-                int id = c.Int("customerID"), bjh = c.B.Get本机号(c.Hw);
-                bool 顾客 = !(c.B.Locks.GetValueOrDefault(("供应商", id)) == bjh && c.B.Locks.GetValueOrDefault(("顾客", id)) != bjh);
-                return 收付款(c, 顾客, c.A["shouKuanCanShu"], 顾客 ? "预收款" : "预付款", id);
-            },
+            ["customer_YuShou_ShenHe"] = c => 收付款(c, true, c.A["shouKuanCanShu"], "预收款", c.Int("customerID")),
             ["customer_YingShou_Query"] = c => 收付款记录(c, "Customer_YingShou_Query", c.Int("customerID")),
             ["supplier_Yingfu_Query"] = c => 收付款记录(c, "Supplier_Yingfu_Query", c.Int("supplierID")),
             // Voiding puts back what the payment moved: the slips' and supplier's debts, the prepayment and the accounts.

@@ -121,17 +121,6 @@ namespace Stock.Tests
         }
 
         [Fact]
-        public void SupplierPrepaymentPages_PayFromAccount_SupplierPrepaymentRises()
-        {
-            Do("tap 免费试用");
-            Phone.Loop.Post(() => Frame.Service_导航.ShowWindows(typeof(YuFu_SupplierManagerViewModel), null, false, "预付管理"));
-            Do("show", "row 1 默认供应商", "type #Entry_收款金额 40", "tap 收款", "answer 确定");
-            Assert.Contains("row 1: 默认供应商 应付额：0 预付款：40", Screen);
-            Assert.Equal((40m, -40m), ((decimal)Row("Supplier", "供应商ID", 1)["预付款"], 余额(1)));
-            Assert.Equal(0m, (decimal)Row("Customer", "顾客ID", 1)["预收款"]);
-        }
-
-        [Fact]
         public void RedemptionSettings_AddAndEdit()
         {
             Open("积分兑换设置");

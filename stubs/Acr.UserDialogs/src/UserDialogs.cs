@@ -19,11 +19,9 @@ namespace Acr.UserDialogs
         {
             Text = text;
             Action = action;
-            ItemIcon = icon;
         }
         public string Text { get; set; }
         public Action Action { get; set; }
-        public string ItemIcon { get; set; }
     }
 
     public interface IUserDialogs
@@ -37,7 +35,7 @@ namespace Acr.UserDialogs
 
     public static class UserDialogs
     {
-        public static IUserDialogs Instance { get; set; } = new FormsUserDialogs();
+        public static IUserDialogs Instance { get; } = new FormsUserDialogs();
 
         static readonly List<string> loadings = new List<string>();
         static string toast;

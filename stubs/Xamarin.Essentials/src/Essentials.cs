@@ -5,7 +5,7 @@ using Xamarin.Forms;
 
 namespace Xamarin.Essentials
 {
-    public enum BrowserLaunchMode { SystemPreferred, External }
+    public enum BrowserLaunchMode { SystemPreferred }
 
     public static class MainThread
     {
