@@ -192,8 +192,11 @@ namespace Stock
             }
             this.labels = new List<string>();
 
+            // The month is held before the year is set, because the year picker's handler
+            // queries at once and reads both; the month picker is then told of it.
+            this._月份_Now = DateTime.Now.Month.ToString();
             this.年份_Now = DateTime.Now.Year.ToString();
-            this.月份_Now = DateTime.Now.Month.ToString();
+            this.月份_Now = _月份_Now;
             // The first load runs only after the year and month defaults are set, because the
             // query reads them.
             this.RefreshData_Command.Execute(null);

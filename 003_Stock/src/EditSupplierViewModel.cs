@@ -56,12 +56,13 @@ namespace Stock
                     }
                     // The screen edits the discount as a whole percentage, but it is stored as a
                     // fraction, so it is divided by 100 before saving. For example, 95 becomes
-                    // 0.95. This changes Supplier itself, so the on-screen value also changes to
-                    // the fraction.
+                    // 0.95. A refused save puts back what the user typed.
+                    decimal 采购折扣 = Supplier.采购折扣;
                     Supplier.采购折扣 = Supplier.采购折扣 / (decimal)100;//转换为实际百分比字符
                     BizResult<bool> result = Biz_所有业务.doc_供应商.save_供应商(Supplier);
                     if (!string.IsNullOrEmpty(result.ErrorMessage))
                     {
+                        Supplier.采购折扣 = 采购折扣;
                         Toast(result.ErrorMessage);
                         return;
                     }

@@ -199,6 +199,8 @@ namespace Stock
                 this.Toast(supplierAndType.ErrorMessage);
                 return;
             }
+            付款金额 = 收付款窗口传参.总应收付金额;
+            欠款或优惠金额 = 0;
             var old = Biz_所有业务.finance_资金管理.get_资产分类_By_资产分类ID(付款方式, supplierAndType.Result_Data.supplier.默认资产分类ID);
             if (old != null)
             {
@@ -208,8 +210,6 @@ namespace Stock
             {
                 this.Now付款方式 = 付款方式[0];
             }
-            付款金额 = 收付款窗口传参.总应收付金额;
-            欠款或优惠金额 = 0;
         }
 
         private async Task ChangeYouHui(object obj = null)

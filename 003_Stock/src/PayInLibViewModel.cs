@@ -213,6 +213,10 @@ namespace Stock
                 this.Toast(supplierAndType.ErrorMessage);
                 return;
             }
+            // Payment defaults to the full amount due, which leaves a remainder of zero; it is set
+            // before the method, so that a full-debt method chosen below zeros it.
+            付款金额 = 收付款窗口传参.总应收付金额;
+            欠款或优惠金额 = 0;
             // The supplier's default asset category is preselected when it is in the list.
             // Otherwise the first method is used, and with an empty list nothing is selected.
             var old = Biz_所有业务.finance_资金管理.get_资产分类_By_资产分类ID(付款方式, supplierAndType.Result_Data.supplier.默认资产分类ID);
@@ -224,9 +228,6 @@ namespace Stock
             {
                 this.Now付款方式 = 付款方式[0];
             }
-            // Payment defaults to the full amount due, which leaves a remainder of zero.
-            付款金额 = 收付款窗口传参.总应收付金额;
-            欠款或优惠金额 = 0;
         }
 
         /// <summary>

@@ -339,9 +339,8 @@ namespace Stock
                     ming.优惠额 = 优惠额;
                     // When there is change, the detail records only what was due after the
                     // discount, not the tendered amount. For example, due -100, discount 0,
-                    // collected -80 gives change 20, and the detail records -100 because the
-                    // overpaid branch is taken.
-                    if (收款金额 + 优惠额 > 收付款窗口传参.总应收付金额)
+                    // collected -120 gives change -20, and the detail records -100.
+                    if (is找零())
                     {
                         ming.金额 = 收付款窗口传参.总应收付金额 - 优惠额;
                     }
@@ -547,9 +546,9 @@ namespace Stock
         /// </summary>
         private void refresh_找零或欠款()
         {
-            // A strictly greater sum means change; an equal sum falls to the owed branch and
-            // yields zero. For example, due -100, discount 0 and collected -120 owe 20.
-            if (优惠额 + 收款金额 > 收付款窗口传参.总应收付金额)
+            // A sum greater in size than the amount due means change; an equal or smaller one
+            // falls to the owed branch. For example, due -100, discount 0 and collected -80 owe -20.
+            if (is找零())
             {
                 lb_找零或欠款额 = "找零：";
                 找零或欠款额 = 收款金额 + 优惠额 - 收付款窗口传参.总应收付金额;
@@ -571,9 +570,9 @@ namespace Stock
         /// </summary>
         private bool is找零()
         {
-            // This must use the same comparison as refresh_找零或欠款 so the label and the
-            // change-or-owed choice always agree.
-            if (优惠额 + 收款金额 > 收付款窗口传参.总应收付金额)
+            // The amounts of a return are negative, so they are compared by size; the label, the
+            // change-or-owed choice and the detail amount all take this one test.
+            if (System.Math.Abs(优惠额 + 收款金额) > System.Math.Abs(收付款窗口传参.总应收付金额))
             {
                 return true;
             }

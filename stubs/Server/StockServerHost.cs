@@ -47,7 +47,7 @@ namespace StockServer
 
         public void Dispose() => listener.Close();
 
-        /// <summary>A 帐套's stored tables, for tests that set what the app itself never saves (e.g. Global_Set.is连锁模式).</summary>
+        /// <summary>A 帐套's stored tables, for tests that lay out data before a job and read back what it stored.</summary>
         public JObject 帐套数据(string 卡号, string 帐套) => store.Cards[卡号].Books.First(b => b.Name == 帐套).Data;
 
         async Task Loop()

@@ -7,7 +7,7 @@ using Xunit;
 
 namespace Stock.Tests
 {
-    /// <summary>The trial, the operator login (chain mode: the warehouse choice), switching 帐套 and card on the operator login screen.</summary>
+    /// <summary>The trial, the operator login, switching 帐套 (a chain-mode one: the warehouse choice) and card on the operator login screen.</summary>
     public class LoginJobsTests : PhoneJob, IDisposable
     {
         static StockServerHost starting;
@@ -45,23 +45,19 @@ namespace Stock.Tests
         }
 
         [Fact]
-        public void OperatorLogin_WrongPasswordRefused_ChainModeChoosesWarehouse()
+        public void OperatorLogin_WrongPasswordRefused_RightOneLogsIn()
         {
-            试用帐套["Global_Set"]["is连锁模式"] = true;
             TrialStopsAtOperatorLogin();
             Assert.Contains("label \"卡号：888888\"", Screen);
             Assert.Contains("picker #Picker_操作员 \"管理员\" [管理员]", Screen);
 
             Do("type #Entry_密码 1234", "toggle #Switch_记住密码", "tap 登录");
-            Assert.Contains("page ModalPage/SelectLibView", Screen);
-            Assert.Contains("label \"连锁模式选择仓库\"", Screen);
-
-            Do("row 1 总仓库");
             Assert.Contains("page ShouYeView", Screen);
         }
 
+        /// <summary>试用帐套2 is in chain mode: the login asks for this phone's warehouse, and 系统设置 shows and changes it.</summary>
         [Fact]
-        public void SwitchZhangTao_LoginInChosenOne()
+        public void SwitchZhangTao_ChainModeChoosesWarehouse_SystemSettingsChangesIt()
         {
             TrialStopsAtOperatorLogin();
             Do("tap 切换帐套");
@@ -71,7 +67,18 @@ namespace Stock.Tests
             Assert.Contains("label \"帐套：试用帐套2\"", Screen);
 
             Do("tap 登录");
+            Assert.Contains("page ModalPage/SelectLibView", Screen);
+            Assert.Contains("label \"连锁模式选择仓库\"", Screen);
+
+            Do("row 1 分店");
             Assert.Contains("page ShouYeView", Screen);
+            Do("tab 设置", "tap 系统设置");
+            Assert.Contains("picker #Picker_本机使用仓库 \"分店\" [总仓库|分店]", Screen);
+            Assert.Contains("switch #Switch_连锁模式 on", Do("tap 高级设置"));
+
+            Do("tap 基本设置", "pick #Picker_本机使用仓库 总仓库", "tap 保存", "tap 系统设置");
+            Assert.Contains("toast \"保存成功!\"", Screen);
+            Assert.Contains("picker #Picker_本机使用仓库 \"总仓库\"", Screen);
         }
 
         [Fact]

@@ -57,7 +57,7 @@ namespace Stock.Tests
         }
 
         [Fact]
-        public void Suppliers_NameRequired_CategoryAndPaymentMethod_SavedAndDeleted()
+        public void Suppliers_NameRequired_DuplicateNameKeepsDiscount_CategoryAndPaymentMethod_SavedAndDeleted()
         {
             Open("供应商资料");
             Do("tap jiahao.png", "tap 保存");
@@ -65,7 +65,10 @@ namespace Stock.Tests
             Assert.Contains("picker #Picker_默认付款方式 \"\" [现金|(供应商预付款)|(全额欠款)]", Screen);
 
             Do("tap 编辑", "tap 新建", "type #Entry_名称 食品", "tap 保存", "back");
-            Do("type 名称 华联超市", "type 采购折扣 95", "pick #Picker_默认付款方式 (全额欠款)", "pick #Picker_供应商分类 食品", "tap 保存");
+            Do("type 名称 默认供应商", "type 采购折扣 95", "pick #Picker_默认付款方式 (全额欠款)", "pick #Picker_供应商分类 食品", "tap 保存");
+            Assert.Contains("toast \"供应商名称已存在\"", Screen);
+            Assert.Contains("entry \"95\" (采购折扣)", Screen);
+            Do("type 名称 华联超市", "tap 生成", "tap 保存");
             Assert.Contains("row 2: 华联超市", Screen);
 
             Do("row 1 华联超市");

@@ -94,8 +94,9 @@ namespace Stock.Tests
         }
 
         [Fact]
-        public void PurchaseReturn_FromTheChosenStockRow_NegativeQuantity_OwedLessToSupplier_StockFalls()
+        public void PurchaseReturn_FromTheChosenStockRow_NegativeQuantity_SupplierDefaultFullDebt_OwedLessToSupplier_StockFalls()
         {
+            供应商["默认资产分类ID"] = -1;
             ((JArray)data["NowLib"]).Add(new JObject { ["库存ID"] = 1, ["商品ID"] = 1, ["仓库ID"] = 1, ["供应商ID"] = 0, ["批号"] = "B1", ["进价"] = 2m, ["数量"] = 10m });
             ((JArray)data["NowLib"]).Add(new JObject { ["库存ID"] = 2, ["商品ID"] = 1, ["仓库ID"] = 1, ["供应商ID"] = 0, ["批号"] = "B2", ["进价"] = 3m, ["数量"] = 5m });
             Do("tap 免费试用", "tab 开单", "tap 采购退货");
@@ -108,7 +109,9 @@ namespace Stock.Tests
             Do("type #Entry_数量 3", "tap 保存", "tap 选好了");
             Assert.Contains("row 1: 可乐 -3 × 2 = -6", Screen);
 
-            Do("tap 审核收款", "pick #Picker_付款方式 (全额欠款)", "tap 审核", "answer 确认");
+            Do("tap 审核收款");
+            Assert.Contains("picker #Picker_付款方式 \"(全额欠款)\"", Screen);
+            Do("tap 审核", "answer 确认");
             Assert.Contains("toast \"审核采购票成功\"", Screen);
             Assert.Equal(7m, (decimal)data["NowLib"][0]["数量"]);
             Assert.Equal(5m, (decimal)data["NowLib"][1]["数量"]);
@@ -157,7 +160,7 @@ namespace Stock.Tests
         }
 
         [Fact]
-        public void PurchaseChecks_NoSupplier_NegativePrice_PaymentAboveOwed_EmptyDraftAndMenuDeleteRemoveIt()
+        public void PurchaseChecks_NoSupplier_NegativePrice_PaymentAboveOwed_EmptyDraftRemoved_SupplierDefaultFullDebt_MenuDelete()
         {
             供应商["默认供应商"] = 0;
             Do("tap 免费试用", "tab 开单", "tap 采购入库", "tap 新增", "tap 添加商品");
@@ -176,8 +179,15 @@ namespace Stock.Tests
             Assert.Empty(data["ZhangIn"]);
 
             供应商["默认供应商"] = 1;
+            供应商["默认资产分类ID"] = -1;
+            Do("tap 新增", "tap 添加商品", "tap 搜索", "tap 可乐", "type #Entry_进价 2", "tap 保存", "tap 选好了", "tap 审核收款");
+            Assert.Contains("picker #Picker_付款方式 \"(全额欠款)\"", Screen);
+            Do("tap 审核", "answer 确认");
+            Assert.Contains("toast \"审核采购票成功\"", Screen);
+            Assert.Equal((2m, 0m), ((decimal)供应商["应付额"], (decimal)data["Finance_ZiChan"][0]["金额"]));
+
             Do("tap 新增", "tap 添加商品", "tap 搜索", "tap 可乐", "tap 保存", "tap 选好了", "back", "row 1 默认供应商", "tap liebiao.png", "tap 删除草稿票", "answer 确认");
-            Assert.Empty(data["PiaoIn"]);
+            Assert.Equal("已入库", (string)data["PiaoIn"].Single()["票状态"]);
             Assert.DoesNotContain("row 1:", Screen);
         }
     }

@@ -112,7 +112,7 @@ namespace Stock.Tests
         }
 
         [Fact]
-        public void SalesReturn_RefundNotPositive_GoodsBackIntoStock_ApprovedReturnReopensAndReverses()
+        public void SalesReturn_RefundNotPositive_PartRefundLeavesDebt_GoodsBackIntoStock_ApprovedReturnReopensAndReverses()
         {
             新单("销售退货");
             选张三();
@@ -121,15 +121,17 @@ namespace Stock.Tests
             Assert.Contains("row 1: 可乐 数量:-2 售价:3 金额:-6", Screen);
             Do("tap 审核收款", "type #entry_收款金额 5", "tap 确认收款");
             Assert.Contains("toast \"收款金额不允许为正数\"", Screen);
-            Do("type #entry_收款金额 -6", "tap 确认收款", "answer 确认");
+            Do("type #entry_收款金额 -4");
+            Assert.Contains("label \"欠款：\"\nlabel \"-2\"", Screen);
+            Do("tap 确认收款", "answer 确认");
             Assert.Contains("toast \"审核销售票成功\"", Screen);
-            Assert.Equal((12m, -6m, -6m), (库存, 现金, (decimal)张三["积分"]));
+            Assert.Equal((12m, -4m, -2m, -6m), (库存, 现金, (decimal)张三["应收额"], (decimal)张三["积分"]));
 
             Do("tap 审核单", "row #listViewOld 1");
             Assert.Contains("page ModalPage/EditPiaoOutTuiHuoView", Screen);
             Assert.DoesNotContain("button \"审核收款\"", Screen);
             Do("tap liebiao.png", "tap 反审核", "answer 确定");
-            Assert.Equal((10m, 0m, 0m), (库存, 现金, (decimal)张三["积分"]));
+            Assert.Equal((10m, 0m, 0m, 0m), (库存, 现金, (decimal)张三["应收额"], (decimal)张三["积分"]));
             Assert.Contains("row 1: 张三 票号:XT", Do("tap 草稿单"));
         }
 

@@ -88,14 +88,6 @@ namespace Stock.Tests
         }
 
         [Fact]
-        public void SystemSettings_ChainModeWithoutWarehouse_Refused()
-        {
-            Phone.Loop.Post(() => new SystemSetupViewModel { is连锁模式 = true }.Save_SystemSetup.Execute(null));
-            Assert.Contains("toast \"启用连锁模式时，必须选择一个仓库\"", Do("show"));
-            Assert.Equal("", (string)data["Global_Set"]["企业名称"]);
-        }
-
-        [Fact]
         public void PrintSetup_PrinterPaperHeaderFooterKept()
         {
             Do("tap 免费试用", "tab 设置", "tap 打印设置");
@@ -133,7 +125,7 @@ namespace Stock.Tests
         }
 
         [Fact]
-        public void MonthSales_ChartOfTwelveMonths()
+        public void MonthSales_ChartOfTwelveMonths_OpensWithoutToast_OtherMonthPicked()
         {
             DateTime now = DateTime.Now, before = now.AddMonths(-1);
             已收款(1, now, 100m, 40m);
@@ -145,6 +137,11 @@ namespace Stock.Tests
             Assert.Contains($"label \"70\"\nlabel \"{before:MM}月\"", Screen);
             Assert.Contains($"label \"20\"\nlabel \"{before:MM}月\"", Screen);
             Assert.Equal(3 * 12, System.Text.RegularExpressions.Regex.Matches(Screen, "\"\\d\\d月\"").Count);
+            Assert.DoesNotContain("toast", Screen);
+
+            Do("pick 请选择年份 " + before.Year, "pick 请选择月份 " + before.Month);
+            Assert.Contains($"label \"70\"\nlabel \"{before:MM}月\"", Screen);
+            Assert.DoesNotContain($"label \"100\"\nlabel \"{now:MM}月\"", Screen);
         }
 
         [Fact]

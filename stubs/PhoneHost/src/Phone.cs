@@ -22,11 +22,11 @@ namespace PhoneHost
         public static Phone Current { get; private set; }
 
         /// <summary>A screen is shown once nothing has run for this long.</summary>
-        public TimeSpan Quiet { get; set; } = TimeSpan.FromMilliseconds(100);
+        static readonly TimeSpan Quiet = TimeSpan.FromMilliseconds(100);
         /// <summary>The longest wait for the app to settle after a command.</summary>
-        public TimeSpan MaxWait { get; set; } = TimeSpan.FromSeconds(30);
+        static readonly TimeSpan MaxWait = TimeSpan.FromSeconds(30);
         /// <summary>How long after a command busy worker threads and new timers can hold the screen back.</summary>
-        public TimeSpan SoftWait { get; set; } = TimeSpan.FromSeconds(4);
+        static readonly TimeSpan SoftWait = TimeSpan.FromSeconds(4);
         /// <summary>A finger's pace: a command acts no sooner than this after the last new page was shown
         /// (a person reads a new page first, and the app drops a second window opened within a second).</summary>
         public TimeSpan Pace { get; set; } = TimeSpan.FromSeconds(1.1);
@@ -92,8 +92,6 @@ namespace PhoneHost
             }, MaxWait);
             return Finish(null);
         }
-
-        public string Screen() => Do("show");
 
         /// <summary>Runs one command and returns what it printed followed by the screen.</summary>
         public string Do(string command)
@@ -408,7 +406,7 @@ namespace PhoneHost
                     {
                         int space = arg.IndexOf(' ');
                         string target = space < 0 ? arg : arg.Substring(0, space), text = space < 0 ? "" : arg.Substring(space + 1);
-                        if (!((Find(all, target, e => e is InputView || e is SearchBar, e => (e as Entry)?.Placeholder == target || (e as Editor)?.Placeholder == target || (e as SearchBar)?.Placeholder == target) ?? EntryAfter(all, target)) is VisualElement input))
+                        if (!((Find(all, target, e => e is InputView || e is SearchBar, e => (e as Entry)?.Placeholder == target || (e as Editor)?.Placeholder == target || (e as SearchBar)?.Placeholder == target) ?? ControlAfter(all, target, e => e is InputView || e is SearchBar)) is VisualElement input))
                             return "no entry " + Q(target);
                         if (!input.IsEnabled || (input as InputView)?.IsReadOnly == true) return "the entry does not take text";
                         Focus(input);
@@ -424,7 +422,8 @@ namespace PhoneHost
                 case "pick":
                     {
                         var (target, item) = Split(arg);
-                        if (!(Find(all, target, e => e is Picker, e => false) is Picker picker)) return "no picker " + Q(target);
+                        if (!((Find(all, target, e => e is Picker, e => ((Picker)e).Title == target) ?? ControlAfter(all, target, e => e is Picker)) is Picker picker)) return "no picker " + Q(target);
+                        if (!picker.IsEnabled) return "disabled";
                         int index = picker.Items.IndexOf(item);
                         if (index < 0) return "no item " + Q(item);
                         picker.SelectedIndex = index;
@@ -433,15 +432,13 @@ namespace PhoneHost
                 case "toggle":
                     {
                         var found = Find(all, arg, e => e is Switch || e is CheckBox, e => false) ?? Find(all, arg, e => true, e => false);
-                        if (found is Switch s) s.IsToggled = !s.IsToggled;
-                        else if (found is CheckBox c) c.IsChecked = !c.IsChecked;
-                        else return found == null ? "no switch " + Q(arg) : Tap(found);
-                        return null;
+                        return found == null ? "no switch " + Q(arg) : Tap(found);
                     }
                 case "date":
                     {
                         var (target, text) = Split(arg);
-                        if (!(Find(all, target, e => e is DatePicker, e => false) is DatePicker picker)) return "no date " + Q(target);
+                        if (!((Find(all, target, e => e is DatePicker, e => false) ?? ControlAfter(all, target, e => e is DatePicker)) is DatePicker picker)) return "no date " + Q(target);
+                        if (!picker.IsEnabled) return "disabled";
                         if (!DateTime.TryParseExact(text, "yyyy-MM-dd", null, System.Globalization.DateTimeStyles.None, out DateTime date)) return "not a date " + Q(text);
                         picker.Date = date;
                         return null;
@@ -470,6 +467,21 @@ namespace PhoneHost
                         else if (cell.ContextActions.Count > 0) held = cell;
                         else return "no menu on that row";
                         return null;
+                    }
+                case "swipe":
+                    {
+                        var (target, way) = Split(arg);
+                        if (!Enum.TryParse(way, true, out SwipeDirection direction)) return "not a direction " + Q(way);
+                        var found = Find(all, target, e => true, e => TapText(e) == target);
+                        if (found == null) return "nothing is " + Q(target);
+                        for (Element p = found; p != null && !(p is Page); p = p.Parent)
+                            if (p is View v && v.GestureRecognizers.OfType<SwipeGestureRecognizer>().FirstOrDefault(g => g.Direction.HasFlag(direction)) is SwipeGestureRecognizer swipe)
+                            {
+                                if (!v.IsEnabled) return "disabled";
+                                swipe.SendSwiped(v, direction);
+                                return null;
+                            }
+                        return "nothing there takes a swipe " + way;
                     }
                 case "answer":
                     {
@@ -534,11 +546,11 @@ namespace PhoneHost
             return matches.FirstOrDefault(Tappable) ?? matches.FirstOrDefault();
         }
 
-        /// <summary>The first entry after the label that captions it (the label's text, less a trailing colon).</summary>
-        static Element EntryAfter(List<Item> items, string caption)
+        /// <summary>The first fitting control after the label that captions it (the label's text, less a trailing colon).</summary>
+        static Element ControlAfter(List<Item> items, string caption, Func<Element, bool> fits)
         {
             int i = items.FindIndex(x => x.E is Label l && TextOf(l)?.TrimEnd(':', '：') == caption);
-            return i < 0 ? null : items.Skip(i + 1).Select(x => x.E).FirstOrDefault(e => e is InputView || e is SearchBar);
+            return i < 0 ? null : items.Skip(i + 1).Select(x => x.E).FirstOrDefault(fits);
         }
 
         static bool IsInside(Element e, Element outer)
@@ -632,8 +644,8 @@ namespace PhoneHost
                 case ImageButton ib: if (!ib.IsEnabled) return "disabled"; ((IButtonController)ib).SendClicked(); return null;
                 case ToolbarItem t: ((IMenuItemController)t).Activate(); return null;
                 case InputView iv: Focus(iv); return null;
-                case Switch s: s.IsToggled = !s.IsToggled; return null;
-                case CheckBox c: c.IsChecked = !c.IsChecked; return null;
+                case Switch s: if (!s.IsEnabled) return "disabled"; s.IsToggled = !s.IsToggled; return null;
+                case CheckBox c: if (!c.IsEnabled) return "disabled"; c.IsChecked = !c.IsChecked; return null;
                 case Picker _: case DatePicker _: return "a chooser: use pick or date";
             }
             for (Element p = e; p != null && !(p is Page); p = p.Parent)
