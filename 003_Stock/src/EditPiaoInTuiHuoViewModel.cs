@@ -562,6 +562,7 @@ namespace Stock
                   Toast(result);
                   return;
               }
+              do_注销消息_选中供应商_删除帐_更新帐_审核收款();
               // The page closes before the refresh is sent, so the list reloads without the
               // deleted slip.
               await Service_导航.CloseWindows();

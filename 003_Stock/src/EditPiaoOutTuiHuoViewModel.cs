@@ -232,6 +232,7 @@ namespace Stock
                     if (Delete_票().Result_Data)
                     {
                         MessagingCenter.Send(this, "RefreshPiaoOutNew");
+                        do_注销消息();
                         await Service_导航.CloseWindows();
                     }
 

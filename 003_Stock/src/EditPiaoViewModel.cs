@@ -280,6 +280,7 @@ namespace Stock
 						return;
 					}
 
+					do_注销消息_选中供应商_删除帐_更新帐_审核收款();
 					await Service_导航.CloseWindows();
 					// Sent after closing so the receipt list reloads.
 					MessagingCenter.Send(this, "RefreshPiaoInNew");

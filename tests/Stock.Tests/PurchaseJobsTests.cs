@@ -120,6 +120,16 @@ namespace Stock.Tests
 
             Do("tap 审核单");
             Assert.Contains("入库金额:-6", Screen);
+
+            string 新退货() => Do("tap 新增", "tap 添加商品", "tap 搜索", "tap 可乐", "row #lv_库存 B1", "tap 保存", "tap 选好了");
+            Do("tap 草稿单");
+            新退货();
+            Do("back", "row 1 默认供应商", "tap liebiao.png", "tap 删除草稿票", "answer 确认");
+            新退货();
+            Do("tap 审核收款", "tap 审核", "answer 确认");
+            Assert.Contains("toast \"审核采购票成功\"", Screen);
+            Assert.DoesNotContain("只有草稿才允许审核", Screen);
+            Assert.Contains("row 2:", Do("tap 审核单"));
         }
 
         [Fact]
@@ -189,6 +199,10 @@ namespace Stock.Tests
             Do("tap 新增", "tap 添加商品", "tap 搜索", "tap 可乐", "tap 保存", "tap 选好了", "back", "row 1 默认供应商", "tap liebiao.png", "tap 删除草稿票", "answer 确认");
             Assert.Equal("已入库", (string)data["PiaoIn"].Single()["票状态"]);
             Assert.DoesNotContain("row 1:", Screen);
+            Do("tap 新增", "tap 添加商品", "tap 搜索", "tap 可乐", "tap 保存", "tap 选好了", "tap 审核收款", "tap 审核", "answer 确认");
+            Assert.Contains("toast \"审核采购票成功\"", Screen);
+            Assert.DoesNotContain("只有草稿才允许审核", Screen);
+            Assert.Contains("row 2:", Do("tap 审核单"));
         }
     }
 }

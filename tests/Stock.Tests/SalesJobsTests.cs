@@ -133,6 +133,12 @@ namespace Stock.Tests
             Do("tap liebiao.png", "tap 反审核", "answer 确定");
             Assert.Equal((10m, 0m, 0m, 0m), (库存, 现金, (decimal)张三["应收额"], (decimal)张三["积分"]));
             Assert.Contains("row 1: 张三 票号:XT", Do("tap 草稿单"));
+            Do("row #listViewNew 1", "tap liebiao.png", "tap 删除草稿", "answer 确认", "tap 新增", "pick #Picker_仓库 总仓库");
+            加商品("可乐");
+            Do("tap 审核收款", "tap 确认收款", "answer 确认");
+            Assert.Contains("toast \"审核销售票成功\"", Screen);
+            Assert.DoesNotContain("只有草稿才允许审核", Screen);
+            Assert.Contains("row 1: 零售顾客 票号:XT", Do("tap 审核单"));
         }
 
         [Fact]
