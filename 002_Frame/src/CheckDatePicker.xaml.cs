@@ -16,15 +16,24 @@ namespace Frame
                 returnType: typeof(DateTime),
                 declaringType: typeof(CheckDatePicker),
                 defaultValue: DateTime.MinValue,
-                defaultBindingMode: BindingMode.TwoWay);
+                defaultBindingMode: BindingMode.TwoWay,
+                propertyChanged: OnBindingDateTimeChanged);
+
+        private static void OnBindingDateTimeChanged(BindableObject bindable, object oldValue, object newValue)
+        {
+            var control = (CheckDatePicker)bindable;
+            bool hasDate = (DateTime)newValue != DateTime.MinValue;
+            control.MyCheck.Checked = hasDate;
+            control.MyDatePicker.IsVisible = hasDate;
+        }
         public DateTime BindingDateTime
         {
             get { return (DateTime)GetValue(BindingDateTimeProperty); }
             set
             {
                 SetValue(BindingDateTimeProperty, value);
-                // Only a set through this wrapper syncs the checkbox; values arriving through the
-                // binding call SetValue directly and skip it.
+                // Values arriving through the binding call SetValue directly and are synced by the
+                // property-changed callback.
                 if (BindingDateTime != DateTime.MinValue)
                 {
                     MyCheck.Checked = true;
