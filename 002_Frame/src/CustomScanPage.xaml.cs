@@ -38,6 +38,10 @@ namespace Frame
                 Device.BeginInvokeOnMainThread(async () =>
                 {
                     //扫描成功后停止分析
+                    if (!zxing.IsAnalyzing)
+                    {
+                        return;
+                    }
                     zxing.IsAnalyzing = false;
                     // 成功后处理
                     try
