@@ -22,7 +22,7 @@ namespace Frame
             base.OnAttachedTo(bindable);
             // Visibility is re-applied on every property change of the attached view, not only
             // when SelectedColumnNames changes.
-            bindable.PropertyChanging += Bindable_PropertyChanging;
+            bindable.PropertyChanged += Bindable_PropertyChanged;
         }
 
         protected override void OnDetachingFrom(View bindable)
@@ -31,7 +31,7 @@ namespace Frame
             base.OnDetachingFrom(bindable);
         }
 
-        private void Bindable_PropertyChanging(object sender, PropertyChangingEventArgs e)
+        private void Bindable_PropertyChanged(object sender, System.ComponentModel.PropertyChangedEventArgs e)
         {
             if (SelectedColumnNames == null)
                 return;
