@@ -13,18 +13,18 @@ namespace Frame
         {
             // value must not be null, since ToString is called on it.
             string valueStr = value.ToString();
-            // The longer pattern is tested first, because "12.0000" also contains ".00" and would
-            // otherwise end as "12.00". The cuts assume the match sits at the end: "12.0000"
+            // The longer pattern is tested first, so that "12.0000" is cut as a whole. The
+            // shorter patterns are cut only when the match sits at the end: "12.0000"
             // becomes "12", "12.00" becomes "12" and "12.50" becomes "12.5".
             if (valueStr.Contains(".0000"))
             {
                 valueStr = valueStr.Substring(0, valueStr.Length - 5);
             }
-            else if (valueStr.Contains(".00"))
+            else if (valueStr.EndsWith(".00"))
             {
                 valueStr = valueStr.Substring(0, valueStr.Length - 3);
             }
-            else if (valueStr.Contains(".10") || valueStr.Contains(".20") || valueStr.Contains(".30") || valueStr.Contains(".40") || valueStr.Contains(".50") || valueStr.Contains(".60") || valueStr.Contains(".70") || valueStr.Contains(".80") || valueStr.Contains(".90"))
+            else if (valueStr.EndsWith(".10") || valueStr.EndsWith(".20") || valueStr.EndsWith(".30") || valueStr.EndsWith(".40") || valueStr.EndsWith(".50") || valueStr.EndsWith(".60") || valueStr.EndsWith(".70") || valueStr.EndsWith(".80") || valueStr.EndsWith(".90"))
             {
                 valueStr = valueStr.Substring(0, valueStr.Length - 1);
             }
