@@ -504,7 +504,7 @@ namespace Frame
             },
              new MenuButtonRight
             {
-                MenubuttonRightID = 28,
+                MenubuttonRightID = 48,
                 ServiceRightID = 332,
                 MenuButton_菜单或业务 = MenuButton_菜单或业务.菜单或右边的说明文字,
                 Title = "销售订单明细查询"  ,

@@ -15,9 +15,8 @@ namespace Stock
         {
             base.InitializeAsync(navigationData);
             var shown = MenuButtonList.ToList();
-            // ID 0 carries only a right; an ID that stands twice (28) brings back its first entry only
-            var rest = global_Set.Instance.AllMenuButtonRight.Where(m => m.MenubuttonRightID != 0 && !shown.Any(s => s.MenubuttonRightID == m.MenubuttonRightID))
-                .GroupBy(m => m.MenubuttonRightID).Select(g => g.First()).ToList();
+            // ID 0 carries only a right
+            var rest = global_Set.Instance.AllMenuButtonRight.Where(m => m.MenubuttonRightID != 0 && !shown.Any(s => s.MenubuttonRightID == m.MenubuttonRightID)).ToList();
             shown.ForEach(m => m.IsShowMain = true);
             rest.ForEach(m => m.IsShowMain = false);
             MenuButtonList = new ObservableCollection<MenuButtonRight>(Biz_所有业务.sys_操作员.Get_操作员权限(shown.Concat(rest).ToList()));
