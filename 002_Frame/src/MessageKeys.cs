@@ -87,7 +87,7 @@ namespace Frame
         public const string RrefrshShouRu = "RrefrshShouRu";  //刷新收入
         public const string GuKeYuShouShenHe = "GuKeYuShouShenHe"; //预收审核
         public const string SupplierYuShouShenHe = "SupplierYuShouShenHe"; //预收审核
-        public const string SupplierYuFuShenHe = "SupplierYuShouShenHe"; //预付审核
+        public const string SupplierYuFuShenHe = "SupplierYuFuShenHe"; //预付审核
         public const string RefreshCustomer = "RefreshCustomer";  //刷新客户（新增、删除、设置）
         public const string UpdataBarCharMonth = "UpdataBarCharMonth";//刷新月统计
         public const string UpdataBarCharDay = "UpdataBarCharDay";//刷新日统计 
