@@ -594,8 +594,12 @@ namespace Stock
 
             BizResult<int> biz = Biz_所有业务.nowLib_报损报溢.Save_票(piao, zhangList, savetype, is是否新增, global_Set.Instance.benJiHao);
 
-            // These flags change even when the backend save failed. A later save then goes out as
+            // These flags change only when the backend stored the ticket. A later save then goes out as
             // an update.
+            if (!string.IsNullOrEmpty(biz.ErrorMessage) || biz.Result_Data == 0)
+            {
+                return biz;
+            }
             Is_新增票 = false;
             IsShowMenu = true;
             // A placeholder ticket is created only to hold the new id. Its other fields stay at
@@ -627,6 +631,7 @@ namespace Stock
                 Toast("审核失败");
                 return;
             }
+            Is草稿票 = false;
 
 
             //忙状态清除
@@ -793,10 +798,15 @@ namespace Stock
                            return;
                        }
 
-                       // The page closes and the list refreshes even if the audit fails, because
-                       // ShenHe_票 only shows a toast.
+                       // The page closes and the list refreshes only if the audit succeeded, which
+                       // ShenHe_票 marks by clearing the draft flag.
                        ShenHe_票(save_result.Result_Data);
+                       if (Is草稿票)
+                       {
+                           return;
+                       }
 
+                       do_注销消息_选中供应商_删除帐_更新帐_审核收款();
                        MessagingCenter.Send(this, "RefreshLossNew");
                        await Service_导航.CloseWindows();
                    });
