@@ -43,6 +43,11 @@ namespace Stock
                         // because the picker is bound to Genders_Now.
                         so.性别 = Genders_Now;
                         result = Biz_所有业务.sys_操作员.Save_操作员(so);
+                        if (!string.IsNullOrEmpty(result.ErrorMessage) || !result.Result_Data)
+                        {
+                            Toast(string.IsNullOrEmpty(result.ErrorMessage) ? "保存失败" : result.ErrorMessage);
+                            return;
+                        }
                     }
                     // Rights are only saved for an existing operator; a new one has no operator ID
                     // yet, which is also why the rights switch is refused while creating.
@@ -78,10 +83,9 @@ namespace Stock
                                 right.权限ID = item.ServiceRightID;
                                 list.Add(right);
                             }
-                            // This result replaces the one from the operator save above, so when
-                            // both run, only the rights save decides the message shown. A failed
-                            // field save followed by a successful rights save still reports
-                            // success.
+                            // This result replaces the one from the operator save above, which
+                            // only reaches here when it succeeded, so the rights save decides the
+                            // message shown.
                             result = Biz_所有业务.sys_操作员.Save_操作员权限(OperatorData.操作员ID, list);
                             str = "修改的权限下次登录后生效";
                         }
@@ -284,9 +288,17 @@ namespace Stock
                 Genders_Now = OperatorData.性别;
                 List初始数据 = new ObservableCollection<MenuButtonRight>();
                 IsCreateNew = false;
-                // Building the rights lists and querying the operator's current rights run on a
-                // background task, so this method returns before the lists are filled. Saving
-                // before it finishes compares against whatever the lists hold at that moment.
+                // Building the rights lists runs on a background task and the operator's current
+                // rights are then applied on the main thread, so this method returns before the
+                // lists are filled. Saving before it finishes compares against whatever the lists
+                // hold at that moment.
+                List_销售 = new ObservableCollection<MenuButtonRight>();
+                List_资料 = new ObservableCollection<MenuButtonRight>();
+                List_采购 = new ObservableCollection<MenuButtonRight>();
+                List_财务 = new ObservableCollection<MenuButtonRight>();
+                List_库存 = new ObservableCollection<MenuButtonRight>();
+                List_其他 = new ObservableCollection<MenuButtonRight>();
+                List_业务 = new ObservableCollection<MenuButtonRight>();
                 Task task = new Task(() =>
                 {
                     // A deep copy, so toggling IsShowMain or joining titles below never changes
@@ -321,19 +333,15 @@ namespace Stock
                     {
                         menubutton.Add(one.Value);
                     }
-                    List_销售 = new ObservableCollection<MenuButtonRight>();
-                    List_资料 = new ObservableCollection<MenuButtonRight>();
-                    List_采购 = new ObservableCollection<MenuButtonRight>();
-                    List_财务 = new ObservableCollection<MenuButtonRight>();
-                    List_库存 = new ObservableCollection<MenuButtonRight>();
-                    List_其他 = new ObservableCollection<MenuButtonRight>();
-                    List_业务 = new ObservableCollection<MenuButtonRight>();
+                    Device.BeginInvokeOnMainThread(() =>
+                    {
                     SwitchList(menubutton);
                     // SwitchList is called twice: once above to sort the merged buttons into
                     // groups, then again inside InitRightList after each switch is set from the
                     // operator's stored rights. That second call refreshes the snapshot used by
                     // the save command.
                     InitRightList();
+                    });
                 });
                 task.Start();
             }
@@ -600,13 +608,13 @@ namespace Stock
             {
                 return true;
             }
-            // These Equals calls are made on the edited values, so a null name, contact, note or
-            // disabled flag throws instead of being compared.
-            if (!OperatorData.姓名.Equals(OperatorData初始数据.姓名))
+            // These comparisons use the static string.Equals, so null values are compared
+            // rather than throwing.
+            if (!string.Equals(OperatorData.姓名, OperatorData初始数据.姓名))
             {
                 return true;
             }
-            if (!OperatorData.联系方式.Equals(OperatorData初始数据.联系方式))
+            if (!string.Equals(OperatorData.联系方式, OperatorData初始数据.联系方式))
             {
                 return true;
             }
@@ -614,15 +622,15 @@ namespace Stock
             {
                 return true;
             }
-            if (!OperatorData.备注.Equals(OperatorData初始数据.备注))
+            if (!string.Equals(OperatorData.备注, OperatorData初始数据.备注))
             {
                 return true;
             }
-            if (!OperatorData.是否停用.Equals(OperatorData初始数据.是否停用))
+            if (!string.Equals(OperatorData.是否停用, OperatorData初始数据.是否停用))
             {
                 return true;
             }
-            if (!Genders_Now.Equals(OperatorData初始数据.性别))
+            if (!string.Equals(Genders_Now, OperatorData初始数据.性别))
             {
                 return true;
             }
