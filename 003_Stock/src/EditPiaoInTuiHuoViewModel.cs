@@ -138,7 +138,7 @@ namespace Stock
                             // Rebinding from the re-queried slip replaces the local lines with the
                             // stored ones, so the payment window and this screen both reflect what
                             // was actually saved.
-                            Do_更新界面_公共属性(result.Result_Data);
+                            MainThread.BeginInvokeOnMainThread(() => Do_更新界面_公共属性(result.Result_Data));
 
                             //打开付款窗口
                             收付款_窗口传参 付款实始化 = new 收付款_窗口传参();
@@ -711,9 +711,9 @@ namespace Stock
                 if( !string.IsNullOrEmpty(result.ErrorMessage) )
                 {
                     Service_对话框.Toast(result.ErrorMessage);
+                    return;
                 }
-                // Result_Data is read even after an error toast, so a failed lookup still reaches
-                // this conversion.
+                // Result_Data is read only after a lookup without an error message.
                 Supplier = Biz_所有业务.doc_供应商.ConvertToSupplierQuery(result.Result_Data.supplier);
             }, null);
 
@@ -990,6 +990,7 @@ namespace Stock
                 // Do_更新界面_公共属性 rebinds from a query.
                 inPiaoInfo.入库票ID = saveResult.Result_Data;
             }
+            Is_新增票 = false;
             return new BizResult<int>(saveResult.Result_Data);
         }
         #endregion 业务函数
