@@ -264,6 +264,11 @@ namespace Stock
                             //审核
                             ShenHe_票(save_result.Result_Data);                            
 
+                            if (!_审核成功)
+                            {
+                                return;
+                            }
+
                             //通知进出票列表界面刷新
                             MessagingCenter.Send<EditPiaoOutOrderViewModel>(this, "RefreshPiaoOutNew");
 
@@ -452,6 +457,8 @@ namespace Stock
         }
 
 
+
+        private bool _审核成功;
 
         private bool _IsEnabled日期;
         public bool IsEnabled日期
@@ -788,6 +795,7 @@ namespace Stock
         /// </summary>
         private void ShenHe_票(int 票ID)
         {
+            _审核成功 = false;
             BizResult<bool> saveresult = Biz_所有业务.libOut_订单.ShenHe_票(票ID,global_Set.Instance.benJiHao);
             if (!string.IsNullOrEmpty(saveresult.ErrorMessage))
             {
@@ -800,6 +808,7 @@ namespace Stock
                 Toast("审核失败");
                 return;
             }
+            _审核成功 = true;
 
             //投单清除忙状态
             BizResult<bool> qingchuResult = Biz_所有业务.sys_忙状态.Clear_票(
@@ -898,7 +907,12 @@ namespace Stock
                 global_Set.Instance.benJiHao);
 
             
-            // After any save call, later saves treat the order as existing and the menu is shown.
+            if (!string.IsNullOrEmpty(result.ErrorMessage) || result.Result_Data == 0)
+            {
+                return result;
+            }
+
+            // After a successful save call, later saves treat the order as existing and the menu is shown.
             Is_新增票 = false;
             IsShowMenu = true;
             // The ID is filled in only on the first save. An existing piaoOutOrder keeps the ID it
@@ -931,7 +945,7 @@ namespace Stock
                 }
 
                 //投单清除忙状态
-                BizResult<bool> qingchuResult = Biz_所有业务.sys_忙状态.Clear_票(BusyStatePiaoType.销售,
+                BizResult<bool> qingchuResult = Biz_所有业务.sys_忙状态.Clear_票(BusyStatePiaoType.销售订单,
                     global_Set.Instance.benJiHao, piaoOutOrder.订单票ID);
                 if (!string.IsNullOrEmpty(qingchuResult.ErrorMessage))
                 {
