@@ -963,12 +963,13 @@ namespace Stock
         {
             PiaoOut PiaoOut_Now = piaoOutZhangOut.piao;
 
-            // Only the customer's ID and name are copied from the ticket, so other customer fields
-            // start empty on a loaded ticket.
+            // Only the customer's ID, name and advance balance are copied from the ticket, so other
+            // customer fields start empty on a loaded ticket.
             Customer = new CustomerQuery();
             //原来所属顾客ID
             Customer.顾客ID = piaoOutZhangOut.customer.顾客ID;
             Customer.顾客名称 = piaoOutZhangOut.customer.顾客名称;
+            Customer.预收款 = piaoOutZhangOut.customer.预收款;
 
             //加载员工
             Employee employee = Biz_所有业务.doc_员工.get_员工_By_姓名(new List<Employee>(Employes), PiaoOut_Now.业务员);
@@ -1025,7 +1026,7 @@ namespace Stock
                 else
                 {
                     //清除忙状态
-                    BizResult<bool> re3 = Biz_所有业务.sys_忙状态.Clear_票(BusyStatePiaoType.采购票, global_Set.Instance.benJiHao, outpiao.销售票ID);
+                    BizResult<bool> re3 = Biz_所有业务.sys_忙状态.Clear_票(BusyStatePiaoType.销售票, global_Set.Instance.benJiHao, outpiao.销售票ID);
                     if (!String.IsNullOrEmpty(re3.ErrorMessage))
                     {
                         Toast(re3.ErrorMessage);
