@@ -90,7 +90,7 @@ namespace Stock
                     }
                     // Refreshing the screen from the reloaded ticket also sets outpiao, which the
                     // AuditPiaoOut handler later uses for the ticket ID.
-                    show_票帐(piaoOutZhangOut.Result_Data);
+                    MainThread.BeginInvokeOnMainThread(() => { show_票帐(piaoOutZhangOut.Result_Data); });
                     var 付款实始化 = new 收付款_窗口传参();
                     付款实始化.关联单位ID = piaoOutZhangOut.Result_Data.piao.顾客ID;
                     付款实始化.单位名称 = piaoOutZhangOut.Result_Data.customer.顾客名称;
