@@ -340,10 +340,9 @@ namespace Stock
                 Is草稿票 = true;
 
                 IProgressDialog progress1 = UserDialogs.Instance.Loading("加载中···", null, null, true, null);
-                // The loading work runs on a started Task whose body is an async lambda, so the
-                // Task completes at its first await; the finally below clears IsBusy as soon as
-                // the task is started, not when loading ends.
-                Task task = new Task(async () =>
+                // The loading work runs synchronously on the calling thread, so the finally below
+                // clears IsBusy when loading ends.
+                Task task = new Task(() =>
                 {
                     // Disposing progress1 at the end of this block is what closes the loading
                     // dialog, on success or on an exception inside.
@@ -389,7 +388,11 @@ namespace Stock
                         do_接收消息_选中供应商_删除帐_更新帐_审核收款();
                     }
                 });
-                task.Start();
+                task.RunSynchronously();
+                if (task.Exception != null)
+                {
+                    Toast(task.Exception.GetBaseException().Message);
+                }
             }
             finally
             {
@@ -427,7 +430,7 @@ namespace Stock
                         return;
                     }
 
-                    // Unlike Delete_票, this path does not clear the busy state for the slip.
+                    // Like Delete_票, this path clears the busy state for the slip.
                     string r = do_删除票帐();
                     if (!string.IsNullOrEmpty(r))
                     {
@@ -728,6 +731,13 @@ namespace Stock
             {
                 return "删除草稿票失败";
             }
+
+            //清除忙呢状态
+            BizResult<bool> result2 = Biz_所有业务.sys_忙状态.Clear_票(Business.BusyStatePiaoType.库存_新增, global_Set.Instance.benJiHao, inPiaoInfo.入库票ID);
+            if (!string.IsNullOrEmpty(result2.ErrorMessage))
+            {
+                Toast(result2.ErrorMessage);
+            }
             return "";
         }
 
@@ -805,7 +815,12 @@ namespace Stock
             }
 
             BizResult<int> detail_result = Biz_所有业务.nowLib_报损报溢.Save_票(p, zhangs, savetype, is是否新增, global_Set.Instance.benJiHao);//写入单据申请并获取流水号
-            // Set even when Save_票 failed, so a later save is sent as an update.
+            if (!string.IsNullOrEmpty(detail_result.ErrorMessage) || detail_result.Result_Data == 0)
+            {
+                return detail_result;
+            }
+
+            // Set only after Save_票 returned an ID, so a later save is sent as an update.
             Is_新增票 = false;
             IsShowMenu = true;
 
