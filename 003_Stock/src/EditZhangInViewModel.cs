@@ -188,7 +188,7 @@ namespace Stock
                 base.Toast("帐信息没有初始化");
                 return;
             }
-            if (this.InZhangInfo.数量 < 0)
+            if (this.InZhangInfo.数量 <= 0)
             {
                 base.Toast("数量应大于零");
                 return;
