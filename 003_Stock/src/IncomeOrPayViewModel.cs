@@ -125,6 +125,10 @@ namespace Stock
                 JiShouRuZhiChu mode = new JiShouRuZhiChu();
                 // A selected asset account is required. It stays unset when the asset query failed
                 // or returned no rows.
+                if (FinanceZiChans_Now == null) {
+                    Toast("请选择资产账户");
+                    return;
+                }
                 mode.资产分类ID = FinanceZiChans_Now.资产分类ID;
                 mode.经营分类ID = 经营分类ID;
                 mode.金额 = dec金额;
