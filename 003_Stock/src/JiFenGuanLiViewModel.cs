@@ -19,6 +19,7 @@ namespace Stock
                 // Argument false starts over from page 1 with a fresh collection; true appends the
                 // next page to what is already shown.
                 return new Command<bool>(Is追加数据 => {
+                    if (customer == null) return;
                     if (!Is追加数据)
                     {
                         this.页号 = 1;
