@@ -37,7 +37,12 @@ namespace Stock
                 {
                     // Source and target are compared by 资产分类ID, so picking the same account on
                     // both sides is refused before anything is saved. Both selections must be set
-                    // here, as this dereferences them without a null check.
+                    // here, so an unset selection is refused first.
+                    if (From_FinanceZiChans_Now == null || To_FinanceZiChans_Now == null)
+                    {
+                        Toast("请选择转出和转入账户");
+                        return;
+                    }
                     if(From_FinanceZiChans_Now.资产分类ID == To_FinanceZiChans_Now.资产分类ID)
                     {
                         Toast($"不能够从{From_FinanceZiChans_Now.名称}到{To_FinanceZiChans_Now.名称}");
