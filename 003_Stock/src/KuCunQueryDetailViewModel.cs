@@ -59,8 +59,13 @@ namespace Stock
                         this.NowLibDetails = new ObservableCollection<NowLib_Query>(); 
                     }
 
-                    // The query takes no page number, so an append call fetches the same rows
-                    // again.
+                    // The query takes no page number and returns every row, so an append call
+                    // after the first load has nothing new to add.
+                    if (is_追加数据 && this.NowLibDetails != null && this.NowLibDetails.Count > 0)
+                    {
+                        return;
+                    }
+
                     var data = Business.Biz_所有业务.nowLib_查询.Choose_库存_有库存数量(
                         global_Set.Instance.ChainModeLibID, 
                          this.queryParameter.商品ID);
