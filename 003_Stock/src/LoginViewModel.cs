@@ -167,14 +167,15 @@ namespace Stock
         this.Operators = new ObservableCollection<Operator>();
       this.Operators.Clear();
       this.NowOperator = (Operator) null;
-      this.Operators.AddRange<Operator>((IEnumerable<Operator>) global_Set.Instance.operators);
+      if (global_Set.Instance.operators != null)
+        this.Operators.AddRange<Operator>((IEnumerable<Operator>) global_Set.Instance.operators);
       if (!string.IsNullOrEmpty(global_Set.Instance.LastLoginOperatorID) && this.Operators != null)
       {
         Operator operator1 = Biz_所有业务.sys_操作员.GetOperator((IList<Operator>) new List<Operator>((IEnumerable<Operator>) this.Operators), new DataType().int_from_obj((object) global_Set.Instance.LastLoginOperatorID));
         if (operator1 != null)
           this.NowOperator = operator1;
       }
-      else
+      else if (this.Operators.Count > 0)
         this.NowOperator = this.Operators[0];
       this.Is_记住密码 = global_Set.Instance.IsRemenberPass;
       if (this.Is_记住密码)
@@ -189,7 +190,7 @@ namespace Stock
     private async void load_ZhangTao(string str_帐套名称)
     {
       BizResult<AccountCache> result = Biz_所有业务.sys_登录验证.get_帐套缓存(global_Set.Instance.NowUserCardID, global_Set.Instance.NowUserPassWord, str_帐套名称, "3.63", global_Set.Instance.HardwareNumber);
-      if (string.IsNullOrEmpty(result.ErrorMessage) && !(result.ErrorMessage != ""))
+      if (string.IsNullOrEmpty(result.ErrorMessage))
       {
         if (!string.IsNullOrEmpty(result.ErrorMessage))
         {
@@ -201,15 +202,18 @@ namespace Stock
           global_Set.Instance.AccessToken = result.Result_Data.safetyPassword;
           global_Set.Instance.operators = result.Result_Data.operatorList;
           Biz_所有业务.sys_登录验证.init_安卓服务器(global_Set.Instance.ServiceUrl, global_Set.Instance.NowUserCardID, global_Set.Instance.HardwareNumber, global_Set.Instance.AccessToken, global_Set.Instance.NowDatabaseName);
-          this.DataBaseNames = new ObservableCollection<string>((IEnumerable<string>) result.Result_Data.zhangTaoList);
-          this.NowUserCardID = global_Set.Instance.NowUserCardID;
-          this.NowDatabaseName = result.Result_Data.zhangTao;
+          MainThread.BeginInvokeOnMainThread((Action) (() =>
+          {
+            this.DataBaseNames = new ObservableCollection<string>((IEnumerable<string>) result.Result_Data.zhangTaoList);
+            this.NowUserCardID = global_Set.Instance.NowUserCardID;
+            this.NowDatabaseName = result.Result_Data.zhangTao;
+          }));
         }
       }
       else
       {
         this.Toast(result.ErrorMessage);
-        await Service_导航.ShowWindows(typeof (RegisterViewModel), (object) RegisterViewModel.LoginOrRegister.登录, false, "切换卡号");
+        MainThread.BeginInvokeOnMainThread((Action) (async () => await Service_导航.ShowWindows(typeof (RegisterViewModel), (object) RegisterViewModel.LoginOrRegister.登录, false, "切换卡号")));
       }
     }
 
