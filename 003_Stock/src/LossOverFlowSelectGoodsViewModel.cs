@@ -607,16 +607,19 @@ namespace Stock
             str分类编号 = 分类编号;
             pinYiMa = "";
           var progress= UserDialogs.Instance.Loading("加载中···");
-            // The load runs on a separate task, and this method returns without waiting for it.
+            // The load runs on the calling thread, and this method waits for it.
             // The loading dialog is disposed only when the refresh finishes.
-            Task s = new Task(async () =>
+            using (progress)
             {
-                using (progress)
+                try
                 {
                     await RefreshGoodsAsync(false);
                 }
-            });
-            s.Start();
+                catch (Exception ex)
+                {
+                    this.Toast(ex.Message);
+                }
+            }
             await Task.FromResult(true);
         }
         #endregion
