@@ -131,14 +131,17 @@ namespace Stock
             IsShowMenu = true;
 
             var progress = UserDialogs.Instance.Loading("加载中···");
-            // The first page loads off the UI thread; disposing the progress dialog closes the
-            // loading indicator.
+            // The first page load is posted to the UI thread from another task; disposing the
+            // progress dialog closes the loading indicator.
             var t=new Task(async()=> 
             {
-                using (progress)
+                Device.BeginInvokeOnMainThread(() =>
                 {
-                    RefreshWarnings_Command.Execute(false);
-                }
+                    using (progress)
+                    {
+                        RefreshWarnings_Command.Execute(false);
+                    }
+                });
             });
             t.Start();
 
