@@ -401,8 +401,8 @@ namespace Stock
                 ChooseOperator_Command.Execute(null);
             }
 
-            // The menu list is built on a background task, so the list and height properties are
-            // set off the UI thread; the operator picker opened above can return before this
+            // The menu list is built on a background task, and the list and height properties are
+            // then set on the UI thread; the operator picker opened above can return before this
             // finishes.
             Task c = new Task(()
                 =>
@@ -451,6 +451,8 @@ namespace Stock
               
                 // The seven lists must exist before SwitchList, which clears and fills them rather
                 // than creating them.
+                Device.BeginInvokeOnMainThread(() =>
+                {
                 List_销售 = new ObservableCollection<MenuButtonRight>();
                 List_资料 = new ObservableCollection<MenuButtonRight>();
                 List_采购 = new ObservableCollection<MenuButtonRight>();
@@ -468,6 +470,7 @@ namespace Stock
                 Height_财务List = List_财务.Count * 30;
                 Height_库存List = List_库存.Count * 30;
                 Height_其他List = List_其他.Count * 30;
+                });
             });
             c.Start();
 
