@@ -335,15 +335,17 @@ namespace Stock
             this.str分类编号 = 分类编号;
             this.pinYiMa = "";
             var progress = Acr.UserDialogs.UserDialogs.Instance.Loading("加载中···");
-            // The query runs on a background task and this method returns at once; the loading
-            // dialog is disposed when the inner refresh's first await point is reached, which may
-            // be before the query ends.
-            Task task = new Task(async () =>
+            // The refresh is queued to the UI thread from a background task and this method
+            // returns at once; the loading dialog is disposed when the refresh completes.
+            Task task = new Task(() =>
             {
-                using (progress)
+                Device.BeginInvokeOnMainThread(async () =>
                 {
-                    await RefreshGoodsAsync(false);
-                }
+                    using (progress)
+                    {
+                        await RefreshGoodsAsync(false);
+                    }
+                });
             });
             task.Start();
             await Task.FromResult(true);
