@@ -471,17 +471,20 @@ namespace Stock
             Goods = new ObservableCollection<GoodsChoose>();
             str分类编号 = 分类编号;
             pinYiMa = "";
-            // The loading dialog is disposed inside the background task once the refresh
+            // The loading dialog is disposed on the main thread once the refresh
             // completes, so it stays up for the whole query even though this method returns
             // immediately.
             var progress = Acr.UserDialogs.UserDialogs.Instance.Loading("加载中···", null, null, true);
             Task task = new Task(
-                async () =>
+                () =>
                 {
-                    using (progress)
+                    Device.BeginInvokeOnMainThread(async () =>
                     {
-                        await RefreshGoodsAsync(false);
-                    }
+                        using (progress)
+                        {
+                            await RefreshGoodsAsync(false);
+                        }
+                    });
 
                 });
 
