@@ -133,10 +133,6 @@ namespace Stock
         private void listViewTest_ItemAppearing(object sender, ItemVisibilityEventArgs e)
         {
             var viewModel = (PiaoOutViewModel)this.BindingContext;
-            if (viewModel.Piaoinfo_News != null && viewModel.Piaoinfo_News.Count > 0)
-            {
-                listViewNew.ScrollTo(viewModel.Piaoinfo_News[0], ScrollToPosition.Start, false);
-            }
 
             // The cast to object makes this a reference comparison, so more rows load only when
             // the very last item in the list appears.
