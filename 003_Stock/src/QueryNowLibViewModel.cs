@@ -353,15 +353,18 @@ namespace Stock
 
             //初始化时会卡死界面，进度条在另一个线程显示
             var progress的实 = UserDialogs.Instance.Loading("加载中···");
-            // The first page is loaded on a separate task so the loading indicator can show;
-            // disposing it on leaving the using block closes the indicator.
+            // The first page load is posted to the main thread from a separate task so the loading
+            // indicator can show; disposing it on leaving the using block closes the indicator.
             var task = new Task(async () =>
             {
-                using (progress的实)
+                Device.BeginInvokeOnMainThread(() =>
                 {
-                    //加载库存列表
-                    this.RefreshNowLib_Command.Execute(true);
-                }
+                    using (progress的实)
+                    {
+                        //加载库存列表
+                        this.RefreshNowLib_Command.Execute(true);
+                    }
+                });
             });
             task.Start();
 
