@@ -334,9 +334,9 @@ namespace Stock
 			}
 			PiaoOut_ZhuangTai e = ToolHepler.GetEnum<PiaoOut_ZhuangTai>(Now_PiaoState);
 			PiaoOut_XiaoShouFangShi s = ToolHepler.GetEnum<PiaoOut_XiaoShouFangShi>(Now_XiaoShouFangShi);
-			// The page size is passed as a fixed 20, while the check above compares against
-			// global_Set.Instance.页长, so the two can differ.
-			BizResult<IList<PiaoOutQuery>> @as = Biz_所有业务.libOut_查询.Query_销售单(开始日期, 结束日期, e, Now_Lib.仓库ID, CustOmerName, s, 页号, 20);
+			// The page size is global_Set.Instance.页长, the same value the check above compares
+			// against.
+			BizResult<IList<PiaoOutQuery>> @as = Biz_所有业务.libOut_查询.Query_销售单(开始日期, 结束日期, e, Now_Lib.仓库ID, CustOmerName, s, 页号, global_Set.Instance.页长);
 			if (!string.IsNullOrEmpty(@as.ErrorMessage))
 			{
 				Toast(@as.ErrorMessage);
