@@ -473,18 +473,21 @@ namespace Stock
             //开始计数，控制在60秒内不能复发验证码
             str多久能发送验证码 = 60;
             // The countdown runs on a pool thread, sleeping one second per step: 60 down to 0
-            // takes about 60 seconds. Each decrement goes through the property setter, which
-            // refreshes the button text and keeps sending disabled until the value reaches 0.
+            // takes about 60 seconds. Each value is set through the property setter on the main
+            // thread, which refreshes the button text and keeps sending disabled until it reaches 0.
             Task task = new Task(new Action(() =>
             {
 
+                int left = str多久能发送验证码;
                 do
                 {
                     System.Threading.Thread.Sleep(1000);
-                    str多久能发送验证码 -= 1;
-                    Console.Write(str多久能发送验证码);
-                } while (str多久能发送验证码 != 0);
-                IsCanSendCode = true;
+                    left -= 1;
+                    int value = left;
+                    Device.BeginInvokeOnMainThread(() => str多久能发送验证码 = value);
+                    Console.Write(value);
+                } while (left != 0);
+                Device.BeginInvokeOnMainThread(() => IsCanSendCode = true);
             }));
             task.Start();
         });
