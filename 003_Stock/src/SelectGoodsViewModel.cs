@@ -360,15 +360,18 @@ namespace Stock
             this.pinYiMa = "";
 
             var progress = Acr.UserDialogs.UserDialogs.Instance.Loading("加载中···");
-            // The query runs on a background task inside the loading dialog's using block, so the
-            // dialog closes when the load finishes; the method itself returns without waiting for
-            // it.
-            var task = new Task(async () =>
+            // A background task posts the query to the UI thread inside the loading dialog's using
+            // block, so the dialog closes when the load finishes; the method itself returns without
+            // waiting for it.
+            var task = new Task(() =>
             {
-                using (progress)
+                Device.BeginInvokeOnMainThread(async () =>
                 {
-                    await RefreshGoodsAsync(false);
-                }
+                    using (progress)
+                    {
+                        await RefreshGoodsAsync(false);
+                    }
+                });
             });
             task.Start();
             await Task.FromResult(true);
