@@ -18,6 +18,19 @@ namespace Stock
         {
             InitializeComponent();
             do_注册消息();
+            wrapLayout.SizeChanged += (s, e) => ResizeButtons();
+        }
+
+        private void ResizeButtons()
+        {
+            var width = wrapLayout.Width;
+            if (width <= 0)
+                return;
+            foreach (var view in wrapLayout.Children)
+            {
+                view.WidthRequest = (width - 10) / 3;
+                view.HeightRequest = (width - 10) / 3;
+            }
         }
 
         protected override void OnAppearing()
@@ -57,8 +70,8 @@ namespace Stock
                 menubutton.ImageSource = listTemp[i].ImageSource;
                 menubutton.ImagePadding = 20;
                 // Each tile is a third of the grid width less 10, so three fit per row; e.g. width
-                // 370 gives 120 per side. Width is read off the UI thread and is -1 before the
-                // first layout pass.
+                // 370 gives 120 per side. Sizes are set again on the main thread once the grid
+                // has a width.
                 menubutton.WidthRequest = (width - 10) / 3;
                 menubutton.HeightRequest = (width - 10) / 3;
                 menubutton.Title = listTemp[i].Title;
@@ -101,6 +114,7 @@ namespace Stock
                 {
                     wrapLayout.Children.Add(item);
                 }
+                ResizeButtons();
             });
 
         }
