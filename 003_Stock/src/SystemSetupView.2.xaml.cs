@@ -73,7 +73,7 @@ namespace Stock
                     // Chain mode needs a warehouse, because after a successful save Lib_Now.仓库ID
                     // is read whenever the running settings are in chain mode; without this check
                     // that read would fail on a null selection.
-                    if (is连锁模式 && Lib_Now == null)
+                    if ((is连锁模式 || global_Set.Instance.seriviceGlobalSet.is连锁模式) && Lib_Now == null)
                     {
                         Service_对话框.Toast("启用连锁模式时，必须选择一个仓库");
 
