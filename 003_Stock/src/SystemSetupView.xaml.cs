@@ -112,15 +112,15 @@ namespace Stock
 
         private void 消费金额减_Clicked(object sender, EventArgs e)
         {
-            // Empty or null text is first written back as "0". This lets decimal.Parse succeed,
+            // Empty or null text is first written back as "0". This lets decimal.TryParse succeed,
             // and the field shows 0 afterwards.
             if (entry_消费金额.Text == null || entry_消费金额.Text.Equals(""))
             {
                 entry_消费金额.Text = "0";
             }
-            // decimal.Parse uses the current culture and throws FormatException on text that is
-            // not a number, such as letters typed into the entry.
-            decimal value = decimal.Parse(entry_消费金额.Text);
+            // decimal.TryParse uses the current culture; text that is not a number, such as
+            // letters typed into the entry, counts as 0.
+            if (!decimal.TryParse(entry_消费金额.Text, out decimal value)) value = 0;
             // Values below 10 drop to 0 instead of going negative. For example, 7 becomes 0 and 25
             // becomes 15.
             if (value < 10)
@@ -139,7 +139,7 @@ namespace Stock
             {
                 entry_消费金额.Text = "0";
             }
-            decimal value = decimal.Parse(entry_消费金额.Text);
+            if (!decimal.TryParse(entry_消费金额.Text, out decimal value)) value = 0;
             // There is no upper limit, so 95 becomes 105. Fractional input is kept, so 2.5 becomes
             // 12.5.
             entry_消费金额.Text = (value + 10).ToString();
@@ -151,7 +151,7 @@ namespace Stock
             {
                 entry_删除库存天数.Text = "0";
             }
-            decimal value = decimal.Parse(entry_删除库存天数.Text);
+            if (!decimal.TryParse(entry_删除库存天数.Text, out decimal value)) value = 0;
             // The same floor at zero as the other minus buttons: 3 days becomes 0 and 30 becomes
             // 20.
             if (value < 10)
@@ -170,7 +170,7 @@ namespace Stock
             {
                 entry_删除库存天数.Text = "0";
             }
-            decimal value = decimal.Parse(entry_删除库存天数.Text);
+            if (!decimal.TryParse(entry_删除库存天数.Text, out decimal value)) value = 0;
             entry_删除库存天数.Text = (value + 10).ToString();
         }
 
@@ -180,7 +180,7 @@ namespace Stock
             {
                 entry_不能退货天数.Text = "0";
             }
-            decimal value = decimal.Parse(entry_不能退货天数.Text);
+            if (!decimal.TryParse(entry_不能退货天数.Text, out decimal value)) value = 0;
             if (value < 10)
             {
                 entry_不能退货天数.Text = "0";
@@ -197,7 +197,7 @@ namespace Stock
             {
                 entry_不能退货天数.Text = "0";
             }
-            decimal value = decimal.Parse(entry_不能退货天数.Text);
+            if (!decimal.TryParse(entry_不能退货天数.Text, out decimal value)) value = 0;
             entry_不能退货天数.Text = (value + 10).ToString();
         }
 
@@ -207,7 +207,7 @@ namespace Stock
             {
                 entry_积分折现金.Text = "0";
             }
-            decimal value = decimal.Parse(entry_积分折现金.Text);
+            if (!decimal.TryParse(entry_积分折现金.Text, out decimal value)) value = 0;
             if (value < 10)
             {
                 entry_积分折现金.Text = "0";
@@ -224,7 +224,7 @@ namespace Stock
             {
                 entry_积分折现金.Text = "0";
             }
-            decimal value = decimal.Parse(entry_积分折现金.Text);
+            if (!decimal.TryParse(entry_积分折现金.Text, out decimal value)) value = 0;
             entry_积分折现金.Text = (value + 10).ToString();
         }
 
