@@ -125,7 +125,7 @@ namespace Stock
                         return;
                     }
 
-                    await Service_导航.ShowWindows(typeof(YuShou_ShouKuanViewModel), supplierChoose,false,"供应商预收收款");
+                    await Service_导航.ShowWindows(typeof(YuFu_ShouKuanViewModel), supplierChoose,false,"供应商预收收款");
                 });
             }
         }
