@@ -19,7 +19,7 @@ namespace Frame
         protected override void OnAttachedTo(View bindable)
         {
             base.OnAttachedTo(bindable);
-            bindable.PropertyChanging += Bindable_PropertyChanging;
+            bindable.PropertyChanged += Bindable_PropertyChanged;
         }
 
         protected override void OnDetachingFrom(View bindable)
@@ -28,7 +28,7 @@ namespace Frame
             base.OnDetachingFrom(bindable);
         }
 
-        private void Bindable_PropertyChanging(object sender, PropertyChangingEventArgs e)
+        private void Bindable_PropertyChanged(object sender, System.ComponentModel.PropertyChangedEventArgs e)
         {
             // With no selection string, the labels keep their current visibility and size.
             if (SelectedColumnNames == null)
