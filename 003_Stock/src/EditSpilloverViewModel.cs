@@ -247,10 +247,15 @@ namespace Stock
                     }
 
 
-                    // ShenHe_票 reports failures only by toast; the refresh message and close below
-                    // run whether or not approval succeeded.
+                    // The page closes and the list refreshes only if the approval succeeded, which
+                    // ShenHe_票 marks by clearing the draft flag.
                     ShenHe_票(save_result.Result_Data);
+                    if (Is草稿票)
+                    {
+                        return;
+                    }
 
+                    do_注销消息_选中供应商_删除帐_更新帐_审核收款();
                     MessagingCenter.Send(this, "RefreshSpilloverNew");
                     await Service_导航.CloseWindows();
                 });
@@ -856,6 +861,7 @@ namespace Stock
                 Toast("审核失败");
                 return;
             }
+            Is草稿票 = false;
 
             //清除忙呢状态
             BizResult<bool> clear_result = Business.Biz_所有业务.sys_忙状态.Clear_票(Business.BusyStatePiaoType.库存_新增, global_Set.Instance.benJiHao, 票ID);
