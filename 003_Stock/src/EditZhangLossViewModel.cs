@@ -173,7 +173,7 @@ namespace Stock
                 Toast("帐信息没有初始化");
                 return;
             }
-            if (InZhangInfo.数量 < 0)
+            if (InZhangInfo.数量 <= 0)
             {
                 Toast("数量应大于零");
                 return;
