@@ -563,11 +563,12 @@ namespace Stock
         private bool show_票帐(PiaoOutZhangOutCustomerQuery piaoOutZhangOut)
         {
             var piao = piaoOutZhangOut.piao;
-            // A fresh customer object holds only ID and name, so fields such as the prepaid
-            // balance and default salesperson are not carried over from the loaded ticket.
+            // A fresh customer object holds only ID, name and prepaid balance, so fields such as
+            // the default salesperson are not carried over from the loaded ticket.
             Customer = new CustomerQuery();
             Customer.顾客ID = piaoOutZhangOut.customer.顾客ID;
             Customer.顾客名称 = piaoOutZhangOut.customer.顾客名称;
+            Customer.预收款 = piaoOutZhangOut.customer.预收款;
             //如果操作员列表已到底账里的操作员，则选择查询出的操作员
             Employee iOperNow = doc_员工.get_员工_By_姓名(new List<Employee>(Employes), piao.业务员);
             if (iOperNow != null)
