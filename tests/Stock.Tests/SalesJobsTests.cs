@@ -75,9 +75,11 @@ namespace Stock.Tests
             Assert.Equal(3m, (decimal)data["JiFenBianHua"].Single()["积分"]);
             Assert.Contains("label \"今日销售额\"\nimage zhengyan.png\nlabel \"3.0元\"\nlabel \"今日利润\"\nlabel \"1.0元\"", Do("back", "tab 首页"));
 
+            张三["预收款"] = 5m;
             Do("tab 开单", "tap 销售出库", "tap 审核单", "row #listViewOld 1", "tap liebiao.png", "tap 打印");
             Assert.Contains("打印 蓝牙打印机", Screen);
             Assert.Contains("3元*1瓶=3元", Screen);
+            Assert.Contains("预收款余额 5元", Screen);
             Do("tap liebiao.png", "tap 复制票", "answer 确定", "tap 草稿单");
             Assert.Contains("row 1: 张三 票号:XS", Screen);
 

@@ -76,7 +76,9 @@ namespace Stock.Tests
         public void SystemSettings_SavedToServer_ShownAgain()
         {
             Do("tap 免费试用", "tab 设置", "tap 系统设置", "type #Layout_基本设置 小店", "tap 销售设置", "toggle #Switch_允许负库存",
-                "pick #Picker_售价方案 选定价格", "tap 积分设置", "type #entry_消费金额 10", "tap 高级设置", "pick #Picker_成本核算方式 个别计价法", "tap 保存");
+                "pick #Picker_售价方案 选定价格", "tap 积分设置", "type #entry_消费金额 -", "tap +");
+            Assert.Contains("entry #entry_消费金额 \"10\"", Screen);
+            Do("type #entry_消费金额 10", "tap 高级设置", "pick #Picker_成本核算方式 个别计价法", "tap 保存");
             Assert.Contains("toast \"保存成功!\"", Screen);
             var g = data["Global_Set"];
             Assert.Equal(("小店", true, "选定价格", 10, "个别计价法"),
@@ -168,6 +170,7 @@ namespace Stock.Tests
             Assert.Contains("toast \"保存成功\"", Screen);
             Assert.Contains("label \"更多功能\"\nimage kucunchaxun.png\nlabel \"库存查询\"", Screen);
             Assert.DoesNotContain("label \"商品管理\"", Screen);
+            Assert.Contains("label \"销售订单明细查询\"", Do("tap 更多功能", "row #list 销售订单明细查询", "tap 保存"));
         }
     }
 

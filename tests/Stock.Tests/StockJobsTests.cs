@@ -167,6 +167,15 @@ namespace Stock.Tests
             Do("tap 草稿单", "row 1 1", "tap liebiao.png", "tap 删除草稿票", "answer 确定");
             Assert.DoesNotContain("row 1", Screen);
             Assert.Equal(7m, 库存数量(1));
+
+            // A refused approval keeps the draft open, and the approved slip's closed page no longer takes its lines.
+            Do("tap 新增", "tap 添加商品", "type 名称/拼音码/条码 可乐", "tap 搜索", "row #lv_Goods 可乐", "type #Entry_Number 30", "tap 保存", "tap 选好了",
+                "tap 审核", "answer 确定");
+            Assert.Contains("toast \"可乐库存不足\"", Screen);
+            Assert.Contains("page ModalPage/EditLossView", Screen);
+            Do("row 1 1", "tap 删除帐", "answer 确定");
+            Assert.Contains("label \"品种数:0\"", Screen);
+            Assert.DoesNotContain("只有草稿才允许删除", Screen);
         }
 
         [Fact]
