@@ -1,4 +1,4 @@
-// Stand-in for the Android runtime (Mono.Android): the Android.Runtime members the analytics binding in 004_ComUmeng
+// Stand-in for the Android runtime (Mono.Android): the Android.Runtime members the analytics binding in ComUmeng
 // uses, written from its callers. No Java runs here: calls reach these members and return plain default results.
 using System;
 using System.Collections.Generic;

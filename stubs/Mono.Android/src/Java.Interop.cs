@@ -1,5 +1,5 @@
 // Stand-in for the Android runtime (Java.Interop): the peer-members and method-invocation calls the analytics binding
-// in 004_ComUmeng makes, written from its callers. No Java runs here: each call returns a plain default result.
+// in ComUmeng makes, written from its callers. No Java runs here: each call returns a plain default result.
 using System;
 using System.Runtime.InteropServices;
 

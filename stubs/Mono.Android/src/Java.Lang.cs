@@ -1,5 +1,5 @@
 // Stand-in for the Android runtime (Mono.Android): the Java object peer, with its handle, and the Java and Android
-// types the analytics binding in 004_ComUmeng names, written from its callers. No Java runs here.
+// types the analytics binding in ComUmeng names, written from its callers. No Java runs here.
 using System;
 using Android.Runtime;
 using Java.Interop;
