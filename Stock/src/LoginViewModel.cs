@@ -21,13 +21,13 @@ namespace Stock
     public string _SoftVersion;
     public bool _is试用;
 
-    public ICommand SwitchCardNumber_Command => (ICommand) new Command<string>((Action<string>) (async msg => await this.SwitchCardNumberAsync(msg)));
+    public ICommand SwitchCardNumber_Command => new Command<string>(async msg => await this.SwitchCardNumberAsync(msg));
 
-    public ICommand SwitchOperator_Command => (ICommand) new Command<string>((Action<string>) (msg => this.SwitchOperator(msg)));
+    public ICommand SwitchOperator_Command => new Command<string>(msg => this.SwitchOperator(msg));
 
-    public ICommand SwitchDatabaseName_Command => (ICommand) new Command<string>((Action<string>) (async msg => await this.SwitchDatabaseNameAsync(msg)));
+    public ICommand SwitchDatabaseName_Command => new Command<string>(async msg => await this.SwitchDatabaseNameAsync(msg));
 
-    public ICommand LoginInCommand => (ICommand) new Command((Action) (async () => await this.LoginInAsync("123", "456")));
+    public ICommand LoginInCommand => new Command(async () => await this.LoginInAsync("123", "456"));
 
     public bool Is_记住密码
     {
@@ -124,35 +124,35 @@ namespace Stock
       this.SoftVersion = "3.63";
       this.注册消息订阅();
       if (navigationData == null)
-        navigationData = (object) false;
+        navigationData = false;
       this.is试用 = (bool) navigationData;
       this.Initia_Data(this.is试用);
     }
 
     private void 注册消息订阅()
     {
-      MessagingCenter.Subscribe<RegisterViewModel, RegisterViewModel.InitParameter>((object) this, "SwitchCard", (Action<RegisterViewModel, RegisterViewModel.InitParameter>) (async (sender, arg) =>
+      MessagingCenter.Subscribe<RegisterViewModel, RegisterViewModel.InitParameter>(this, "SwitchCard", async (sender, arg) =>
       {
         if (arg == null)
           return;
         global_Set.Instance.NowUserCardID = arg.卡号;
         global_Set.Instance.NowUserPassWord = arg.密码;
         Biz_所有业务.sys_登录验证.init_安卓服务器(global_Set.Instance.ServiceUrl, global_Set.Instance.NowUserCardID, global_Set.Instance.HardwareNumber, "", "");
-        IProgressDialog progress = UserDialogs.Instance.Loading("正在加载账套...", (Action) null, (string) null, true, new MaskType?());
-        new Task((Action) (async () =>
+        IProgressDialog progress = UserDialogs.Instance.Loading("正在加载账套...", null, null, true);
+        new Task(async () =>
         {
           using (progress)
             this.load_ZhangTao("");
-        })).Start();
-      }), (RegisterViewModel) null);
-      MessagingCenter.Subscribe<SelectLibViewModel, Lib>((object) this, "SelectLib", (Action<SelectLibViewModel, Lib>) (async (sender, arg) =>
+        }).Start();
+      });
+      MessagingCenter.Subscribe<SelectLibViewModel, Lib>(this, "SelectLib", async (sender, arg) =>
       {
         if (arg == null)
           return;
         global_Set.Instance.seriviceGlobalSet.is连锁模式 = true;
         global_Set.Instance.ChainModeLibID = arg.仓库ID;
-        await Service_导航.ShowWindows(typeof (MainViewModel), (object) null, true, "");
-      }), (SelectLibViewModel) null);
+        await Service_导航.ShowWindows(typeof(MainViewModel), null, true, "");
+      });
     }
 
     private async void Initia_Data(bool 是否试用)
@@ -166,12 +166,12 @@ namespace Stock
       if (this.Operators == null)
         this.Operators = new ObservableCollection<Operator>();
       this.Operators.Clear();
-      this.NowOperator = (Operator) null;
+      this.NowOperator = null;
       if (global_Set.Instance.operators != null)
-        this.Operators.AddRange<Operator>((IEnumerable<Operator>) global_Set.Instance.operators);
+        this.Operators.AddRange(global_Set.Instance.operators);
       if (!string.IsNullOrEmpty(global_Set.Instance.LastLoginOperatorID) && this.Operators != null)
       {
-        Operator operator1 = Biz_所有业务.sys_操作员.GetOperator((IList<Operator>) new List<Operator>((IEnumerable<Operator>) this.Operators), new DataType().int_from_obj((object) global_Set.Instance.LastLoginOperatorID));
+        Operator operator1 = Biz_所有业务.sys_操作员.GetOperator(new List<Operator>(this.Operators), new DataType().int_from_obj(global_Set.Instance.LastLoginOperatorID));
         if (operator1 != null)
           this.NowOperator = operator1;
       }
@@ -202,18 +202,18 @@ namespace Stock
           global_Set.Instance.AccessToken = result.Result_Data.safetyPassword;
           global_Set.Instance.operators = result.Result_Data.operatorList;
           Biz_所有业务.sys_登录验证.init_安卓服务器(global_Set.Instance.ServiceUrl, global_Set.Instance.NowUserCardID, global_Set.Instance.HardwareNumber, global_Set.Instance.AccessToken, global_Set.Instance.NowDatabaseName);
-          MainThread.BeginInvokeOnMainThread((Action) (() =>
+          MainThread.BeginInvokeOnMainThread(() =>
           {
-            this.DataBaseNames = new ObservableCollection<string>((IEnumerable<string>) result.Result_Data.zhangTaoList);
+            this.DataBaseNames = new ObservableCollection<string>(result.Result_Data.zhangTaoList);
             this.NowUserCardID = global_Set.Instance.NowUserCardID;
             this.NowDatabaseName = result.Result_Data.zhangTao;
-          }));
+          });
         }
       }
       else
       {
         this.Toast(result.ErrorMessage);
-        MainThread.BeginInvokeOnMainThread((Action) (async () => await Service_导航.ShowWindows(typeof (RegisterViewModel), (object) RegisterViewModel.LoginOrRegister.登录, false, "切换卡号")));
+        MainThread.BeginInvokeOnMainThread(async () => await Service_导航.ShowWindows(typeof(RegisterViewModel), RegisterViewModel.LoginOrRegister.登录, false, "切换卡号"));
       }
     }
 
@@ -225,8 +225,8 @@ namespace Stock
       {
         if (string.IsNullOrEmpty(this.NowOperatorPWD))
           this.NowOperatorPWD = "";
-        IProgressDialog progress = UserDialogs.Instance.Loading("正在登录...", (Action) null, (string) null, true, new MaskType?());
-        new Task((Action) (async () =>
+        IProgressDialog progress = UserDialogs.Instance.Loading("正在登录...", null, null, true);
+        new Task(async () =>
         {
           using (progress)
           {
@@ -263,11 +263,11 @@ namespace Stock
                 global_Set.Instance.seriviceGlobalSet.is连锁模式 = false;
                 global_Set.Instance.ChainModeLibID = 0;
                 this.SaveOperatorPass();
-                MainThread.BeginInvokeOnMainThread((Action) (async () => await Service_导航.ShowWindows(typeof (MainViewModel), (object) null, true, "")));
+                MainThread.BeginInvokeOnMainThread(async () => await Service_导航.ShowWindows(typeof(MainViewModel), null, true, ""));
               }
               else
               {
-                if (global_Set.Instance.ChainModeLibID != 0L)
+                if (global_Set.Instance.ChainModeLibID != 0)
                 {
                   BizResult<IList<Lib>> bizResult = Biz_所有业务.doc_仓库.Query_仓库(Lib_State.所有, "");
                   if (!string.IsNullOrEmpty(bizResult.ErrorMessage))
@@ -283,15 +283,15 @@ namespace Stock
                   if (Biz_所有业务.doc_仓库.Query_仓库_By仓库ID(bizResult.Result_Data, global_Set.Instance.ChainModeLibID) != null)
                   {
                     this.SaveOperatorPass();
-                    MainThread.BeginInvokeOnMainThread((Action) (async () => await Service_导航.ShowWindows(typeof (MainViewModel), (object) null, true, "")));
+                    MainThread.BeginInvokeOnMainThread(async () => await Service_导航.ShowWindows(typeof(MainViewModel), null, true, ""));
                     return;
                   }
                 }
-                MainThread.BeginInvokeOnMainThread((Action) (async () => await Service_导航.ShowWindows(typeof (SelectLibViewModel), (object) null, false, "连锁模式选择仓库")));
+                MainThread.BeginInvokeOnMainThread(async () => await Service_导航.ShowWindows(typeof(SelectLibViewModel), null, false, "连锁模式选择仓库"));
               }
             }
           }
-        })).Start();
+        }).Start();
       }
     }
 
@@ -320,7 +320,7 @@ namespace Stock
       RegisterViewModel.InitParameter initParameter = new RegisterViewModel.InitParameter();
       initParameter.卡号 = global_Set.Instance.NowUserCardID;
       initParameter.密码 = global_Set.Instance.NowUserPassWord;
-      await Service_导航.ShowWindows(typeof (RegisterViewModel), (object) initParameter, true, "切换卡号");
+      await Service_导航.ShowWindows(typeof(RegisterViewModel), initParameter, true, "切换卡号");
     }
 
     private void SwitchOperator(string msg)
@@ -351,17 +351,16 @@ namespace Stock
     {
       if (this.DataBaseNames != null && this.DataBaseNames.Count != 0)
       {
-        List<string> list = new List<string>((IEnumerable<string>) this.DataBaseNames);
-        string str_帐套名称 = await this.ActionSheetAsync("帐套列表", "", "", list.ToArray());
-        string result = str_帐套名称;
+        List<string> list = new List<string>(this.DataBaseNames);
+        string result = await this.ActionSheetAsync("帐套列表", "", "", list.ToArray());
         if (result == "")
           return;
-        IProgressDialog progress = UserDialogs.Instance.Loading("正在加载账套...", (Action) null, (string) null, true, new MaskType?());
-        new Task((Action) (async () =>
+        IProgressDialog progress = UserDialogs.Instance.Loading("正在加载账套...", null, null, true);
+        new Task(async () =>
         {
           using (progress)
             this.load_ZhangTao(result);
-        })).Start();
+        }).Start();
       }
     }
   }
