@@ -30,7 +30,7 @@ namespace Stock
                     int 页号 = this._页号;
                     // Pages of 20 rows, from midnight one month back until now; the window is
                     // recomputed on every call.
-                    var r = Biz_所有业务.libOut_查询.Query_积分变化(customer.顾客ID, 页号, 20, DateTime.Now.AddMonths(-1).Date, DateTime.Now);
+                    var r = Biz_所有业务.libOut_查询.Query_积分变化(customer.顾客ID, 页号, global_Set.Instance.页长, DateTime.Now.AddMonths(-1).Date, DateTime.Now);
                     if(!string.IsNullOrEmpty(r.ErrorMessage))
                     {
                         Toast(r.ErrorMessage);

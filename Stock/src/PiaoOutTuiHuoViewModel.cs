@@ -121,7 +121,7 @@ namespace Stock
 
                     // This check compares against "" only, so a null ErrorMessage is treated as an
                     // error and its toast is shown.
-                    BizResult<IList<PiaoOutQuery>> result = Biz_所有业务.libOut_查询.Query_审核单(QueryDateTime_old, 0, PiaoOut_XiaoShouFangShi.销售退货,PageNumber_Olds, 20);
+                    BizResult<IList<PiaoOutQuery>> result = Biz_所有业务.libOut_查询.Query_审核单(QueryDateTime_old, 0, PiaoOut_XiaoShouFangShi.销售退货,PageNumber_Olds, global_Set.Instance.页长);
                     if (result.ErrorMessage != "")
                     {
                         base.Toast(result.ErrorMessage);
@@ -172,7 +172,7 @@ namespace Stock
 
                     // Pages hold 20 rows; the page number only advances when a page comes back
                     // non-empty, so an empty page can be asked for again.
-                    BizResult<IList<PiaoOutQuery>> r = Biz_所有业务.libOut_查询.Query_草稿单(0, PiaoOut_XiaoShouFangShi.销售退货, PageNumber_News, 20);
+                    BizResult<IList<PiaoOutQuery>> r = Biz_所有业务.libOut_查询.Query_草稿单(0, PiaoOut_XiaoShouFangShi.销售退货, PageNumber_News, global_Set.Instance.页长);
                     if (!string.IsNullOrEmpty(r.ErrorMessage))
                     {
                         base.Toast(r.ErrorMessage);

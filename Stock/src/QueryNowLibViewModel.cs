@@ -57,7 +57,7 @@ namespace Stock
                     }
 
                     //查询
-                    var result = Biz_所有业务.nowLib_查询.Query_库存汇总(Lib_Now.仓库ID, 查询条件, 运算符_Now, 库存数量, 页号, 20);
+                    var result = Biz_所有业务.nowLib_查询.Query_库存汇总(Lib_Now.仓库ID, 查询条件, 运算符_Now, 库存数量, 页号, global_Set.Instance.页长);
 
                     if (string.IsNullOrEmpty(result.ErrorMessage) == false)
                     {

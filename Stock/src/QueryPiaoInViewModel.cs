@@ -70,7 +70,7 @@ namespace Stock
                     int params页号 = 页号;
                     // Pages are fixed at 20 rows. The filter values are read at call time, so
                     // changing a filter between appends without a fresh query mixes results.
-                    BizResult<IList<Query_PiaoIn>> bizResult = Biz_所有业务.libIn_查询.Query_采购单查询(开始日期, 结束日期, ToolHepler.GetEnum<Enum_PiaoInState>(票状态_Now), ToolHepler.GetEnum<Enum_PiaoIn入库方式>(入库方式_Now), Lib_Now.仓库ID, 供应商名称, params页号, 20);
+                    BizResult<IList<Query_PiaoIn>> bizResult = Biz_所有业务.libIn_查询.Query_采购单查询(开始日期, 结束日期, ToolHepler.GetEnum<Enum_PiaoInState>(票状态_Now), ToolHepler.GetEnum<Enum_PiaoIn入库方式>(入库方式_Now), Lib_Now.仓库ID, 供应商名称, params页号, global_Set.Instance.页长);
                     // On error the page number and IsLoadAll are left unchanged, so the same page
                     // can be retried.
                     if (!string.IsNullOrEmpty(bizResult.ErrorMessage))
