@@ -80,7 +80,7 @@ namespace Frame
             await Task.Delay(10);
             // The sender is the tile itself, so a handler can read Tag or Title to tell tiles
             // apart.
-            this.click((object) this);
+            this.click(this);
         }
 
         public delegate void ClickEventHandler(object Sender);
