@@ -262,9 +262,7 @@ namespace Stock
                                 return;
                             }
                             //审核
-                            ShenHe_票(save_result.Result_Data);                            
-
-                            if (!_审核成功)
+                            if (!ShenHe_票(save_result.Result_Data))
                             {
                                 return;
                             }
@@ -457,8 +455,6 @@ namespace Stock
         }
 
 
-
-        private bool _审核成功;
 
         private bool _IsEnabled日期;
         public bool IsEnabled日期
@@ -791,24 +787,22 @@ namespace Stock
 
         /// <summary>
         /// Approves the saved order, then clears this device's busy mark for it. If approval fails,
-        /// the busy mark is left as it is.
+        /// the busy mark is left as it is. Returns whether the approval succeeded.
         /// </summary>
-        private void ShenHe_票(int 票ID)
+        private bool ShenHe_票(int 票ID)
         {
-            _审核成功 = false;
             BizResult<bool> saveresult = Biz_所有业务.libOut_订单.ShenHe_票(票ID,global_Set.Instance.benJiHao);
             if (!string.IsNullOrEmpty(saveresult.ErrorMessage))
             {
                 Toast(saveresult.ErrorMessage);
-                return;
+                return false;
             }
 
             if (!saveresult.Result_Data)
             {
                 Toast("审核失败");
-                return;
+                return false;
             }
-            _审核成功 = true;
 
             //投单清除忙状态
             BizResult<bool> qingchuResult = Biz_所有业务.sys_忙状态.Clear_票(
@@ -816,8 +810,8 @@ namespace Stock
             if (!string.IsNullOrEmpty(qingchuResult.ErrorMessage))
             {
                 Toast(qingchuResult.ErrorMessage);
-                return;
             }
+            return true;
         }
 
         //检测票是否可以保存
