@@ -82,7 +82,7 @@ namespace Stock
 
                 return new Command(async (obj) =>
                 {
-                    if (string.IsNullOrEmpty(Supplier.名称))
+                    if (Supplier == null || string.IsNullOrEmpty(Supplier.名称))
                     {
                         return;
                     }

@@ -229,7 +229,7 @@ namespace Stock
                 }
 
                 //取消忙状态
-                BizResult<bool> res取消忙状态 = Biz_所有业务.sys_忙状态.Clear_顾客忙状态(BusyStateCustomerSupplierType.付款, global_Set.Instance.benJiHao);
+                BizResult<bool> res取消忙状态 = Biz_所有业务.sys_忙状态.Clear_供应商忙状态(BusyStateCustomerSupplierType.付款, global_Set.Instance.benJiHao);
                 if (!string.IsNullOrEmpty(res取消忙状态.ErrorMessage))
                 {
                     Toast(res取消忙状态.ErrorMessage);

@@ -57,7 +57,7 @@ namespace Stock.Tests
         }
 
         [Fact]
-        public void Suppliers_NameRequired_DuplicateNameKeepsDiscount_CategoryAndPaymentMethod_SavedAndDeleted()
+        public void Suppliers_NameRequired_DuplicateNameKeepsDiscount_CategoryAndPaymentMethod_SavedAndDeleted_CodeButtonOffline()
         {
             Open("供应商资料");
             Do("tap jiahao.png", "tap 保存");
@@ -79,6 +79,11 @@ namespace Stock.Tests
 
             Do("tap liebiao.png", "tap 删除供应商");
             Assert.DoesNotContain("华联超市", Screen);
+
+            server.Dispose();
+            Do("tap jiahao.png", "type 名称 华联超市", "tap 生成");
+            Assert.Contains("toast \"网络请求失败", Screen);
+            Assert.DoesNotContain("crash", Screen);
         }
 
         [Fact]
